@@ -148,7 +148,7 @@ public class QuestManager : MonoBehaviour {
 
             // Saves after every single quest completion, not just after rank-ups, so partial
             // progress toward a rank survives a restart.
-            GameMemory.Instance.SaveGame(savePrefs: true, saveData: true);
+            GameMemory.Instance.SaveGame(saveToLocal: true, saveToCloud: true);
         }
     }
 

@@ -59,7 +59,7 @@ public class ScoreManager : MonoBehaviour {
         if (currentRow > CurrentScore) {
 
             CurrentScore = currentRow;
-            GuiManager.Instance.ScoreUpdateCurrentScore(CurrentScore, moveCurrentScorePanel: true);
+            GuiManager.Instance.ScoreUpdateCurrentScore(CurrentScore, scoreBounce: true);
 
             // The last run marker is only tried when the high score marker did not apply.
             if (ActiveHighScoreLine != null && currentRow > GameMemory.Instance.CurrentHighScore) {
@@ -110,7 +110,7 @@ public class ScoreManager : MonoBehaviour {
 
         CurrentScore = 0;
         ScoreModifier = 0;
-        GuiManager.Instance.ScoreUpdateCurrentScore(CurrentScore);
+        GuiManager.Instance.ScoreUpdateCurrentScore(CurrentScore, false);
     }
 
     public void ShowLeaderboard() {
