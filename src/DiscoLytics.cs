@@ -220,7 +220,7 @@ public class DiscoLytics {
         }
 
         if (!TutorialProgress.TutorialInProgress) {
-            SessionData.SessionLengthInSeconds = (int)(Time.time - SessionData.SessionLengthInSeconds);
+            SessionData.SessionLengthInSeconds = (int)(Time.time - SessionData.SessionStartTime);
 
             // Sessions under MIN_SESSION_LENGTH, which is 10 s, are dropped and their data is
             // kept.
@@ -244,7 +244,7 @@ public class DiscoLytics {
             );
 
             //reset data in session
-            SessionData = new EventSessionData();
+            SessionData = new EventSessionData { SessionStartTime = Time.time };
         }
     }
 

@@ -456,8 +456,8 @@ public class GameMemory : MonoBehaviour
         if (data.questLevel != 0) {
             dataToHash.Add(data.questLevel.ToString());
             dataToHash.Add(data.questStateA.ToString());
-            dataToHash.Add(data.questStateA.ToString());
-            dataToHash.Add(data.questStateA.ToString());
+            dataToHash.Add(data.questStateB.ToString());
+            dataToHash.Add(data.questStateC.ToString());
         }
 
         // Fields are joined with "!" into one string before hashing. Field order and formatting

@@ -54,16 +54,16 @@ public class QuestManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Checked after a rank-up, when QuestLevel has already been incremented, so it compares
-    /// against the new level.
+    /// Checked after a rank-up, when QuestLevel has already been incremented, so it compares the
+    /// level just finished, as UnlockCharacterCheck did before the increment.
     /// </summary>
     public bool DoShowQuestRewardCharacter() {
         if (hasRankedUp) {
-            return GameMemory.Instance.QuestLevel == 10
-                || GameMemory.Instance.QuestLevel == 20
-                || GameMemory.Instance.QuestLevel == 30
-                || GameMemory.Instance.QuestLevel == 40
-                || GameMemory.Instance.QuestLevel == 50;
+            return GameMemory.Instance.QuestLevel - 1 == 10
+                || GameMemory.Instance.QuestLevel - 1 == 20
+                || GameMemory.Instance.QuestLevel - 1 == 30
+                || GameMemory.Instance.QuestLevel - 1 == 40
+                || GameMemory.Instance.QuestLevel - 1 == 50;
         }
         else return false;
     }

@@ -115,9 +115,7 @@ public class WorldInfo : MonoBehaviour
         spawnChanceTreesB = (!CurrentCharacter.decorationTreesB.overwrite) ? CurrentCharacter.levelAssets.spawnChanceTreesB : CurrentCharacter.spawnChanceTreesB;
         spawnChanceLargeObjects  = (!CurrentCharacter.overwriteLargeObjects)  ? CurrentCharacter.levelAssets.spawnChanceLargeObjects  : CurrentCharacter.spawnChanceLargeObjects;
         spawnChanceMediumObjects = (!CurrentCharacter.overwriteMediumObjects) ? CurrentCharacter.levelAssets.spawnChanceMediumObjects : CurrentCharacter.spawnChanceMediumObjects;
-        // Without an overwrite this takes the medium chance from the level assets, not a long
-        // chance.
-        spawnChanceLongObjects = (!CurrentCharacter.overwriteLongObjects) ? CurrentCharacter.levelAssets.spawnChanceMediumObjects : CurrentCharacter.spawnChanceLongObjects;
+        spawnChanceLongObjects = (!CurrentCharacter.overwriteLongObjects) ? CurrentCharacter.levelAssets.spawnChanceLongObjects : CurrentCharacter.spawnChanceLongObjects;
         spawnChanceSmallObjects   = (!CurrentCharacter.overwriteSmallObjects)  ? CurrentCharacter.levelAssets.spawnChanceSmallObjects  : CurrentCharacter.spawnChanceSmallObjects;
     }
 
