@@ -1,0 +1,287 @@
+// The engine's part for a user or a test: boot (save folder, data, scenes), frames, typed commands, the screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
+
+public static class GameHost
+{
+    public static bool HasQuit { get; private set; }
+
+    /// <summary>
+    /// A fresh start of the app: a clean engine, the save folder (created if missing), the data
+    /// assets and prefabs, the scene builders, then the first scene. Returns what was printed.
+    /// </summary>
+    public static string Boot(string saveDir)
+    {
+        return Capture(() =>
+        {
+            Engine.Reset();
+            HasQuit = false;
+            // In-memory state that a new process would not have.
+            TutorialProgress.ResetAllEvents();
+            TutorialProgress.TutorialInProgress = false;
+            TutorialProgress.IsInDevMode = false;
+            DiscoLytics.GameOverData = new EventGameOver();
+            DiscoLytics.SessionData = new EventSessionData();
+
+            saveDir = Path.GetFullPath(string.IsNullOrEmpty(saveDir) ? "save" : saveDir);
+            Directory.CreateDirectory(saveDir);
+            Application.persistentDataPath = saveDir;
+
+            Assets.Load(FindDataDir());
+            SceneManager.RegisterScene((int)SceneIndex.Init, Scenes.BuildInit);
+            SceneManager.RegisterScene((int)SceneIndex.Home, Scenes.BuildHome);
+            SceneManager.RegisterScene((int)SceneIndex.Board, Scenes.BuildBoard);
+            SceneManager.LoadScene((int)SceneIndex.Init);
+            Engine.Frame();
+        });
+    }
+
+    /// <summary>Runs one typed command and returns what was printed meanwhile.</summary>
+    public static string Execute(string commandLine)
+    {
+        return Capture(() => Run(commandLine));
+    }
+
+    /// <summary>data/ beside Game.slnx, searched upward from the executable, then from the current folder.</summary>
+    public static string FindDataDir()
+    {
+        foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+        {
+            for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+            {
+                if (Directory.Exists(Path.Combine(d.FullName, "data")) && File.Exists(Path.Combine(d.FullName, "Game.slnx")))
+                    return Path.Combine(d.FullName, "data");
+            }
+        }
+        throw new DirectoryNotFoundException("data/ (next to Game.slnx) not found above " + AppContext.BaseDirectory);
+    }
+
+    static string Capture(Action action)
+    {
+        TextWriter previous = Console.Out;
+        StringWriter writer = new StringWriter();
+        Console.SetOut(writer);
+        try
+        {
+            action();
+        }
+        catch (Exception e)
+        {
+            writer.WriteLine("error: " + (e.InnerException ?? e).Message);
+        }
+        finally
+        {
+            Console.SetOut(previous);
+        }
+        return writer.ToString();
+    }
+
+    static void Run(string line)
+    {
+        string[] parts = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0 || parts[0].StartsWith("#")) return;
+
+        switch (parts[0].ToLowerInvariant())
+        {
+            case "wait":
+                Engine.Run(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
+                break;
+            case "key":
+                Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true));
+                Engine.Frame();
+                break;
+            case "call":
+                Call(parts[1], parts.Skip(2).ToArray());
+                break;
+            case "show":
+                Show();
+                break;
+            case "quit":
+                Engine.Quit();
+                HasQuit = true;
+                break;
+            default:
+                Console.WriteLine("error: unknown command '" + parts[0] + "' (wait S, key NAME, call Type.Method [args], show, quit)");
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Calls a method of the live component of that type, as a bound button would: public methods
+    /// first, then a message handler (NGUI sends OnPress/OnClick to private methods too).
+    /// </summary>
+    static void Call(string target, string[] args)
+    {
+        int dot = target.LastIndexOf('.');
+        Type type = dot > 0 ? FindType(target.Substring(0, dot)) : null;
+        if (type == null)
+        {
+            Console.WriteLine("error: no type '" + (dot > 0 ? target.Substring(0, dot) : target) + "'");
+            return;
+        }
+        string name = target.Substring(dot + 1);
+        const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        MethodInfo[] methods = type.GetMethods(all)
+            .Where(m => m.Name == name && !m.IsGenericMethod)
+            .OrderBy(m => m.IsPublic ? 0 : 1).ToArray();
+        if (methods.Length == 0)
+        {
+            Console.WriteLine("error: " + type.Name + " has no method '" + name + "'");
+            return;
+        }
+
+        foreach (MethodInfo method in methods)
+        {
+            ParameterInfo[] ps = method.GetParameters();
+            if (args.Length > ps.Length || args.Length < ps.Count(p => !p.IsOptional)) continue;
+            object[] values = new object[ps.Length];
+            bool ok = true;
+            for (int i = 0; i < ps.Length && ok; i++)
+            {
+                if (i >= args.Length) values[i] = ps[i].DefaultValue;
+                else ok = TryConvert(args[i], ps[i].ParameterType, out values[i]);
+            }
+            if (!ok) continue;
+
+            object instance = null;
+            if (!method.IsStatic)
+            {
+                instance = FindLive(type);
+                if (instance == null)
+                {
+                    Console.WriteLine("error: no live " + type.Name);
+                    return;
+                }
+            }
+            object result;
+            try
+            {
+                result = method.Invoke(instance, values);
+            }
+            catch (TargetInvocationException e)
+            {
+                Console.WriteLine("error: " + type.Name + "." + name + " threw " + e.InnerException);
+                return;
+            }
+            if (method.ReturnType != typeof(void))
+                Console.WriteLine("=> " + Describe(result));
+            return;
+        }
+        Console.WriteLine("error: " + type.Name + "." + name + " takes (" +
+            string.Join(", ", methods[0].GetParameters().Select(p => p.ParameterType.Name + " " + p.Name)) + ")");
+    }
+
+    static Type FindType(string name)
+    {
+        foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+        {
+            Type t = a.GetType(name) ?? a.GetType(name.Replace('.', '+'));
+            if (t != null) return t;
+        }
+        return null;
+    }
+
+    /// <summary>The component on an active object first, else one on an inactive object.</summary>
+    static Object FindLive(Type type)
+    {
+        Component found = Object.FindObjectsOfType<Component>().FirstOrDefault(type.IsInstanceOfType);
+        if (found != null) return found;
+        foreach (Transform root in Roots())
+        {
+            Component c = FindIn(root, type);
+            if (c != null) return c;
+        }
+        return null;
+    }
+
+    static Component FindIn(Transform t, Type type)
+    {
+        Component c = t.GetComponent(type);
+        if (c != null) return c;
+        foreach (Transform child in t)
+        {
+            c = FindIn(child, type);
+            if (c != null) return c;
+        }
+        return null;
+    }
+
+    static bool TryConvert(string s, Type t, out object value)
+    {
+        value = null;
+        try
+        {
+            if (t == typeof(string)) value = s;
+            else if (t.IsEnum) value = Enum.Parse(t, s, true);
+            else if (t == typeof(bool)) value = s == "1" || bool.Parse(s == "0" ? "false" : s);
+            else if (t == typeof(GameObject)) value = GameObject.Find(s);
+            else if (typeof(Component).IsAssignableFrom(t))
+            {
+                GameObject go = GameObject.Find(s);
+                value = go != null ? go.GetComponent(t) : null;
+            }
+            else value = Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+            return value != null;
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+    }
+
+    static string Describe(object o)
+    {
+        if (o == null) return "null";
+        Object uo = o as Object;
+        return uo != null ? uo.name : Convert.ToString(o, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// The screen: the active scene, every active UI panel, every active label with text (GUI
+    /// labels and the 3D text in the world) and toggle, with the path of its object.
+    /// </summary>
+    static void Show()
+    {
+        Console.WriteLine("== screen (scene " + (SceneIndex)SceneManager.GetActiveScene().buildIndex + ") ==");
+        foreach (Transform root in Roots())
+        {
+            ShowTree(root, root.name);
+        }
+        Console.WriteLine("==");
+    }
+
+    static void ShowTree(Transform t, string path)
+    {
+        if (!t.gameObject.activeSelf) return;
+        if (t.GetComponent<UIPanel>() != null) Console.WriteLine("[" + path + "]");
+        UILabel label = t.GetComponent<UILabel>();
+        if (label != null && label.text.Length > 0) Console.WriteLine("  " + path + ": " + label.text.Replace("\n", " | "));
+        UIToggle toggle = t.GetComponent<UIToggle>();
+        if (toggle != null) Console.WriteLine("  " + path + ": " + (toggle.value ? "on" : "off"));
+        TextMesh mesh = t.GetComponent<TextMesh>();
+        if (mesh != null && !string.IsNullOrEmpty(mesh.text)) Console.WriteLine("  " + path + ": " + mesh.text);
+        foreach (Transform child in t)
+        {
+            ShowTree(child, path + "/" + child.name);
+        }
+    }
+
+    /// <summary>The active top-level objects, in the order they were made.</summary>
+    static List<Transform> Roots()
+    {
+        List<Transform> roots = new List<Transform>();
+        foreach (Transform t in Object.FindObjectsOfType<Transform>())
+        {
+            Transform r = t.root;
+            if (!roots.Contains(r)) roots.Add(r);
+        }
+        return roots;
+    }
+}

@@ -1,0 +1,172 @@
+// The prefabs: placeholder objects carrying the game's own components, colliders and tags (built as assets).
+using UnityEngine;
+
+public static class Prefabs
+{
+    /// <summary>Called by Assets.Load inside Engine.CreatingAssets.</summary>
+    public static void Build()
+    {
+        Assets.Add(B.Go("FloorTileA"));
+        Assets.Add(B.Go("FloorTileB"));
+        GameObject coin = Assets.Add(B.Go("Coin").Tag("Coin"));
+        B.Box(coin, 0.5f, 0.5f, 0.5f, true);
+
+        Enemy("EnemyCircleCamp", null, EnemyType.circleCamp);
+        Enemy("EnemyCircleCampLarge", null, EnemyType.circleCampLarge);
+        Enemy("EnemyPatrolHorizontal", null, EnemyType.patrolHorizontal);
+        Enemy("EnemyPatrolVertical", null, EnemyType.patrolVertical);
+
+        Assets.Add(Bomb("Bomb", null));
+        Assets.Add(Pole("Pole", null));
+        Assets.Add(Puncher("Puncher", null));
+        Assets.Add(Arrow("ArrowA", null));
+        Assets.Add(Arrow("ArrowB", null));
+        Assets.Add(Spikes("SpikesA", null));
+        Assets.Add(Spikes("SpikesB", null));
+        Assets.Add(B.Go("DeathParticle")).AddComponent<ParticleSystem>();
+
+        HighScoreLine line = Assets.Add(B.Go("HighScoreLine")).AddComponent<HighScoreLine>();
+        B.Fill(line);
+        line.highScoreVisual.AddComponent<TextMesh>().text = "BEST";
+        line.lastRunVisual.AddComponent<TextMesh>().text = "LAST";
+        B.Off(line.highScoreVisual, line.lastRunVisual);
+
+        GameObject gift = Assets.Add(B.Go("HouseGift"));
+        B.Go("giftModel", gift).AddComponent<MeshRenderer>();
+
+        UfoDeath ufo = Assets.Add(B.Go("Ufo")).AddComponent<UfoDeath>();
+        ufo.travelDistances = 8f;
+        ufo.travelSpeed = 1f;
+        ufo.lightBeamSpeed = 0.3f;
+        ufo.playerSuckSpeed = 0.8f;
+        ufo.lightFlickerSpeed = 0.1f;
+        B.Fill(ufo);
+
+        // A speed-up strip is two rows: the board lays the first row's tiles, the strip brings the second.
+        SpeedUpModule speedUp = Assets.Add(B.Go("SpeedUpModule")).AddComponent<SpeedUpModule>();
+        B.Box(speedUp.gameObject, 5f, 0.8f, 0.8f, true);
+        B.Fill(speedUp);
+        speedUp.glowTileHolder.SetActive(false);
+        for (int x = -2; x <= 2; x++) B.Go("FloorTile", speedUp.gameObject).At(x, 0, -1);
+
+        // The closet grid's slots.
+        CharacterSelectItem item = Assets.Add(B.Go("CharacterSelectItem")).AddComponent<CharacterSelectItem>();
+        B.Fill(item);
+        CharacterSelectItem random = Assets.Add(B.Go("CharacterSelectRandom")).AddComponent<CharacterSelectItem>();
+        random.pickRandomCharacter = true;
+        random.selectedSheet = Assets.Get<CharacterSheet>("Random");
+        B.Fill(random);
+        random.nameLabel.text = "Random";
+        B.Off(random.lockedObject);
+
+        // Scenery: a large decoration brings a volume that keeps other decorations off its ground.
+        GameObject large = Assets.Add(B.Go("DecoLarge"));
+        DecorationBlockVolume volume = B.Go("blockVolume", large).Tag("DecorationBlockVolume").AddComponent<DecorationBlockVolume>();
+        volume.boxCollider = B.Box(volume.gameObject, 2f, 3f, 2f, true);
+        GameObject medium = Assets.Add(B.Go("DecoMedium"));
+        ParticleEnablerForDecorations sparkle = B.Go("sparkle", medium).AddComponent<ParticleEnablerForDecorations>();
+        sparkle.sphereCollider = sparkle.gameObject.AddComponent<SphereCollider>();
+        sparkle.sphereCollider.isTrigger = true;
+        B.Fill(sparkle);
+        sparkle.pSystem.gameObject.SetActive(false);
+
+        Tutorial.BuildChunk();
+    }
+
+    static GameObject Root(string name, Transform parent)
+    {
+        return B.Go(name, parent);
+    }
+
+    public static EnemyMovement Enemy(string name, Transform parent, EnemyType pattern)
+    {
+        GameObject go = Root(name, parent).Tag("Enemy");
+        B.Box(go, 0.8f, 0.8f, 0.8f, true);
+        EnemyMovement enemy = go.AddComponent<EnemyMovement>();
+        enemy.pattern = pattern;
+        if (parent == null) Assets.Add(go);
+        return enemy;
+    }
+
+    public static GameObject Bomb(string name, Transform parent)
+    {
+        GameObject go = Root(name, parent);
+        go.AddComponent<Animator>();
+        go.AddComponent<TweenScale>().enabled = false;
+        DangerBomb bomb = go.AddComponent<DangerBomb>();
+        bomb.bombModelCollider = B.Box(go, 0.8f, 0.8f, 0.8f, true);
+        bomb.fizzleSource = go.AddComponent<AudioSource>();
+        bomb.explosionCollider = B.Go("Explosion", go, false).Tag("Enemy");
+        B.Box(bomb.explosionCollider, 2.8f, 0.8f, 2.8f, true);
+        B.Fill(bomb);
+        bomb.dangerZonePlane.SetActive(false);
+        return go;
+    }
+
+    public static DangerArrow ArrowTile(string name, Transform parent)
+    {
+        GameObject go = Root(name, parent);
+        B.Box(go, 0.8f, 0.4f, 0.8f, true);
+        return B.Fill(go.AddComponent<DangerArrow>());
+    }
+
+    static GameObject Arrow(string name, Transform parent)
+    {
+        return ArrowTile(name, parent).gameObject;
+    }
+
+    public static DangerSpikes SpikeTile(string name, Transform parent)
+    {
+        GameObject go = Root(name, parent);
+        DangerSpikes spikes = go.AddComponent<DangerSpikes>();
+        spikes.deathCollider = B.Box(B.Go("Spikes", go).Tag("Enemy"), 0.8f, 0.8f, 0.8f, true, false);
+        return B.Fill(spikes);
+    }
+
+    static GameObject Spikes(string name, Transform parent)
+    {
+        return SpikeTile(name, parent).gameObject;
+    }
+
+    /// <summary>
+    /// The pole's collider is a wall, and a killer for a moment in the middle of each swing.
+    /// </summary>
+    public static DangerPole PoleTile(string name, Transform parent)
+    {
+        GameObject go = Root(name, parent);
+        DangerPole pole = go.AddComponent<DangerPole>();
+        pole.modelHolder = B.Go("model", go);
+        pole.poleCollider = B.Go("Pole", go).Tag("Wall");
+        B.Box(pole.poleCollider, 0.4f, 2f, 0.4f, true);
+        pole.bombHolder = B.Go("bombHolder", go);
+        pole.swingBomb = B.Go("swingBomb", pole.bombHolder, false);
+        pole.turnTableRenderer = B.Add<MeshRenderer>("turnTable", go);
+        pole.turnTableRenderer.material = Assets.Art<Material>("PoleClockwise");
+        pole.counterClockwiseMat = Assets.Art<Material>("PoleCounterClockwise");
+        return B.Fill(pole);
+    }
+
+    static GameObject Pole(string name, Transform parent)
+    {
+        return PoleTile(name, parent).gameObject;
+    }
+
+    /// <summary>
+    /// The arm is turned so the glove's local y runs along the board: the punch reaches two tiles.
+    /// </summary>
+    static GameObject Puncher(string name, Transform parent)
+    {
+        GameObject go = Root(name, parent);
+        DangerPuncher puncher = go.AddComponent<DangerPuncher>();
+        puncher.modelHolder = B.Go("model", go);
+        GameObject arm = B.Go("arm", puncher.modelHolder);
+        arm.transform.localEulerAngles = new Vector3(90, 0, 0);
+        puncher.extenderObject = B.Go("extender", arm);
+        puncher.extenderObjectCollider = B.Box(puncher.extenderObject, 0.3f, 0.3f, 0.3f, true, false);
+        puncher.boxingGloveObject = B.Go("Glove", arm).Tag("Enemy").At(0, -0.134f, 0);
+        B.Box(puncher.boxingGloveObject, 0.6f, 0.6f, 0.6f, true);
+        B.Fill(puncher);
+        B.Off(puncher.light1, puncher.light2, puncher.light3);
+        return go;
+    }
+}

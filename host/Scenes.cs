@@ -1,0 +1,216 @@
+// The scene builders: the objects and inspector references that the game's three Unity scenes hold.
+using UnityEngine;
+using WorldModuleType = EnvironmentManager.WorldModuleType;
+using DecoType = DecoSpawnPoint.DecorationType;
+
+public static class Scenes
+{
+    /// <summary>
+    /// Init (0): the start-up objects. GameManager and SoundManager keep themselves across scene
+    /// loads; everything else that must survive sits under the GameManager object.
+    /// </summary>
+    public static void BuildInit()
+    {
+        GameObject root = B.Go("GameManager");
+        GameManager gm = root.AddComponent<GameManager>();
+        gm.worldInfo = root.AddComponent<WorldInfo>();
+        // The run's managers live as long as the game: the last run's score and the tutorial
+        // sequences carry over to the next run, and the board is released before a scene load.
+        gm.scoreManager = B.Add<ScoreManager>("ScoreManager", root);
+        gm.boardManager = B.Add<BoardManager>("BoardManager", root);
+        gm.gameSpeedHandler = B.Add<GameSpeedHandler>("GameSpeedHandler", root);
+        B.Fill(gm);
+
+        B.Add<GameMemory>("GameMemory", root).useCloudSave = true;
+        DiscoConsole console = B.Fill(B.Add<DiscoConsole>("DiscoConsole", root));
+        console.debugLogAsWell = true;
+        B.Off(console.textBox.gameObject, console.fpsCounter.gameObject);
+        B.Add<PoolManager>("PoolManager", root);
+        B.Add<QuestManager>("QuestManager", root);
+        B.Add<AppInitializer>("AppInitializer", root);
+        B.Add<GooglePlayManager>("GooglePlayManager", root);
+        B.Add<FreeGiftController>("FreeGiftController", root);
+        B.Add<FyberManager>("FyberManager", root);
+        B.Add<IAPManager>("IAPManager", root);
+
+        SoundManager sound = B.Go("SoundManager").AddComponent<SoundManager>();
+        sound.musicSource = sound.gameObject.AddComponent<AudioSource>();
+        sound.effectsSource = B.Add<AudioSource>("Effects", sound.gameObject);
+        sound.lowPassFilter = sound.gameObject.AddComponent<AudioLowPassFilter>();
+        sound.lowPassFilter.cutoffFrequency = 22000f;
+        sound.soundBank = Assets.One<SoundBank>();
+        sound.houseMusic = Assets.Get<SongAsset>("HouseMusic");
+        sound.discoSphereMusic = Assets.Get<SongAsset>("DiscoSphereMusic");
+
+        Gui.Build(root);
+    }
+
+    /// <summary>
+    /// Home (1): the house. The player stands at the middle of the floor; Play is three rows up,
+    /// the closet two left and one up, the TV two right and one up, the gift two rows back.
+    /// </summary>
+    public static void BuildHome()
+    {
+        GameObject player = Player(0);
+        MainCamera(player, 10f);
+
+        GameObject house = B.Go("House");
+        HouseInteriorManager manager = house.AddComponent<HouseInteriorManager>();
+        ColorConfig colors = Assets.One<ColorConfig>();
+
+        manager.triggerPlay = Trigger("TriggerPlay", house, TriggerBox.TriggerType.StartGame, 0, -3).gameObject;
+        TriggerBox closet = Trigger("TriggerCloset", house, TriggerBox.TriggerType.SelectCharacter, -2, -1);
+        closet.closetDoorLeft = B.Add<Animation>("closetDoorLeft", closet.gameObject);
+        closet.closetDoorRight = B.Add<Animation>("closetDoorRight", closet.gameObject);
+        closet.characterHolder = B.Add<Animation>("closetCharacterHolder", closet.gameObject);
+        manager.triggerCloset = closet.gameObject;
+        TriggerBox tv = Trigger("TriggerTV", house, TriggerBox.TriggerType.WatchTV, 2, -1);
+        manager.triggerTV = tv.gameObject;
+        manager.freeGiftTrigger = Trigger("TriggerFreeGift", house, TriggerBox.TriggerType.FreeGift, 0, 2).gameObject;
+
+        manager.buttonPlay = Pad("ButtonPlay", house, 0, -3);
+        manager.buttonCloset = Pad("ButtonCloset", house, -2, -1);
+        manager.buttonTV = Pad("ButtonTV", house, 2, -1);
+        manager.hintPlay = Hint("HintPlay", house, 0, -3);
+        manager.hintCloset = Hint("HintCloset", house, -2, -1);
+        manager.hintTV = Hint("HintTV", house, 2, -1);
+
+        TVScreen screen = B.Go("TVScreen", house).AddComponent<TVScreen>();
+        screen.tvScreen = Assets.Art<Material>("TVScreen");
+        screen.flimmerTex = colors.tvScreenFlimmer;
+        screen.adsTex = colors.tvScreenContent;
+        screen.tvFloorButton = manager.buttonTV;
+        screen.speechBubble = B.Go("speechBubble", screen.gameObject);
+        manager.tvScript = tv.tvScript = screen;
+
+        HouseFengSuey fengSuey = B.Add<HouseFengSuey>("HouseFengSuey", house);
+        fengSuey.decorations = new GameObject[3];
+        for (int i = 0; i < 3; i++) fengSuey.decorations[i] = B.Go("decoration " + i, fengSuey.gameObject, false);
+        manager.fengSuey = fengSuey;
+
+        manager.breadCrumpTrailA = Trail("breadCrumpTrailA", house);
+        manager.breadCrumpTrailB = Trail("breadCrumpTrailB", house);
+        manager.tutorialFloorTempTrigger = B.Go("tutorialFloorTempTrigger", house, false);
+        GameObject questSign = B.Go("questSign", house).At(0, 2, -4);
+        manager.questRotate = questSign.AddComponent<SimpleRotate>();
+        manager.questRotate.axis = SimpleRotate.RotationAxis.y;
+        manager.questRotate.rotationSpeed = 30f;
+        manager.questLabel = B.Add<TextMesh>("questLabel", questSign);
+        manager.questLabelShadow = B.Add<TextMesh>("questLabelShadow", questSign);
+
+        LogoAnimation logo = B.Go("Logo", house).AddComponent<LogoAnimation>();
+        logo.discoFirstBounceDelay = 0.3f;
+        logo.flipFirstBounceDelay = 0.5f;
+        logo.discoDelay = 0f;
+        logo.flipDelay = 0.2f;
+        logo.discoBounceAmount = logo.flipBounceAmount = new Vector3(1.2f, 1.2f, 1.2f);
+        B.Fill(logo);
+    }
+
+    /// <summary>
+    /// Board (2): the player at z = 3 with a wall behind, the camera, the scenery around the board
+    /// and the glow tiles. BoardManager lays out the modules from z = 0 on.
+    /// </summary>
+    public static void BuildBoard()
+    {
+        GameObject player = Player(3);
+        B.Box(B.Go("BackWall").At(0, 0, 4).Tag("Wall"), 5f, 2f, 1f, false);
+        B.Go("HouseChunkFloor").AddComponent<MeshRenderer>();
+        MainCamera(player, 0f);
+        B.Add<GlowTileManager>("GlowTileManager", null);
+
+        GameObject env = B.Go("Environment");
+        EnvironmentManager manager = env.AddComponent<EnvironmentManager>();
+        manager.player = player;
+        GameObject points = B.Go("WorldModuleSpawnPoints", env);
+        manager.worldModuleSpawnPoints = new Transform[4];
+        for (int i = 0; i < 4; i++) manager.worldModuleSpawnPoints[i] = B.Go("spawnPoint " + i, points).At(0, 0, -20 * i).transform;
+        manager.worldModuleSpawnOrder = new[] { WorldModuleType.SPECIAL_START, WorldModuleType.STANDARD, WorldModuleType.SPECIAL_MIDDLE, WorldModuleType.STANDARD, WorldModuleType.SPECIAL_END, WorldModuleType.STANDARD };
+        manager.snowWeather = B.Go("snowWeather", env, false);
+        manager.rainWeather = B.Go("rainWeather", env, false);
+
+        DecoType[] kinds = { DecoType.treeA, DecoType.treeB, DecoType.largeObject, DecoType.mediumObject };
+        manager.scrollableDecorationObjects = new Transform[8];
+        for (int i = 0; i < 8; i++) manager.scrollableDecorationObjects[i] = Deco(env, kinds[i % 4], i % 2 == 0 ? -4 : 4, -2 * i).transform;
+        // The spawn lists the editor's sort wrote into the scene.
+        B.Set(manager, "treePositionsA", new System.Collections.Generic.List<Transform> { manager.scrollableDecorationObjects[0], manager.scrollableDecorationObjects[4] });
+        B.Set(manager, "treePositionsB", new System.Collections.Generic.List<Transform> { manager.scrollableDecorationObjects[1], manager.scrollableDecorationObjects[5] });
+        B.Set(manager, "largeObjects", new System.Collections.Generic.List<Transform> { manager.scrollableDecorationObjects[2], manager.scrollableDecorationObjects[6] });
+        B.Set(manager, "mediumObjects", new System.Collections.Generic.List<Transform> { manager.scrollableDecorationObjects[3], manager.scrollableDecorationObjects[7] });
+
+        manager.houseChunkParent = B.Go("HouseChunk", env).transform;
+        manager.houseChunkStatics = new[] { Deco(env, DecoType.treeA, -3, 3), Deco(env, DecoType.longObject, 3, 3) };
+    }
+
+    static GameObject Player(float z)
+    {
+        GameObject player = B.Go("Player").At(0, 0, z).Tag("Player");
+        B.Box(player, 0.8f, 0.8f, 0.8f, true);
+        GameObject holder = B.Go("characterHolder", player);
+        player.AddComponent<PlayerMovement>().characterHolder = holder;
+        return player;
+    }
+
+    static void MainCamera(GameObject player, float zOffset)
+    {
+        GameObject go = B.Go("Main Camera").At(0, 4, player.transform.position.z + zOffset).Tag("MainCamera");
+        Camera cam = go.AddComponent<Camera>();
+        cam.orthographicSize = 5f;
+        go.AddComponent<PostProcessingBehaviour>();
+        go.AddComponent<SuperBlur.SuperBlurFast>().enabled = false;
+        CameraScript script = go.AddComponent<CameraScript>();
+        script.cam = cam;
+        script.camZoffset = zOffset;
+        script.playerDistanceBeforeDeath = 6f;
+        script.zoomSize = 3f;
+        script.zoomSpeed = 1f;
+        script.ufoObject = Assets.Get<GameObject>("Ufo");
+        script.shakeParent = B.Go("shakeParent", go).transform;
+        script.directionalLight = B.Add<Light>("Directional Light", null);
+    }
+
+    static TriggerBox Trigger(string name, GameObject house, TriggerBox.TriggerType type, float x, float z)
+    {
+        GameObject go = B.Go(name, house).At(x, 0, z);
+        B.Box(go, 0.8f, 0.8f, 0.8f, true);
+        TriggerBox box = go.AddComponent<TriggerBox>();
+        box.type = type;
+        return box;
+    }
+
+    static FloorButton Pad(string name, GameObject house, float x, float z)
+    {
+        FloorButton button = B.Go(name, house).At(x, -0.1f, z).AddComponent<FloorButton>();
+        button.button = B.Go("button", button.gameObject);
+        button.button.AddComponent<MeshRenderer>().material = Assets.Art<Material>(name);
+        return button;
+    }
+
+    static GameObject Hint(string name, GameObject house, float x, float z)
+    {
+        GameObject hint = B.Go(name, house).At(x, 3, z);
+        TweenPosition bob = hint.AddComponent<TweenPosition>();
+        bob.from = hint.transform.localPosition;
+        bob.to = bob.from + new Vector3(0, 0.3f, 0);
+        bob.style = UITweener.Style.PingPong;
+        return hint;
+    }
+
+    static GameObject Trail(string name, GameObject house)
+    {
+        BreadCrumpTrail trail = B.Go(name, house, false).AddComponent<BreadCrumpTrail>();
+        trail.defaultMaterial = Assets.Art<Material>("BreadCrump");
+        trail.highlightMaterial = Assets.Art<Material>("BreadCrumpHighlight");
+        trail.updateFrequency = 0.3f;
+        trail.breadCrumpRenderes = new Renderer[3];
+        for (int i = 0; i < 3; i++) trail.breadCrumpRenderes[i] = B.Add<MeshRenderer>("crump " + i, trail.gameObject);
+        return trail.gameObject;
+    }
+
+    static DecoSpawnPoint Deco(GameObject parent, DecoType type, float x, float z)
+    {
+        DecoSpawnPoint point = B.Go(type.ToString(), parent).At(x, 0, z).AddComponent<DecoSpawnPoint>();
+        point.decoType = type;
+        return point;
+    }
+}

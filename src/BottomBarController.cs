@@ -1,0 +1,87 @@
+using UnityEngine;
+
+/// <summary>
+/// The row of buttons under the game-over panels. It only shows and hides them; each button is
+/// bound to a public method elsewhere: play to GuiManager.GameOverRestartGame, home to
+/// GuiManager.GameOverLoadHouse, share to GuiManager.Share, leaderboard to
+/// ScoreManager.ShowLeaderboard and options to GuiManager.ShowOptionsPanel.
+/// </summary>
+public class BottomBarController : MonoBehaviour
+{
+    /// <summary>
+    /// The button that pulses to draw the eye; NONE pulses none.
+    /// </summary>
+    public enum BottomButtonType { NONE, PLAY, HOME }
+
+    public GameObject buttonPlay;
+    public GameObject buttonHome;
+    public GameObject buttonShare;
+    public GameObject buttonLeaderboard;
+    public GameObject buttonOptions;
+
+    [Header("Tutorial")]
+    public GameObject tutorialDarknessPlay;
+    public GameObject tutorialDarknessHome;
+
+    private GameObject highlightedButton;
+    private int highlightTweenID;
+
+    public void Show(BottomButtonType highlight, bool showPlay, bool showHome, bool showShare, bool showLeaderboard, bool showOptions)
+    {
+        StopHighlight();
+
+        gameObject.SetActive(true);
+        buttonPlay.SetActive(showPlay);
+        buttonHome.SetActive(showHome);
+        buttonShare.SetActive(showShare);
+        buttonLeaderboard.SetActive(showLeaderboard);
+        buttonOptions.SetActive(showOptions);
+        tutorialDarknessPlay.SetActive(false);
+        tutorialDarknessHome.SetActive(false);
+
+        if (highlight == BottomButtonType.PLAY)
+        {
+            highlightedButton = buttonPlay;
+        }
+        else if (highlight == BottomButtonType.HOME)
+        {
+            highlightedButton = buttonHome;
+        }
+
+        if (highlightedButton != null)
+        {
+            highlightTweenID = LeanTween.scale(highlightedButton, new Vector3(1.15f, 1.15f, 1.15f), 0.4f).setEase(LeanTweenType.easeInOutQuad).setLoopPingPong().id;
+        }
+    }
+
+    public void Hide()
+    {
+        StopHighlight();
+        tutorialDarknessPlay.SetActive(false);
+        tutorialDarknessHome.SetActive(false);
+        gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Darkens the screen around the Play button, the only way on in the first tutorial game over.
+    /// </summary>
+    public void ShowTutorialDarknessHighlight()
+    {
+        tutorialDarknessPlay.SetActive(true);
+    }
+
+    public void ShowTutorialDarknessHighlightHome()
+    {
+        tutorialDarknessHome.SetActive(true);
+    }
+
+    private void StopHighlight()
+    {
+        if (highlightedButton != null)
+        {
+            LeanTween.cancel(highlightTweenID);
+            highlightedButton.transform.localScale = Vector3.one;
+            highlightedButton = null;
+        }
+    }
+}

@@ -1,0 +1,109 @@
+// Stand-in for NGUI's tweens (UITweener, TweenScale, TweenPosition, TweenRotation, TweenAlpha): linear, advanced in Update by Time.deltaTime.
+using UnityEngine;
+
+public abstract class UITweener : MonoBehaviour
+{
+    public enum Style { Once, Loop, PingPong }
+
+    public Style style = Style.Once;
+    public float delay = 0f;
+    public float duration = 1f;
+
+    float factor;
+    int direction = 1;
+    bool started;
+    float delayLeft;
+
+    protected void Update()
+    {
+        float dt = Time.deltaTime;
+        if (!started)
+        {
+            started = true;
+            delayLeft = delay;
+        }
+        if (delayLeft > 0f)
+        {
+            delayLeft -= dt;
+            if (delayLeft > 0f) return;
+            dt = -delayLeft;
+            delayLeft = 0f;
+        }
+
+        factor += direction * (duration > 0f ? dt / duration : 1f);
+        bool done = false;
+        if (style == Style.Once)
+        {
+            done = factor >= 1f || factor <= 0f;
+        }
+        else if (style == Style.Loop)
+        {
+            factor -= Mathf.Floor(factor);
+        }
+        else if (factor > 1f || factor < 0f)
+        {
+            factor = factor > 1f ? 2f - factor : -factor;
+            direction = -direction;
+        }
+        factor = Mathf.Clamp01(factor);
+        OnUpdate(factor);
+        if (done) enabled = false;
+    }
+
+    /// <summary>Rewinds to the start of the current direction and applies that value; the delay runs again.</summary>
+    public void ResetToBeginning()
+    {
+        started = false;
+        factor = direction < 0 ? 1f : 0f;
+        OnUpdate(factor);
+    }
+
+    public void Play(bool forward)
+    {
+        direction = forward ? 1 : -1;
+        enabled = true;
+    }
+
+    public void PlayForward() { Play(true); }
+
+    public void PlayReverse() { Play(false); }
+
+    /// <summary>Applies the value at factor (0 = from, 1 = to).</summary>
+    protected abstract void OnUpdate(float factor);
+}
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+
+    protected override void OnUpdate(float factor) { transform.localScale = Vector3.Lerp(from, to, factor); }
+}
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    protected override void OnUpdate(float factor) { transform.localPosition = Vector3.Lerp(from, to, factor); }
+}
+
+public class TweenRotation : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    protected override void OnUpdate(float factor) { transform.localRotation = Quaternion.Euler(Vector3.Lerp(from, to, factor)); }
+}
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1f;
+    public float to = 1f;
+
+    protected override void OnUpdate(float factor)
+    {
+        UIRect rect = GetComponent<UIRect>();
+        if (rect != null) rect.alpha = Mathf.Lerp(from, to, factor);
+    }
+}

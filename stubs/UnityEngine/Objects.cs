@@ -1,0 +1,297 @@
+// Stand-in for the Unity engine (UnityEngine): objects, game objects, components and the transform hierarchy.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+
+    public class Object
+    {
+        [NonSerialized] internal bool engDestroyed;
+        [NonSerialized] string _name = "";
+        [NonSerialized] public HideFlags hideFlags;
+
+        public virtual string name { get => _name; set => _name = value; }
+        public override string ToString() => $"{name} ({GetType().FullName})";
+
+        static bool IsNull(Object o) => (object)o == null || o.engDestroyed;
+        public static bool operator ==(Object x, Object y) => IsNull(x) ? IsNull(y) : !IsNull(y) && ReferenceEquals(x, y);
+        public static bool operator !=(Object x, Object y) => !(x == y);
+        public static implicit operator bool(Object exists) => !IsNull(exists);
+        public override bool Equals(object o) => o is Object u ? this == u : o == null && engDestroyed;
+        public override int GetHashCode() => base.GetHashCode();
+
+        public static void Destroy(Object obj) => Engine.Destroy(obj, false);
+        public static void DestroyImmediate(Object obj) => Engine.Destroy(obj, true);
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go == null) return;
+            if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects."); return; }
+            go.dontDestroy = true;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, false, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, false, null, null);
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => Engine.Clone(original, parent, worldPositionStays, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Clone(original, null, false, position, rotation);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Engine.Clone(original, parent, false, position, rotation);
+
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new List<T>();
+            foreach (var go in Engine.objects)
+            {
+                if (go.engDestroyed || !go.activeInHierarchy) continue;
+                if (go is T g) found.Add(g);
+                foreach (var c in go.components) if (c is T t && !c.engDestroyed) found.Add(t);
+            }
+            return found.ToArray();
+        }
+    }
+
+    public sealed class GameObject : Object
+    {
+        [NonSerialized] internal readonly List<Component> components = new List<Component>();
+        [NonSerialized] internal bool isAsset, dontDestroy, active = true;
+        [NonSerialized] string _tag = "Untagged";
+        [NonSerialized] public int layer;
+        [NonSerialized] public readonly Transform transform;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name)
+        {
+            this.name = name;
+            isAsset = Engine.CreatingAssets;
+            if (!isAsset) Engine.objects.Add(this);
+            transform = new Transform();
+            Engine.Attach(this, transform, false);
+        }
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (var t in components) AddComponent(t);
+        }
+
+        public GameObject gameObject => this;
+        public string tag { get => _tag; set => _tag = value; }
+        public bool CompareTag(string t) => _tag == t;
+        public bool activeSelf => active;
+        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public void SetActive(bool value)
+        {
+            if (active == value) return;
+            bool before = activeInHierarchy;
+            active = value;
+            Engine.ActiveChanged(this, before);
+        }
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type t)
+        {
+            foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(r.m_Type) == null) AddComponent(r.m_Type);
+            var c = (Component)Activator.CreateInstance(t, true);
+            Engine.Attach(this, c, true);
+            return c;
+        }
+
+        public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c));
+        public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            Collect(this, includeInactive, list);
+            return list.ToArray();
+        }
+        static void Collect<T>(GameObject go, bool inactive, List<T> list)
+        {
+            if (!inactive && !go.activeInHierarchy) return;
+            list.AddRange(go.components.OfType<T>());
+            foreach (var ch in go.transform.children.ToArray()) Collect(ch.gameObject, inactive, list);
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+            return default;
+        }
+
+        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => !g.engDestroyed && g.name == name && g.activeInHierarchy);
+        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => !g.engDestroyed && g.tag == tag && g.activeInHierarchy).ToArray();
+    }
+
+    public class Component : Object
+    {
+        [NonSerialized] internal GameObject engGo;
+        public GameObject gameObject => engGo;
+        public Transform transform => engGo.transform;
+        public override string name { get => engGo.name; set => engGo.name = value; }
+        public string tag { get => engGo.tag; set => engGo.tag = value; }
+        public bool CompareTag(string t) => engGo.tag == t;
+        public Component GetComponent(Type t) => engGo.GetComponent(t);
+        public T GetComponent<T>() => engGo.GetComponent<T>();
+        public T[] GetComponents<T>() => engGo.GetComponents<T>();
+        public T GetComponentInChildren<T>() => engGo.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive) => engGo.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => engGo.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => engGo.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => engGo.GetComponentInParent<T>();
+    }
+
+    public class Behaviour : Component
+    {
+        bool _enabled = true;
+        public bool enabled
+        {
+            get => _enabled;
+            set { if (_enabled == value) return; _enabled = value; Engine.EnabledChanged(this); }
+        }
+        public bool isActiveAndEnabled => _enabled && engGo.activeInHierarchy;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        [NonSerialized] internal bool engAwake, engStarted, engEnabled;
+
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => c.owner == this && c.root == routine);
+        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => c == routine);
+        public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
+
+        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
+        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.target == this);
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
+        public bool IsInvoking() => Engine.invokes.Any(i => i.target == this);
+        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.target == this && i.method == methodName);
+
+        public static void print(object message) => Debug.Log(message);
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+        public static ScriptableObject CreateInstance(Type t) => (ScriptableObject)Activator.CreateInstance(t, true);
+    }
+
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        [NonSerialized] Transform _parent;
+        [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
+        [NonSerialized] Vector3 lp, ls = Vector3.one;
+        [NonSerialized] Quaternion lr = Quaternion.identity;
+
+        public Vector3 localPosition { get => lp; set => lp = value; }
+        public Quaternion localRotation { get => lr; set => lr = value; }
+        public Vector3 localScale { get => ls; set => ls = value; }
+        public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
+
+        public Vector3 position
+        {
+            get => _parent == null ? lp : _parent.TransformPoint(lp);
+            set => lp = _parent == null ? value : _parent.InverseTransformPoint(value);
+        }
+        public Quaternion rotation
+        {
+            get => _parent == null ? lr : _parent.rotation * lr;
+            set => lr = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
+        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 lossyScale => _parent == null ? ls : Vector3.Scale(_parent.lossyScale, ls);
+        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 right => rotation * Vector3.right;
+        public Vector3 up => rotation * Vector3.up;
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 q = lp + lr * Vector3.Scale(ls, p);
+            return _parent == null ? q : _parent.TransformPoint(q);
+        }
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 q = Quaternion.Inverse(lr) * ((_parent == null ? p : _parent.InverseTransformPoint(p)) - lp);
+            return new Vector3(Div(q.x, ls.x), Div(q.y, ls.y), Div(q.z, ls.z));
+        }
+        static float Div(float a, float b) => b == 0 ? 0 : a / b;
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+
+        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            if (relativeTo == Space.Self) lr = lr * Quaternion.Euler(eulers);
+            else rotation = Quaternion.Euler(eulers) * rotation;
+        }
+        public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
+        public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
+        public void LookAt(Transform target) => LookAt(target.position);
+        public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
+
+        public Transform parent { get => _parent; set => SetParent(value, true); }
+        public Transform root => _parent == null ? this : _parent.root;
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == _parent) return;
+            Vector3 wp = position, sc = lossyScale; Quaternion wr = rotation;
+            bool before = engGo.activeInHierarchy;
+            _parent?.children.Remove(this);
+            _parent = p;
+            p?.children.Add(this);
+            if (worldPositionStays)
+            {
+                position = wp; rotation = wr;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                ls = new Vector3(Div(sc.x, ps.x), Div(sc.y, ps.y), Div(sc.z, ps.z));
+            }
+            Engine.ActiveChanged(engGo, before);
+        }
+        internal void Detach() { _parent?.children.Remove(this); _parent = null; }
+
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
+        public Transform Find(string n)
+        {
+            Transform t = this;
+            foreach (var part in n.Split('/'))
+            {
+                t = t.children.FirstOrDefault(c => c.name == part);
+                if (t == null) return null;
+            }
+            return t;
+        }
+        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
+        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
+    public class PropertyAttribute : Attribute { }
+    public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+    public class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    [AttributeUsage(AttributeTargets.Class)] public class SelectionBaseAttribute : Attribute { }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class RequireComponent : Attribute { public Type m_Type; public RequireComponent(Type requiredComponent) { m_Type = requiredComponent; } }
+}

@@ -1,0 +1,182 @@
+// Stand-in for the Unity engine (UnityEngine): PlayerPrefs kept in a file, JsonUtility over serialized fields.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    /// <summary>Kept in PlayerPrefs.json under Application.persistentDataPath; loaded on first use, written on each change.</summary>
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, object> data;
+        static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+
+        static Dictionary<string, object> Data
+        {
+            get
+            {
+                if (data != null) return data;
+                data = new Dictionary<string, object>();
+                if (!File.Exists(FilePath)) return data;
+                using var doc = JsonDocument.Parse(File.ReadAllText(FilePath));
+                foreach (var p in doc.RootElement.EnumerateObject())
+                {
+                    var v = p.Value.GetProperty("v");
+                    data[p.Name] = p.Value.GetProperty("t").GetString() switch
+                    {
+                        "int" => v.GetInt32(),
+                        "float" => v.GetSingle(),
+                        _ => (object)v.GetString()
+                    };
+                }
+                return data;
+            }
+        }
+
+        internal static void ClearCache() => data = null;
+
+        public static int GetInt(string key) => GetInt(key, 0);
+        public static int GetInt(string key, int defaultValue) => Data.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+        public static float GetFloat(string key) => GetFloat(key, 0);
+        public static float GetFloat(string key, float defaultValue) => Data.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
+        public static string GetString(string key) => GetString(key, "");
+        public static string GetString(string key, string defaultValue) => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+        public static bool HasKey(string key) => Data.ContainsKey(key);
+        public static void SetInt(string key, int value) { Data[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { Data[key] = value; Save(); }
+        public static void SetString(string key, string value) { Data[key] = value ?? ""; Save(); }
+        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
+        public static void DeleteAll() { Data.Clear(); Save(); }
+
+        public static void Save()
+        {
+            using var ms = new MemoryStream();
+            using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = true }))
+            {
+                w.WriteStartObject();
+                foreach (var kv in Data)
+                {
+                    w.WriteStartObject(kv.Key);
+                    w.WriteString("t", kv.Value is int ? "int" : kv.Value is float ? "float" : "string");
+                    if (kv.Value is int i) w.WriteNumber("v", i);
+                    else if (kv.Value is float f) w.WriteNumber("v", f);
+                    else w.WriteString("v", (string)kv.Value);
+                    w.WriteEndObject();
+                }
+                w.WriteEndObject();
+            }
+            File.WriteAllBytes(FilePath, ms.ToArray());
+        }
+    }
+
+    /// <summary>Public and [SerializeField] fields (not properties), in declaration order. Enums are written as
+    /// numbers; UnityEngine.Object references as their names, resolved on reading through ObjectResolver.</summary>
+    public static class JsonUtility
+    {
+        /// <summary>Stand-in only: finds the object of a given type and name for a reference read from JSON.</summary>
+        public static Func<Type, string, Object> ObjectResolver;
+
+        static readonly JsonDocumentOptions options = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
+
+        public static string ToJson(object obj) => ToJson(obj, false);
+        public static string ToJson(object obj, bool prettyPrint)
+        {
+            if (obj == null) return "";
+            using var ms = new MemoryStream();
+            using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = prettyPrint }))
+                WriteObject(w, obj);
+            return Encoding.UTF8.GetString(ms.ToArray());
+        }
+
+        static void WriteObject(Utf8JsonWriter w, object obj)
+        {
+            w.WriteStartObject();
+            foreach (var f in Engine.Fields(obj.GetType(), false))
+            {
+                w.WritePropertyName(f.Name);
+                Write(w, f.GetValue(obj), f.FieldType);
+            }
+            w.WriteEndObject();
+        }
+
+        static void Write(Utf8JsonWriter w, object v, Type t)
+        {
+            if (typeof(Object).IsAssignableFrom(t)) { var o = (Object)v; if (o == null) w.WriteNullValue(); else w.WriteStringValue(o.name); }
+            else if (t == typeof(string)) w.WriteStringValue((string)v ?? "");
+            else if (t == typeof(bool)) w.WriteBooleanValue((bool)v);
+            else if (t.IsEnum) w.WriteNumberValue(Convert.ToInt64(v));
+            else if (t == typeof(float)) { float f = (float)v; w.WriteNumberValue(float.IsFinite(f) ? f : 0); }
+            else if (t == typeof(double)) { double d = (double)v; w.WriteNumberValue(double.IsFinite(d) ? d : 0); }
+            else if (t.IsPrimitive) w.WriteRawValue(Convert.ToString(v, CultureInfo.InvariantCulture));
+            else if (t.IsArray || typeof(IList).IsAssignableFrom(t))
+            {
+                var et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                w.WriteStartArray();
+                if (v != null) foreach (var e in (IList)v) Write(w, e, et);
+                w.WriteEndArray();
+            }
+            else WriteObject(w, v ?? Engine.New(t));
+        }
+
+        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
+        public static object FromJson(string json, Type type)
+        {
+            object obj = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Engine.New(type);
+            FromJsonOverwrite(json, obj);
+            return obj;
+        }
+
+        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        {
+            if (string.IsNullOrEmpty(json)) return;
+            using var doc = JsonDocument.Parse(json, options);
+            Overwrite(doc.RootElement, objectToOverwrite);
+        }
+
+        static void Overwrite(JsonElement e, object target)
+        {
+            if (e.ValueKind != JsonValueKind.Object) return;
+            foreach (var f in Engine.Fields(target.GetType(), false))
+                if (e.TryGetProperty(f.Name, out var v)) f.SetValue(target, Read(v, f.FieldType, f.GetValue(target)));
+        }
+
+        static object Read(JsonElement e, Type t, object existing)
+        {
+            if (typeof(Object).IsAssignableFrom(t))
+            {
+                if (e.ValueKind != JsonValueKind.String || e.GetString() == "" || ObjectResolver == null) return null;
+                var o = ObjectResolver(t, e.GetString());
+                return t.IsInstanceOfType(o) ? o : null;
+            }
+            if (e.ValueKind == JsonValueKind.Null) return t.IsValueType ? existing : t == typeof(string) ? "" : existing;
+            if (t == typeof(string)) return e.ValueKind == JsonValueKind.String ? e.GetString() : e.GetRawText();
+            if (t == typeof(bool)) return e.ValueKind == JsonValueKind.True || e.ValueKind == JsonValueKind.Number && e.GetDouble() != 0;
+            if (t.IsEnum) return e.ValueKind == JsonValueKind.String ? Enum.Parse(t, e.GetString()) : Enum.ToObject(t, e.GetInt64());
+            if (t == typeof(long)) return e.GetInt64();
+            if (t.IsPrimitive) return Convert.ChangeType(e.GetDouble(), t, CultureInfo.InvariantCulture);
+            if (t.IsArray || typeof(IList).IsAssignableFrom(t))
+            {
+                if (e.ValueKind != JsonValueKind.Array) return existing;
+                var et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                var items = new List<object>();
+                foreach (var x in e.EnumerateArray()) items.Add(Read(x, et, et.IsValueType ? Activator.CreateInstance(et) : null));
+                if (t.IsArray)
+                {
+                    var a = Array.CreateInstance(et, items.Count);
+                    for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
+                    return a;
+                }
+                var l = (IList)Activator.CreateInstance(t);
+                foreach (var x in items) l.Add(x);
+                return l;
+            }
+            object obj = existing ?? Engine.New(t);
+            Overwrite(e, obj);
+            return obj;
+        }
+    }
+}
