@@ -22,6 +22,7 @@ public static class Assets
     /// </summary>
     public static void Load(string dataDir)
     {
+        I2.Loc.ScriptLocalization.LoadTerms(Path.Combine(dataDir, "terms.tsv"));
         if (loadedFrom == dataDir) return;
         named.Clear();
         art.Clear();
@@ -56,7 +57,6 @@ public static class Assets
         {
             Engine.CreatingAssets = creating;
         }
-        I2.Loc.ScriptLocalization.LoadTerms(Path.Combine(dataDir, "terms.tsv"));
         loadedFrom = dataDir;
     }
 
@@ -90,7 +90,6 @@ public static class Assets
             if (type.IsInstanceOfType(o)) return o;
             GameObject go = o as GameObject;
             if (go != null && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
-            throw new InvalidDataException("asset " + name + " is a " + o.GetType().Name + ", not a " + type.Name);
         }
         if (typeof(ScriptableObject).IsAssignableFrom(type))
             throw new InvalidDataException("no asset named " + name + " (" + type.Name + ")");

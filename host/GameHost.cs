@@ -262,15 +262,22 @@ public static class GameHost
         if (!t.gameObject.activeSelf) return;
         if (t.GetComponent<UIPanel>() != null) Console.WriteLine("[" + path + "]");
         UILabel label = t.GetComponent<UILabel>();
-        if (label != null && label.text.Length > 0) Console.WriteLine("  " + path + ": " + label.text.Replace("\n", " | "));
+        // A shadow label only repeats its label's text.
+        if (label != null && label.text.Length > 0 && !t.name.Contains("Shadow")) Console.WriteLine("  " + path + ": " + Plain(label.text));
         UIToggle toggle = t.GetComponent<UIToggle>();
         if (toggle != null) Console.WriteLine("  " + path + ": " + (toggle.value ? "on" : "off"));
         TextMesh mesh = t.GetComponent<TextMesh>();
-        if (mesh != null && !string.IsNullOrEmpty(mesh.text)) Console.WriteLine("  " + path + ": " + mesh.text);
+        if (mesh != null && !string.IsNullOrEmpty(mesh.text) && !t.name.Contains("Shadow")) Console.WriteLine("  " + path + ": " + mesh.text);
         foreach (Transform child in t)
         {
             ShowTree(child, path + "/" + child.name);
         }
+    }
+
+    /// <summary>The text as the screen shows it: NGUI colour tags ([FFC300], [-]) are not printed.</summary>
+    static string Plain(string text)
+    {
+        return System.Text.RegularExpressions.Regex.Replace(text, @"\[([0-9A-Fa-f]{6}([0-9A-Fa-f]{2})?|-)\]", "").Replace("\n", " | ");
     }
 
     /// <summary>The active top-level objects, in the order they were made.</summary>

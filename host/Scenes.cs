@@ -156,7 +156,7 @@ public static class Scenes
         GameObject go = B.Go("Main Camera").At(0, 4, player.transform.position.z + zOffset).Tag("MainCamera");
         Camera cam = go.AddComponent<Camera>();
         cam.orthographicSize = 5f;
-        go.AddComponent<PostProcessingBehaviour>();
+        go.AddComponent<UnityEngine.PostProcessing.PostProcessingBehaviour>();
         go.AddComponent<SuperBlur.SuperBlurFast>().enabled = false;
         CameraScript script = go.AddComponent<CameraScript>();
         script.cam = cam;

@@ -142,10 +142,13 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Fires, in time order, every beat event whose moment lies in (from, to].
+    /// Fires, in time order, every beat event whose moment lies in (from, to]. Nothing is fired
+    /// before the pre-pre-beat of the first beat.
     /// </summary>
     private void FireBeatEvents(float from, float to)
     {
+        from = Mathf.Max(from, PRE_PRE_BEAT_PHASE - 1f - 0.0001f);
+
         for (int beat = Mathf.FloorToInt(from); beat <= Mathf.FloorToInt(to); beat++)
         {
             FireIfDue(beat, from, to, GameManager.OnBeat);

@@ -60,12 +60,12 @@ namespace UnityEngine
         }
 
         /// <summary>Calls OnApplicationQuit on every live MonoBehaviour (the host decides when the application quits).</summary>
-        public static void Quit() { foreach (var mb in Awake()) Send(mb, Msg.OnApplicationQuit); }
+        public static void Quit() { foreach (var mb in Awoken()) Send(mb, Msg.OnApplicationQuit); }
 
         /// <summary>Calls OnApplicationPause(paused) on every live MonoBehaviour.</summary>
-        public static void Pause(bool paused) { foreach (var mb in Awake()) Send(mb, Msg.OnApplicationPause, paused); }
+        public static void Pause(bool paused) { foreach (var mb in Awoken()) Send(mb, Msg.OnApplicationPause, paused); }
 
-        static MonoBehaviour[] Awake() => behaviours.Where(b => !b.engDestroyed && b.engAwake).ToArray();
+        static MonoBehaviour[] Awoken() => behaviours.Where(b => !b.engDestroyed && b.engAwake).ToArray();
 
         // ---- messages (found by reflection, private ones included) ----
         internal enum Msg { Awake, Start, Update, LateUpdate, OnEnable, OnDisable, OnDestroy, OnTriggerEnter, OnTriggerExit, OnApplicationPause, OnApplicationQuit }
@@ -94,7 +94,7 @@ namespace UnityEngine
                 var r = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg });
                 if (r is IEnumerator e) StartCoroutine(mb, e);
             }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            catch (Exception e) { Debug.LogException(e is TargetInvocationException t ? t.InnerException : e); }
         }
 
         // ---- life cycle ----
@@ -234,7 +234,7 @@ namespace UnityEngine
             if (routine == null) return null;
             if (!mb.gameObject.activeInHierarchy)
             {
-                Debug.LogError($"Coroutine couldn't be engStarted because the the game object '{mb.name}' is inactive!");
+                Debug.LogError($"Coroutine couldn't be started because the game object '{mb.name}' is inactive!");
                 return null;
             }
             var c = new Coroutine { owner = mb, root = routine };
@@ -420,11 +420,11 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time { get; private set; }
+        static double t, unscaled; // summed in double so that 60 frames make one second without drift
+        public static float time => (float)t;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
+        public static float realtimeSinceStartup => (float)unscaled;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
 
@@ -433,11 +433,10 @@ namespace UnityEngine
             frameCount++;
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
-            time += deltaTime;
-            unscaledTime += dt;
-            realtimeSinceStartup += dt;
+            t += (double)dt * timeScale;
+            unscaled += dt;
         }
-        internal static void Reset() { time = deltaTime = unscaledDeltaTime = unscaledTime = realtimeSinceStartup = 0; timeScale = 1; frameCount = 0; }
+        internal static void Reset() { t = unscaled = deltaTime = unscaledDeltaTime = 0; timeScale = 1; frameCount = 0; }
     }
 
     public enum KeyCode
@@ -465,7 +464,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Application.Log(Str(message), "", LogType.Log);
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Application.Log(Str(message), "", LogType.Warning);
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Application.Log(Str(message), "", LogType.Error);
@@ -488,7 +486,6 @@ namespace UnityEngine
             set => dataPath = value;
         }
         public static bool isEditor => false;
-        public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) => Console.Out.WriteLine("[Application.OpenURL] " + url);
 
         internal static void Log(string condition, string stackTrace, LogType type)

@@ -32,9 +32,12 @@ namespace UnityEngine
         }
         public void Stop() { isPlaying = paused = false; time = 0; }
         public void Pause() { if (isPlaying) { isPlaying = false; paused = true; } }
-        public void UnPause() { if (paused) { paused = false; isPlaying = true; } }
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
-        public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) played.Add(clip); }
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (clip == null) Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
+            else played.Add(clip);
+        }
 
         // The clock runs in real (unscaled) time, faster or slower with pitch, as audio does.
         internal void Tick(float dt)
@@ -116,7 +119,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         Color[] Px => px != null && px.Length == width * height ? px : px = new Color[width * height];
         public Color GetPixel(int x, int y) => Px[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-        public Color[] GetPixels() => (Color[])Px.Clone();
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) Px[y * width + x] = color; }
         public void SetPixels(Color[] colors) => SetPixels(0, 0, width, height, colors);
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
@@ -146,12 +148,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1;
-        [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        /// <summary>Stand-in only: the last trigger set.</summary>
-        [NonSerialized] public string lastTrigger;
-        public void SetTrigger(string name) => lastTrigger = name;
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && (bool)v;
     }
 
     public class ParticleSystem : Component
@@ -186,9 +182,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5, fieldOfView = 60;
-        public bool orthographic;
-        public Color backgroundColor = Color.black;
+        public float orthographicSize = 5;
         /// <summary>The enabled camera tagged "MainCamera", else the first live enabled camera.</summary>
         public static Camera main
         {
@@ -198,6 +192,13 @@ namespace UnityEngine
                 return live.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? live.FirstOrDefault();
             }
         }
+    }
+
+    /// <summary>A fixed 1080x1920 portrait screen.</summary>
+    public static class Screen
+    {
+        public static int width => 1080;
+        public static int height => 1920;
     }
 
     public static class RenderSettings
@@ -215,7 +216,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue) => defaultValue;
         public static bool GetBool(string key, bool defaultValue) => defaultValue;
         public static string GetString(string key, string defaultValue) => defaultValue;
-        public static bool HasKey(string key) => false;
     }
 
     /// <summary>Not signed in to any platform: reports are printed and fail.</summary>

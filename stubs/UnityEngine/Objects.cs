@@ -41,16 +41,18 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Engine.Clone(original, parent, false, position, rotation);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Find(typeof(T), includeInactive).Cast<T>().ToArray();
+        public static Object FindObjectOfType(Type type) => Find(type, false).FirstOrDefault();
+        public static Object[] FindObjectsOfType(Type type) => Find(type, false).ToArray();
+        static IEnumerable<Object> Find(Type type, bool includeInactive)
         {
-            var found = new List<T>();
-            foreach (var go in Engine.objects)
+            foreach (var go in Engine.objects.ToArray())
             {
-                if (go.engDestroyed || !go.activeInHierarchy) continue;
-                if (go is T g) found.Add(g);
-                foreach (var c in go.components) if (c is T t && !c.engDestroyed) found.Add(t);
+                if (go.engDestroyed || !includeInactive && !go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) yield return go;
+                foreach (var c in go.components) if (type.IsInstanceOfType(c) && !c.engDestroyed) yield return c;
             }
-            return found.ToArray();
         }
     }
 
@@ -124,9 +126,6 @@ namespace UnityEngine
         }
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => !g.engDestroyed && g.name == name && g.activeInHierarchy);
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => !g.engDestroyed && g.tag == tag && g.activeInHierarchy).ToArray();
     }
 
     public class Component : Object
@@ -155,7 +154,6 @@ namespace UnityEngine
             get => _enabled;
             set { if (_enabled == value) return; _enabled = value; Engine.EnabledChanged(this); }
         }
-        public bool isActiveAndEnabled => _enabled && engGo.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -173,8 +171,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
         public bool IsInvoking() => Engine.invokes.Any(i => i.target == this);
         public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.target == this && i.method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object
@@ -182,8 +178,6 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
         public static ScriptableObject CreateInstance(Type t) => (ScriptableObject)Activator.CreateInstance(t, true);
     }
-
-    public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -225,25 +219,10 @@ namespace UnityEngine
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            if (relativeTo == Space.Self) lr = lr * Quaternion.Euler(eulers);
-            else rotation = Quaternion.Euler(eulers) * rotation;
-        }
+        public void Rotate(Vector3 eulers) => lr = lr * Quaternion.Euler(eulers);
         public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-        public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
+        public void Translate(Vector3 translation) => position += TransformDirection(translation);
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
         public Transform root => _parent == null ? this : _parent.root;
@@ -268,7 +247,6 @@ namespace UnityEngine
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
         public Transform Find(string n)
         {
             Transform t = this;
@@ -287,10 +265,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     public class PropertyAttribute : Attribute { }
     public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-    public class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    public class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-    public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
     [AttributeUsage(AttributeTargets.Class)] public class SelectionBaseAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute { public Type m_Type; public RequireComponent(Type requiredComponent) { m_Type = requiredComponent; } }
