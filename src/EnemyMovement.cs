@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves an enemy one tile on every beat along a closed loop of steps, so it comes back to where it
-/// was placed. The pattern is set on each enemy prefab. The "Enemy" tag and trigger collider on
+/// Moves an enemy one tile on every beat around a closed loop of steps, so it keeps to the same few
+/// tiles. The pattern is set on each enemy prefab. The "Enemy" tag and trigger collider on
 /// the prefab are what kill the player on touch.
 /// </summary>
 public class EnemyMovement : MonoBehaviour
@@ -44,8 +44,9 @@ public class EnemyMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// startAtMove counts from 1: move 1 is the first step of the loop. randomStartMove picks any
-    /// step instead. The position at the time of the call is taken as the start of that move.
+    /// The position at the time of the call is where the loop starts, before move 1. startAtMove
+    /// counts from 1 and randomStartMove picks any move; the enemy is put where the loop has taken
+    /// it by then, so it covers the same tiles whatever its start.
     /// </summary>
     public void StartSetup(int startAtMove, bool randomStartMove)
     {
@@ -60,8 +61,14 @@ public class EnemyMovement : MonoBehaviour
             moveIndex = Mathf.Abs(startAtMove - 1) % steps.Length;
         }
 
-        LeanTween.cancel(gameObject);
         targetPosition = transform.position;
+        for (int i = 0; i < moveIndex; i++)
+        {
+            targetPosition += steps[i];
+        }
+
+        LeanTween.cancel(gameObject);
+        transform.position = targetPosition;
         isSetUp = true;
     }
 
