@@ -7,8 +7,8 @@ using UnityEngine;
 public static class FacebookManager
 {
     /// <summary>
-    /// Asked once on each game over that gets as far as the like panel. Each ask while the cooldown
-    /// runs uses up one round. Once the page is liked the panel never shows again.
+    /// Ready once the cooldown, counted down by GameManager at each game over, has run out. Once
+    /// the page is liked the panel never shows again.
     /// </summary>
     public static bool ReadyToShow
     {
@@ -16,11 +16,7 @@ public static class FacebookManager
         {
             if (GameMemory.Instance.FacebookPageLiked) { return false; }
 
-            if (GameMemory.Instance.RoundsLeftBeforeFacebook > 0)
-            {
-                GameMemory.Instance.RoundsLeftBeforeFacebook--;
-                return false;
-            }
+            if (GameMemory.Instance.RoundsLeftBeforeFacebook > 0) { return false; }
 
             return true;
         }

@@ -7,9 +7,8 @@ using UnityEngine;
 public static class RateAppManager
 {
     /// <summary>
-    /// Asked once on each game over that gets as far as the rate panel. Each ask while the cooldown
-    /// runs uses up one round. After that the panel waits until the player owns at least
-    /// RateAppMinCharactersOwned characters. Once the game is rated the panel never shows again.
+    /// Ready once the cooldown, counted down by GameManager at each game over, has run out and the
+    /// player owns at least RateAppMinCharactersOwned characters. Once the game is rated the panel never shows again.
     /// </summary>
     public static bool ReadyToShow
     {
@@ -17,11 +16,7 @@ public static class RateAppManager
         {
             if (GameMemory.Instance.GameRated) { return false; }
 
-            if (GameMemory.Instance.RoundsLeftBeforeRateApp > 0)
-            {
-                GameMemory.Instance.RoundsLeftBeforeRateApp--;
-                return false;
-            }
+            if (GameMemory.Instance.RoundsLeftBeforeRateApp > 0) { return false; }
 
             return GameManager.Instance.characterCollection.NumberOfOwnedCharacters() >= GameSettings.RateAppMinCharactersOwned;
         }

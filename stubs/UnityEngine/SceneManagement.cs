@@ -58,7 +58,7 @@ namespace UnityEngine.SceneManagement
             catch (Exception e) { Debug.LogException(e); }
         }
 
-        internal static void Reset() { builders.Clear(); pending = null; active = -1; }
+        internal static void Reset() { builders.Clear(); pending = null; active = -1; sceneLoaded = null; }
     }
 }
 
