@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+    [Fact]
+    public void ArrowKeysMoveRowByRowUntilADangerEndsTheRunAndRestartBeginsAtZero()
+    {
+        G.Boot();
+        G.ToBoard();
+        Assert.True(GameManager.Instance.GameIsRunning);
+        Assert.Equal(new Vector3(0, 0, 3), G.Player.transform.position);
+
+        G.Hop();
+        Assert.Equal(new Vector3(0, 0, 2), G.Player.transform.position);
+        Assert.Equal(1, G.Score);
+        G.Hop(1, "LeftArrow");
+        G.Hop();
+        Assert.Equal(new Vector3(-1, 0, 1), G.Player.transform.position);
+        Assert.Equal(2, G.Score);
+        G.Hop(1, "DownArrow");
+        Assert.Equal(2f, G.Player.transform.position.z);
+        Assert.Equal(2, G.Score);
+
+        for (int i = 0; i < 60 && GameManager.Instance.GameIsRunning; i++) G.Hop();
+        Assert.False(GameManager.Instance.GameIsRunning);
+        Assert.NotEqual("UFO", G.Player.DeathSource);
+        int score = G.Score;
+        Assert.True(score > 2);
+        G.Do("wait 1.5");
+        Assert.True(G.Gui.gameOverPanel.activeSelf);
+        Assert.Contains("I reached lane " + score + "!", G.Do("call GuiManager.Share"));
+
+        SaveData save = G.Save;
+        Assert.Equal(score, save.currentHighScore);
+        int id = GameManager.Instance.worldInfo.CurrentCharacter.id;
+        Assert.Equal(score, save.characterExperience[save.characterIds.IndexOf(id)]);
+
+        G.Do("call GuiManager.GameOverRestartGame", "wait 1");
+        Assert.True(GameManager.Instance.GameIsRunning);
+        Assert.False(G.Gui.gameOverPanel.activeSelf);
+        Assert.Equal(0, G.Score);
+        Assert.Equal(3f, G.Player.transform.position.z);
+    }
+
+    [Fact]
+    public void FallingBehindTheCameraEndsTheRun()
+    {
+        G.Boot();
+        G.ToBoard();
+        G.Hop();
+        Assert.Contains("DeathSource=UFO", G.FallBehind());
+        Assert.False(GameManager.Instance.GameIsRunning);
+        Assert.True(G.Gui.gameOverPanel.activeSelf);
+    }
+
+    [Fact]
+    public void BeatsFollowTheSongAndTheEnemyStepsOneTilePerBeat()
+    {
+        G.Boot(played: false);
+        G.ToBoard();
+        Transform enemy = TutorialManager.instance.enemies[0].transform;
+        List<Vector3> atBeat = new List<Vector3>();
+        System.Action onBeat = () => atBeat.Add(enemy.position);
+        GameManager.OnBeat += onBeat;
+        G.Do("wait 10");
+        GameManager.OnBeat -= onBeat;
+
+        Assert.Equal(1f, SoundManager.Instance.musicSource.pitch);
+        float expected = GameManager.Instance.worldInfo.currentMusicTrack.bpm * 10 / 60f;
+        Assert.InRange(atBeat.Count, expected - 1, expected + 1);
+        for (int i = 1; i < atBeat.Count; i++)
+            Assert.Equal(1f, Vector3.Distance(atBeat[i - 1], atBeat[i]), 3);
+    }
+
+    [Fact]
+    public void ALongRunKeepsThePoolBoundedAsChunksAreReleased()
+    {
+        G.Boot();
+        G.ToBoard();
+        G.Do("call OptionsGUI.GodMode true");
+        int[] sizes = new int[4];
+        for (int i = 0; i < 4; i++)
+        {
+            for (int j = 0; j < 50 && GameManager.Instance.GameIsRunning; j++) G.Hop(1);
+            sizes[i] = PoolManager.Instance.PoolSize;
+        }
+        Assert.True(G.Score >= 190);
+        Assert.True(sizes[3] <= sizes[1] * 1.2, string.Join(",", sizes));
+    }
+
+    [Fact]
+    public void PassingTheLastRunAndHighScoreRowsFiresTheirMarkers()
+    {
+        G.Boot();
+        G.ToBoard();
+        G.Hop(4);
+        G.FallBehind();
+        G.Do("call GuiManager.GameOverRestartGame", "wait 1");
+        G.Hop(1);
+        G.FallBehind();
+        Assert.Equal(4, GameMemory.Instance.CurrentHighScore);
+        Assert.Equal(1, GameManager.Instance.scoreManager.ScoreLastRun);
+
+        G.Do("call GuiManager.GameOverRestartGame", "wait 1", "call OptionsGUI.GodMode true");
+        ScoreManager scores = GameManager.Instance.scoreManager;
+        HighScoreLine last = scores.ActiveLastRunLine, best = scores.ActiveHighScoreLine;
+        Assert.Equal(-4 + 3, best.transform.position.z);
+        Assert.Equal(-1 + 3, last.transform.position.z);
+        G.Hop(1);
+        Assert.False(last.HasAlreadyFired);
+        G.Hop(1);
+        Assert.True(last.HasAlreadyFired);
+        G.Hop(2);
+        Assert.False(best.HasAlreadyFired);
+        G.Hop(1);
+        Assert.True(best.HasAlreadyFired);
+    }
+}

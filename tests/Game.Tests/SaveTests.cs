@@ -1,0 +1,92 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class SaveTests
+{
+    [Fact]
+    public void FirstStartWritesEveryFieldAndHashAndNextStartReadsItBack()
+    {
+        G.Boot(played: false);
+        string json = File.ReadAllText(G.SavePath);
+        foreach (var field in typeof(SaveData).GetFields())
+            Assert.Contains("\"" + field.Name + "\"", json);
+        Assert.Matches("^[0-9a-f]{64}$", G.Save.hash);
+
+        GameMemory.Instance.CurrentGold = 123;
+        GameMemory.Instance.CurrentHighScore = 45;
+        GameMemory.Instance.SaveGame();
+        G.Restart();
+        Assert.Equal(123, GameMemory.Instance.CurrentGold);
+        Assert.Equal(45, GameMemory.Instance.CurrentHighScore);
+    }
+
+    [Fact]
+    public void CloudCopyIsWrittenAndTheSaveWithMorePlayTimeWins()
+    {
+        G.Boot();
+        Assert.Equal(File.ReadAllText(G.SavePath), File.ReadAllText(G.CloudPath));
+
+        Write(G.SavePath, 500, 11);
+        Write(G.CloudPath, 100, 22);
+        G.Restart();
+        Assert.Equal(11, GameMemory.Instance.CurrentGold);
+
+        Write(G.SavePath, 100, 11);
+        Write(G.CloudPath, 500, 22);
+        G.Restart();
+        Assert.Equal(22, GameMemory.Instance.CurrentGold);
+    }
+
+    static void Write(string path, long played, int gold)
+    {
+        SaveData data = G.Save;
+        data.timePlayedInSeconds = played;
+        data.currentGold = gold;
+        File.WriteAllText(path, JsonUtility.ToJson(data));
+    }
+
+    /// <summary>
+    /// A start whose GameMemory has the integrity check ticked: the scene's own GameMemory has
+    /// read the save before a test can reach it, so a second one loads it.
+    /// </summary>
+    static GameMemory LoadChecked()
+    {
+        GameMemory.Instance = null;
+        GameMemory memory = new GameObject("GameMemory").AddComponent<GameMemory>();
+        memory.checkFileIntegrityOnLoad = true;
+        memory.LoadGame();
+        return memory;
+    }
+
+    [Fact]
+    public void IntegrityCheckPassesAnIntactSaveAndResetsOneWithAnEditedQuestStateB()
+    {
+        G.Boot();
+        GameMemory.Instance.CurrentGold = 77;
+        GameMemory.Instance.SaveGame();
+        Assert.Equal(77, LoadChecked().CurrentGold);
+
+        File.WriteAllText(G.SavePath, File.ReadAllText(G.SavePath).Replace("\"questStateB\":false", "\"questStateB\":true"));
+        GameMemory memory = LoadChecked();
+        Assert.Equal(0, memory.CurrentGold);
+        Assert.False(memory.QuestStateB);
+        Assert.Equal(0, G.Save.currentGold);
+        Assert.False(G.Save.questStateB);
+    }
+
+    [Fact]
+    public void OptionsAreKeptAcrossARestart()
+    {
+        G.Boot();
+        G.Do("call GuiManager.ShowOptionsPanel", "call GameMemory.OptionsToggleAudioMusic false",
+            "call GameMemory.OptionsToggleMiscPushNotifications false", "call GameMemory.OptionsToggleVisualsShadows true");
+        G.Restart();
+        G.Do("call GuiManager.ShowOptionsPanel");
+        string screen = G.Do("show");
+        Assert.Contains("music: off", screen);
+        Assert.Contains("pushNotifications: off", screen);
+        Assert.Contains("shadows: on", screen);
+        Assert.True(SoundManager.Instance.musicSource.mute);
+    }
+}

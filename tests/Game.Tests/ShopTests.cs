@@ -1,0 +1,125 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+public class ShopTests
+{
+    static CharacterSelectItem[] OpenCloset()
+    {
+        G.Boot();
+        G.Hop(2, "LeftArrow");
+        G.Hop();
+        G.Do("wait 0.5");
+        Assert.True(G.Gui.characterSelectPanel.activeSelf);
+        return G.Gui.itemGrid.GetComponentsInChildren<CharacterSelectItem>(true);
+    }
+
+    [Fact]
+    public void ClosetGridHoldsOneNamedItemPerCharacter()
+    {
+        CharacterSelectItem[] items = OpenCloset();
+        CharacterSheet[] characters = GameManager.Instance.characterCollection.characters;
+        Assert.Equal(characters.Length + 1, items.Length);
+        foreach (CharacterSheet sheet in characters)
+        {
+            CharacterSelectItem item = Assert.Single(items, i => i.selectedSheet == sheet);
+            Assert.Equal(sheet.characterName, item.nameLabel.text);
+            Assert.Equal(!GameMemory.Instance.CharacterIsOwned(sheet.id), item.lockedObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void AnUnpaidPurchaseUnlocksNothingAndAPaidOneUnlocks()
+    {
+        CharacterSelectItem[] items = OpenCloset();
+        CharacterSelectItem cactus = items.First(i => i.selectedSheet != null && i.selectedSheet.characterName == "Cactus");
+        string select = "call GuiManager.CenterOnCurrentCharacter " + Array.IndexOf(items, cactus);
+
+        Assert.Contains("refused: not paid", G.Do(select, "call GuiManager.SelectCharacter"));
+        Assert.False(GameMemory.Instance.CharacterIsOwned(cactus.selectedSheet.id));
+        try
+        {
+            UnityPurchasing.TestPurchasesPaid = true;
+            G.Do(select, "call GuiManager.SelectCharacter");
+        }
+        finally
+        {
+            UnityPurchasing.TestPurchasesPaid = false;
+        }
+        Assert.True(GameMemory.Instance.CharacterIsOwned(cactus.selectedSheet.id));
+        Assert.Equal(1, G.Save.characterUnlockState[G.Save.characterIds.IndexOf(cactus.selectedSheet.id)]);
+    }
+
+    static void GameOver(bool first = false)
+    {
+        if (first) G.ToBoard();
+        else G.Do("call GuiManager.GameOverRestartGame", "wait 1");
+        G.Hop();
+        G.FallBehind();
+    }
+
+    static int Collect(string show)
+    {
+        int gold = GameMemory.Instance.CurrentGold;
+        G.Do(show, "wait 1.5", "call GuiManager.CoinPileCollect", "wait 2");
+        Assert.Equal(GameMemory.Instance.CurrentGold.ToString(), G.Gui.coinLabel.text);
+        return GameMemory.Instance.CurrentGold - gold;
+    }
+
+    [Fact]
+    public void FreeGiftAndRewardedVideoPayCoinsAndTheGiftWaitsForItsTimer()
+    {
+        G.Boot();
+        GameOver(first: true);
+        Assert.True(G.Gui.gameOverFreeGiftPanel.activeSelf);
+        Assert.InRange(Collect("call GuiManager.ShowFreeGiftPanel"), GameSettings.CoinsFromFreeGiftMin, GameSettings.CoinsFromFreeGiftMax);
+        Assert.Equal(GameSettings.CoinsFromVideoAd, Collect("call GuiManager.ShowRewardedVideo"));
+        Assert.Equal(GameMemory.Instance.CurrentGold, G.Save.currentGold);
+
+        GameOver();
+        Assert.False(G.Gui.gameOverFreeGiftPanel.activeSelf);
+
+        GameMemory.Instance.FreeGiftReadyTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        GameOver();
+        Assert.True(G.Gui.gameOverFreeGiftPanel.activeSelf);
+    }
+
+    [Fact]
+    public void PrizeBallCostsItsPriceAndGivesACharacter()
+    {
+        G.Boot();
+        GameOver(first: true);
+        G.Do("call OptionsGUI.GiveGold", "call GuiManager.ShowCharacterUnlockPanel",
+            "call RewardDiscoBall.OnPress true", "wait 1", "call RewardDiscoBall.OnPress true", "wait 1");
+        Assert.Equal(0, G.Save.currentGold);
+        CharacterSheet found = GameManager.Instance.characterCollection.characters.Single(c => c.characterName == G.Gui.rewardSpawner.labelName.text);
+        Assert.True(GameMemory.Instance.CharacterIsOwned(found.id));
+        Assert.Equal(2, G.Save.characterUnlockState.Sum());
+    }
+
+    [Fact]
+    public void LikeAndRatePanelsWaitForTheirCooldowns()
+    {
+        G.Boot();
+        G.Do("call FreeGiftController.SetTimerToMax");
+        GameOver(first: true);
+        Assert.False(G.Gui.gameOverLikePanel.activeSelf);
+        GameOver();
+        Assert.False(G.Gui.gameOverLikePanel.activeSelf);
+        GameOver();
+        Assert.True(G.Gui.gameOverLikePanel.activeSelf);
+        GameOver();
+        Assert.False(G.Gui.gameOverLikePanel.activeSelf);
+
+        G.Do("call GuiManager.LikeFacebookPage", "wait 1.5", "call GuiManager.CoinPileCollect", "wait 2");
+        GameMemory.Instance.UnlockCharacter(2);
+        GameMemory.Instance.UnlockCharacter(24);
+        GameOver();
+        Assert.True(G.Gui.gameOverRatePanel.activeSelf);
+        Assert.False(G.Gui.gameOverLikePanel.activeSelf);
+        GameOver();
+        Assert.False(G.Gui.gameOverRatePanel.activeSelf);
+    }
+}
