@@ -167,8 +167,7 @@ public class TutorialManager : MonoBehaviour
 
         LeanTween.scale(GameManager.Instance.ActivePlayer.characterHolder, new Vector3(1.0f, 1.0f, 1.0f), 0.8f).setEase(LeanTweenType.easeOutElastic);
 
-        // This subscribes on every call and nothing shown unsubscribes, so each respawn adds
-        // another handler.
+        // PlayerMovement removes this handler at each death, so each respawn puts back one.
         GameManager.OnBeat += GameManager.Instance.ActivePlayer.StandBobbing;
 
         // Sanity Reset of all GlowTiles
