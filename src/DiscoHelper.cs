@@ -5,31 +5,11 @@ public static class DiscoHelper
 {
     /// <summary>
     /// The character's slot in the closet grid, which is the index GameMemory.SelectedCharacterIndex
-    /// stores: quest rewards highest first, then the random entry, then the other characters in
-    /// order. This is the same order as CharacterCollection.characterSelectIndexList, but does not
-    /// need the grid to have been built. -1 when the sheet is in neither list.
+    /// stores; -1 when the sheet is not in the grid.
     /// </summary>
     public static int GetCharacterIndex(CharacterSheet sheet)
     {
-        CharacterCollection collection = GameManager.Instance.characterCollection;
-        List<CharacterSheet> gridOrder = new List<CharacterSheet>();
-
-        for (int i = collection.questRewardCharactersAscending.Length - 1; i >= 0; i--)
-        {
-            gridOrder.Add(collection.questRewardCharactersAscending[i]);
-        }
-
-        gridOrder.Add(collection.characterSheetRandom);
-
-        foreach (CharacterSheet characterSheet in collection.characters)
-        {
-            if (!characterSheet.isQuestReward)
-            {
-                gridOrder.Add(characterSheet);
-            }
-        }
-
-        return gridOrder.IndexOf(sheet);
+        return GameManager.Instance.characterCollection.characterSelectIndexList.IndexOf(sheet);
     }
 
     public static void ChangeLayersRecursively(Transform root, int layer)
