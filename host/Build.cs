@@ -117,9 +117,33 @@ public static class B
         return Assets.One<T>();
     }
 
+    /// <summary>
+    /// Binds a press on go to target's method, as the scene's NGUI onClick / onChange does; a
+    /// toggle passes its new value to the method whenever its value changes.
+    /// </summary>
+    public static GameObject Bind(GameObject go, Component target, string method)
+    {
+        Bound bound = go.AddComponent<Bound>();
+        bound.target = target;
+        bound.method = method;
+        UIToggle toggle = go.GetComponent<UIToggle>();
+        if (toggle != null) toggle.onChange.Add(() => target.GetType().GetMethod(method).Invoke(target, new object[] { toggle.value }));
+        return go;
+    }
+
     /// <summary>Sets a [SerializeField] private field, as the inspector does.</summary>
     public static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
+}
+
+/// <summary>
+/// The method the scene binds to a button or toggle (its NGUI onClick / onChange): what a press on
+/// this object calls. `call` presses only objects active in their hierarchy that carry one.
+/// </summary>
+public class Bound : MonoBehaviour
+{
+    public Component target;
+    public string method;
 }

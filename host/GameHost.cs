@@ -14,10 +14,17 @@ public static class GameHost
     public static bool HasQuit { get; private set; }
 
     /// <summary>
-    /// A fresh start of the app: a clean engine, the save folder (created if missing), the data
-    /// assets and prefabs, the scene builders, then the first scene. Returns what was printed.
+    /// The inspector's developer switches a start may turn on, by GameManager field name; the
+    /// developer menu (showDevMenuInOptions) and disablePurchasing unlock characters and stay off.
     /// </summary>
-    public static string Boot(string saveDir)
+    public static readonly string[] Switches = { "showStats", "enableDiscoConsoleLogging", "enableSendEmailPanel" };
+
+    /// <summary>
+    /// A fresh start of the app: a clean engine, the save folder (created if missing), the data
+    /// assets and prefabs, the scene builders, then the first scene with the given switches on.
+    /// Returns what was printed.
+    /// </summary>
+    public static string Boot(string saveDir, params string[] switches)
     {
         return Capture(() =>
         {
@@ -33,6 +40,9 @@ public static class GameHost
             saveDir = Path.GetFullPath(string.IsNullOrEmpty(saveDir) ? "save" : saveDir);
             Directory.CreateDirectory(saveDir);
             Application.persistentDataPath = saveDir;
+            foreach (string s in switches.Except(Switches))
+                Console.WriteLine("error: no start switch '" + s + "' (" + string.Join(", ", Switches) + ")");
+            Scenes.Switches = switches.Intersect(Switches).ToArray();
 
             Assets.Load(FindDataDir());
             SceneManager.RegisterScene((int)SceneIndex.Init, Scenes.BuildInit);
@@ -114,103 +124,71 @@ public static class GameHost
     }
 
     /// <summary>
-    /// Calls a method of the live component of that type, as a bound button would: public methods
-    /// first, then a message handler (NGUI sends OnPress/OnClick to private methods too).
+    /// A press on what the screen shows: the first object, active in its hierarchy, whose press
+    /// calls Type.Method (see Presses). A toggle takes the typed value and reports it to its method.
     /// </summary>
     static void Call(string target, string[] args)
     {
-        int dot = target.LastIndexOf('.');
-        Type type = dot > 0 ? FindType(target.Substring(0, dot)) : null;
-        if (type == null)
+        foreach (Transform t in Object.FindObjectsOfType<Transform>())
         {
-            Console.WriteLine("error: no type '" + (dot > 0 ? target.Substring(0, dot) : target) + "'");
-            return;
-        }
-        string name = target.Substring(dot + 1);
-        const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        MethodInfo[] methods = type.GetMethods(all)
-            .Where(m => m.Name == name && !m.IsGenericMethod)
-            .OrderBy(m => m.IsPublic ? 0 : 1).ToArray();
-        if (methods.Length == 0)
-        {
-            Console.WriteLine("error: " + type.Name + " has no method '" + name + "'");
-            return;
-        }
-
-        foreach (MethodInfo method in methods)
-        {
-            ParameterInfo[] ps = method.GetParameters();
-            if (args.Length > ps.Length || args.Length < ps.Count(p => !p.IsOptional)) continue;
-            object[] values = new object[ps.Length];
-            bool ok = true;
-            for (int i = 0; i < ps.Length && ok; i++)
+            foreach (KeyValuePair<Component, MethodInfo> press in Presses(t.gameObject))
             {
-                if (i >= args.Length) values[i] = ps[i].DefaultValue;
-                else ok = TryConvert(args[i], ps[i].ParameterType, out values[i]);
-            }
-            if (!ok) continue;
-
-            object instance = null;
-            if (!method.IsStatic)
-            {
-                instance = FindLive(type);
-                if (instance == null)
-                {
-                    Console.WriteLine("error: no live " + type.Name);
-                    return;
-                }
-            }
-            object result;
-            try
-            {
-                result = method.Invoke(instance, values);
-            }
-            catch (TargetInvocationException e)
-            {
-                Console.WriteLine("error: " + type.Name + "." + name + " threw " + e.InnerException);
+                if (press.Key.GetType().FullName + "." + press.Value.Name != target) continue;
+                Press(t.GetComponent<UIToggle>(), press.Key, press.Value, args);
                 return;
             }
-            if (method.ReturnType != typeof(void))
-                Console.WriteLine("=> " + Describe(result));
+        }
+        Console.WriteLine("error: nothing on the screen calls " + target + " (show lists what can be pressed)");
+    }
+
+    /// <summary>
+    /// What a press on the object calls: the method bound to its button or toggle (Bound), or,
+    /// with its collider enabled, the OnPress/OnClick message of one of its game components.
+    /// </summary>
+    static IEnumerable<KeyValuePair<Component, MethodInfo>> Presses(GameObject go)
+    {
+        Collider collider = go.GetComponent<Collider>();
+        if (collider != null && !collider.enabled) yield break;
+        Bound bound = go.GetComponent<Bound>();
+        if (bound != null && bound.target != null)
+            yield return new KeyValuePair<Component, MethodInfo>(bound.target, bound.target.GetType().GetMethod(bound.method));
+        if (collider == null) yield break;
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            if (c.GetType().Assembly != typeof(GameManager).Assembly) continue;
+            foreach (string message in new[] { "OnPress", "OnClick" })
+            {
+                MethodInfo m = c.GetType().GetMethod(message, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                if (m != null) yield return new KeyValuePair<Component, MethodInfo>(c, m);
+            }
+        }
+    }
+
+    static void Press(UIToggle toggle, Component target, MethodInfo method, string[] args)
+    {
+        string name = target.GetType().Name + "." + method.Name;
+        ParameterInfo[] ps = method.GetParameters();
+        object[] values = new object[ps.Length];
+        bool ok = args.Length <= ps.Length && args.Length >= ps.Count(p => !p.IsOptional);
+        for (int i = 0; i < ps.Length && ok; i++)
+        {
+            if (i >= args.Length) values[i] = ps[i].DefaultValue;
+            else ok = TryConvert(args[i], ps[i].ParameterType, out values[i]);
+        }
+        if (!ok)
+        {
+            Console.WriteLine("error: " + name + " takes (" + string.Join(", ", ps.Select(p => p.ParameterType.Name + " " + p.Name)) + ")");
             return;
         }
-        Console.WriteLine("error: " + type.Name + "." + name + " takes (" +
-            string.Join(", ", methods[0].GetParameters().Select(p => p.ParameterType.Name + " " + p.Name)) + ")");
-    }
-
-    static Type FindType(string name)
-    {
-        foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+        try
         {
-            Type t = a.GetType(name) ?? a.GetType(name.Replace('.', '+'));
-            if (t != null) return t;
+            if (toggle != null) toggle.value = (bool)values[0];
+            else if (method.Invoke(target, values) is object result) Console.WriteLine("=> " + Describe(result));
         }
-        return null;
-    }
-
-    /// <summary>The component on an active object first, else one on an inactive object.</summary>
-    static Object FindLive(Type type)
-    {
-        Component found = Object.FindObjectsOfType<Component>().FirstOrDefault(type.IsInstanceOfType);
-        if (found != null) return found;
-        foreach (Transform root in Roots())
+        catch (TargetInvocationException e)
         {
-            Component c = FindIn(root, type);
-            if (c != null) return c;
+            Console.WriteLine("error: " + name + " threw " + e.InnerException);
         }
-        return null;
-    }
-
-    static Component FindIn(Transform t, Type type)
-    {
-        Component c = t.GetComponent(type);
-        if (c != null) return c;
-        foreach (Transform child in t)
-        {
-            c = FindIn(child, type);
-            if (c != null) return c;
-        }
-        return null;
     }
 
     static bool TryConvert(string s, Type t, out object value)
@@ -245,7 +223,8 @@ public static class GameHost
 
     /// <summary>
     /// The screen: the active scene, every active UI panel, every active label with text (GUI
-    /// labels and the 3D text in the world) and toggle, with the path of its object.
+    /// labels and the 3D text in the world) and toggle, with the path of its object, and each
+    /// thing that can be pressed with the call the press makes.
     /// </summary>
     static void Show()
     {
@@ -266,6 +245,9 @@ public static class GameHost
         if (label != null && label.text.Length > 0 && !t.name.Contains("Shadow")) Console.WriteLine("  " + path + ": " + Plain(label.text));
         UIToggle toggle = t.GetComponent<UIToggle>();
         if (toggle != null) Console.WriteLine("  " + path + ": " + (toggle.value ? "on" : "off"));
+        foreach (KeyValuePair<Component, MethodInfo> press in Presses(t.gameObject))
+            Console.WriteLine("  " + path + " -> call " + press.Key.GetType().FullName + "." + press.Value.Name +
+                string.Concat(press.Value.GetParameters().Select(p => p.ParameterType == typeof(bool) ? " true|false" : " <" + p.Name + ">")));
         TextMesh mesh = t.GetComponent<TextMesh>();
         if (mesh != null && !string.IsNullOrEmpty(mesh.text) && !t.name.Contains("Shadow")) Console.WriteLine("  " + path + ": " + mesh.text);
         foreach (Transform child in t)

@@ -49,10 +49,14 @@ public static class Gui
         gui.itemGrid.AddComponent<UIGrid>();
         gui.itemGrid.AddComponent<UICenterOnChild>();
         gui.dragCollider = B.Box(B.Go("dragArea", gui.characterSelectPanel), 700, 400, 1, true, false);
+        // A drag ends with the grid centred on a child (UICenterOnChild.CenterOn -> onCenter ->
+        // UpdateCharacterInfo): the press names the child's index.
+        B.Bind(gui.dragCollider.gameObject, gui, nameof(GuiManager.CenterOnCurrentCharacter));
         gui.ContentToHide = B.Go("ContentToHide", gui.characterSelectPanel, false);
         GameObject buttonParent = B.Go("selectButtonParent", gui.ContentToHide);
         gui.characterSelectButtonTween = buttonParent.AddComponent<TweenScale>();
         gui.characterSelectButton = B.Add<UIButton>("selectButton", buttonParent);
+        B.Bind(gui.characterSelectButton.gameObject, gui, nameof(GuiManager.SelectCharacter));
         B.Fill(gui, gui.ContentToHide, "characterNameLabel", "characterNameLabelShadow", "characterPriceParent", "characterPlayIcon",
             "confettiParticles", "youFoundLabel", "coinDoublerLabel", "ownedCharactersAmount", "characterLevelLabelParent", "rareLabel", "questBall");
         B.Fill(gui, gui.characterPriceParent, "characterPriceLabel", "characterPriceLabelShadow");
@@ -64,13 +68,13 @@ public static class Gui
         B.Off(gui.youFoundLabel, gui.coinDoublerLabel, gui.rareLabel, gui.questBall, gui.confettiParticles);
 
         gui.optionsPanel = B.Panel("optionsPanel", root, false);
-        Options(gui.optionsPanel);
+        Options(gui, parent.GetComponentInChildren<GameMemory>());
 
         gui.unlockCharacterPanel = B.Panel("unlockCharacterPanel", root, false);
         gui.rewardSpawner = Prize(gui.unlockCharacterPanel);
 
         gui.gameOverPanel = B.Panel("gameOverPanel", root, false);
-        GameOver(gui);
+        GameOver(gui, parent.GetComponent<GameManager>().scoreManager);
 
         gui.tutorialPanel = B.Panel("tutorialPanel", root, false);
         gui.questGUI = Quests(root);
@@ -82,7 +86,7 @@ public static class Gui
         FreeGiftSpawner gifts = B.Add<FreeGiftSpawner>("FreeGiftSpawner", root);
         gifts.freeGiftPanel = B.Panel("freeGiftPanel", gifts.gameObject, false);
         B.Fill(gifts, gifts.freeGiftPanel);
-        Caption(gifts.collectButton, "Collect");
+        Button(gifts.collectButton, "Collect", gui, nameof(GuiManager.CoinPileCollect));
         gui.freeGiftSpawner = gifts;
         gui.freeGiftCoinPile = Many("coin", gifts.freeGiftPanel, 20);
         gui.freeGiftCoinLabelParent = B.Go("freeGiftCoinLabelParent", gifts.freeGiftPanel, false);
@@ -113,29 +117,42 @@ public static class Gui
         return Caption(B.Panel(name, parent, false), caption);
     }
 
-    static void Options(GameObject panel)
+    /// <summary>A captioned button whose press calls target's method.</summary>
+    static GameObject Button(GameObject go, string caption, Component target, string method)
     {
+        return B.Bind(Caption(go, caption), target, method);
+    }
+
+    /// <summary>Each toggle reports its value to its GameMemory.OptionsToggle* method, as the scene binds it.</summary>
+    static void Options(GuiManager gui, GameMemory memory)
+    {
+        GameObject panel = gui.optionsPanel;
         OptionsGUI options = panel.AddComponent<OptionsGUI>();
         options.visualsGroup = Caption(B.Go("visualsGroup", panel), "Visuals");
         options.audioGroup = Caption(B.Go("audioGroup", panel), "Audio");
         options.miscGroup = Caption(B.Go("miscGroup", panel), "Misc");
-        options.shadows = Toggle("shadows", options.visualsGroup, "Shadows");
-        options.batterySaver = Toggle("batterySaver", options.visualsGroup, "Battery saver");
-        options.extremeQuality = Toggle("extremeQuality", options.visualsGroup, "Extreme quality");
+        options.shadows = Toggle("shadows", options.visualsGroup, "Shadows", memory, nameof(GameMemory.OptionsToggleVisualsShadows));
+        options.batterySaver = Toggle("batterySaver", options.visualsGroup, "Battery saver", memory, nameof(GameMemory.OptionsToggleVisualsBatterySaver));
+        options.extremeQuality = Toggle("extremeQuality", options.visualsGroup, "Extreme quality", memory, nameof(GameMemory.OptionsToggleVisualsExtremeQuality));
         options.extremeQualityGameObject = options.extremeQuality.gameObject;
-        options.music = Toggle("music", options.audioGroup, "Music");
-        options.soundEffects = Toggle("soundEffects", options.audioGroup, "Sound effects");
-        options.pushNotifications = Toggle("pushNotifications", options.miscGroup, "Push notifications");
+        options.music = Toggle("music", options.audioGroup, "Music", memory, nameof(GameMemory.OptionsToggleAudioMusic));
+        options.soundEffects = Toggle("soundEffects", options.audioGroup, "Sound effects", memory, nameof(GameMemory.OptionsToggleAudioSoundEffects));
+        options.pushNotifications = Toggle("pushNotifications", options.miscGroup, "Push notifications", memory, nameof(GameMemory.OptionsToggleMiscPushNotifications));
         options.restorePurchasesGameObject = Caption(B.Go("restorePurchases", options.miscGroup), "Restore purchases");
-        options.devButton = Caption(B.Go("devButton", panel), "Developer");
+        options.devButton = Button(B.Go("devButton", panel), "Developer", options, nameof(OptionsGUI.DeveloperOptionsOpen));
         options.devGroup = Caption(B.Go("devGroup", panel, false), "Developer options");
-        Caption(B.Go("closeButton", panel), "Back");
+        Toggle("godMode", options.devGroup, "God mode", options, nameof(OptionsGUI.GodMode));
+        Toggle("discoConsole", options.devGroup, "Console", options, nameof(OptionsGUI.DiscoConsoleShow));
+        foreach (string method in new[] { nameof(OptionsGUI.GiveGold), nameof(OptionsGUI.UnlockAllCharacters), nameof(OptionsGUI.LockAllCharacters),
+            nameof(OptionsGUI.ForceStartTrialModules), nameof(OptionsGUI.DeleteSaveGame), nameof(OptionsGUI.DeveloperOptionsClose) })
+            Button(B.Go(method, options.devGroup), method, options, method);
+        Button(B.Go("closeButton", panel), "Back", gui, nameof(GuiManager.HideOptionsPanel));
     }
 
-    static UIToggle Toggle(string name, GameObject parent, string caption)
+    static UIToggle Toggle(string name, GameObject parent, string caption, Component target, string method)
     {
         UIToggle toggle = B.Add<UIToggle>(name, parent);
-        Caption(toggle.gameObject, caption);
+        Button(toggle.gameObject, caption, target, method);
         return toggle;
     }
 
@@ -166,7 +183,8 @@ public static class Gui
         B.Fill(prize, prize.labelNameHolder, "labelName", "labelNameShadow");
         B.Fill(prize, prize.buttonSell, "labelSellAmount", "labelSellAmountShadow");
         Caption(prize.labelYouFoundHolder, "You found");
-        Caption(prize.buttonPlay, "Play");
+        Button(prize.buttonPlay, "Play", prize, nameof(RewardSpawner.ButtonSelectAndPlay));
+        Button(prize.buttonSell, "Sell", prize, nameof(RewardSpawner.ButtonSell));
         Caption(prize.duplicateLabelObject, "Duplicate! Sell it for coins");
         Caption(prize.rareLabelObject, "Rare character");
         B.Off(prize.confettiHolder, prize.labelYouFoundHolder, prize.labelNameHolder, prize.buttonPlay, prize.buttonSell,
@@ -174,7 +192,7 @@ public static class Gui
         return prize;
     }
 
-    static void GameOver(GuiManager gui)
+    static void GameOver(GuiManager gui, ScoreManager scores)
     {
         GameObject panel = gui.gameOverPanel;
         Caption(panel, "Game over");
@@ -195,11 +213,11 @@ public static class Gui
         gui.gameOverXpBar = xp;
 
         BottomBarController bar = B.Add<BottomBarController>("BottomBar", panel, false);
-        bar.buttonPlay = Caption(B.Go("buttonPlay", bar.gameObject), "Play");
-        bar.buttonHome = Caption(B.Go("buttonHome", bar.gameObject), "Home");
-        bar.buttonShare = Caption(B.Go("buttonShare", bar.gameObject), "Share");
-        bar.buttonLeaderboard = Caption(B.Go("buttonLeaderboard", bar.gameObject), "Leaderboard");
-        bar.buttonOptions = Caption(B.Go("buttonOptions", bar.gameObject), "Options");
+        bar.buttonPlay = Button(B.Go("buttonPlay", bar.gameObject), "Play", gui, nameof(GuiManager.GameOverRestartGame));
+        bar.buttonHome = Button(B.Go("buttonHome", bar.gameObject), "Home", gui, nameof(GuiManager.GameOverLoadHouse));
+        bar.buttonShare = Button(B.Go("buttonShare", bar.gameObject), "Share", gui, nameof(GuiManager.Share));
+        bar.buttonLeaderboard = Button(B.Go("buttonLeaderboard", bar.gameObject), "Leaderboard", scores, nameof(ScoreManager.ShowLeaderboard));
+        bar.buttonOptions = Button(B.Go("buttonOptions", bar.gameObject), "Options", gui, nameof(GuiManager.ShowOptionsPanel));
         bar.tutorialDarknessPlay = B.Go("tutorialDarknessPlay", bar.gameObject, false);
         bar.tutorialDarknessHome = B.Go("tutorialDarknessHome", bar.gameObject, false);
         gui.bottomBarController = bar;
@@ -211,20 +229,20 @@ public static class Gui
         B.Fill(trial, trial.speechBubble, "speechBubbleLabel", "speechBubbleLabelShadow");
         B.Fill(trial, trial.bonusPanel, "clockObject", "buttonBuy");
         B.Fill(trial, trial.clockObject, "clockLabel");
-        Caption(trial.buttonPlay, "Try it");
-        Caption(trial.buttonBuy, "Buy");
+        Button(trial.buttonPlay, "Try it", trial, nameof(GameOverTrial.StartCharacterTrial));
+        Button(trial.buttonBuy, "Buy", trial, nameof(GameOverTrial.CharacterTrialBuy));
         B.Off(trial.buttonPlay, trial.buttonBuy, trial.speechBubble, trial.clockObject);
         gui.gameOverTrial = trial;
 
-        gui.gameOverFreeGiftPanel = Panel("gameOverFreeGiftPanel", panel, "Free gift ready!");
-        gui.gameOverRewardPanel = Panel("gameOverRewardPanel", panel, "Prize ball ready!");
-        gui.gameOverWatchVideoPanel = Panel("gameOverWatchVideoPanel", panel, "Watch a video for coins");
+        gui.gameOverFreeGiftPanel = B.Bind(Panel("gameOverFreeGiftPanel", panel, "Free gift ready!"), gui, nameof(GuiManager.ShowFreeGiftPanel));
+        gui.gameOverRewardPanel = B.Bind(Panel("gameOverRewardPanel", panel, "Prize ball ready!"), gui, nameof(GuiManager.ShowCharacterUnlockPanel));
+        gui.gameOverWatchVideoPanel = B.Bind(Panel("gameOverWatchVideoPanel", panel, "Watch a video for coins"), gui, nameof(GuiManager.ShowRewardedVideo));
         gui.gameOverFreeGiftNotReadyPanel = Panel("gameOverFreeGiftNotReadyPanel", panel, "Next free gift soon");
         gui.gameOverRewardNotReadyPanel = Panel("gameOverRewardNotReadyPanel", panel, "Collect coins for a prize ball");
-        gui.gameOverLikePanel = Panel("gameOverLikePanel", panel, "Like us for coins");
-        gui.gameOverRatePanel = Panel("gameOverRatePanel", panel, "Rate the game");
-        gui.gameOverSendEmailPanel = Panel("gameOverSendEmailPanel", panel, "Send us feedback");
-        gui.gameOverQuestPanel = Panel("gameOverQuestPanel", panel, "Quest reward unlocked!");
+        gui.gameOverLikePanel = B.Bind(Panel("gameOverLikePanel", panel, "Like us for coins"), gui, nameof(GuiManager.LikeFacebookPage));
+        gui.gameOverRatePanel = B.Bind(Panel("gameOverRatePanel", panel, "Rate the game"), gui, nameof(GuiManager.RateGame));
+        gui.gameOverSendEmailPanel = B.Bind(Panel("gameOverSendEmailPanel", panel, "Send us feedback"), gui, nameof(GuiManager.SendEmail));
+        gui.gameOverQuestPanel = B.Bind(Panel("gameOverQuestPanel", panel, "Quest reward unlocked!"), gui, nameof(GuiManager.UnlockQuestReward));
 
         gui.xpResultParent = B.Go("xpResultParent", panel, false);
         B.Fill(gui, gui.xpResultParent, "xpResultLabel", "xpResultLabelShadow");
@@ -238,6 +256,7 @@ public static class Gui
             "questLabelShadow1", "questLabelShadow2", "questLabelShadow3", "questStars1", "questStars2", "questStars3",
             "questBG1", "questBG2", "questBG3", "progressionPanel", "colliderDrawer");
         B.Fill(quests, quests.progressionPanel, "progressionArrow", "progressionDrawer");
+        B.Bind(quests.colliderDrawer.gameObject, quests, nameof(QuestGUI.ToggleProgressDrawer));
         B.Fill(quests, quests.progressionDrawer, "progressionDrawerContent");
         quests.progressBars = new QuestProgressBar[5];
         for (int i = 0; i < 5; i++) quests.progressBars[i] = B.Fill(B.Add<QuestProgressBar>("progressBar " + i, quests.progressionDrawerContent));

@@ -5,6 +5,9 @@ using DecoType = DecoSpawnPoint.DecorationType;
 
 public static class Scenes
 {
+    /// <summary>The developer switches the start turned on (GameHost.Boot); the others stay off.</summary>
+    public static string[] Switches = new string[0];
+
     /// <summary>
     /// Init (0): the start-up objects. GameManager and SoundManager keep themselves across scene
     /// loads; everything else that must survive sits under the GameManager object.
@@ -13,6 +16,7 @@ public static class Scenes
     {
         GameObject root = B.Go("GameManager");
         GameManager gm = root.AddComponent<GameManager>();
+        foreach (string s in Switches) typeof(GameManager).GetField(s).SetValue(gm, true);
         gm.worldInfo = root.AddComponent<WorldInfo>();
         // The run's managers live as long as the game: the last run's score and the tutorial
         // sequences carry over to the next run, and the board is released before a scene load.

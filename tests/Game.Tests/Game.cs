@@ -44,12 +44,17 @@ static class G
     public static string CloudPath => Path.Combine(Dir, "cloud", "disco.flip");
     public static SaveData Save => JsonUtility.FromJson<SaveData>(File.ReadAllText(SavePath));
     public static GuiManager Gui => GuiManager.Instance;
+    /// <summary>The options panel's component, whose developer menu tests reach directly.</summary>
+    public static OptionsGUI Options => Gui.optionsPanel.GetComponent<OptionsGUI>();
 
-    /// <summary>Stands still on the board until the camera leaves the player behind and the game-over panel is up.</summary>
+    /// <summary>
+    /// Stands still on the board until the camera leaves the player behind and the game-over panel
+    /// is up, then a second more for its buttons to come in.
+    /// </summary>
     public static string FallBehind()
     {
         string log = "";
         for (int i = 0; i < 60 && !Gui.gameOverPanel.activeSelf; i++) log += Do("wait 1");
-        return log;
+        return log + Do("wait 1");
     }
 }

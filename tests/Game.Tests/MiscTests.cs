@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
 public class MiscTests
@@ -10,10 +12,36 @@ public class MiscTests
     public void DeveloperConsoleLogsOnlyOnceSwitchedOn()
     {
         G.Boot();
-        Assert.DoesNotContain("Game Saved locally!", G.Do("call OptionsGUI.GiveGold"));
-        G.Do("call OptionsGUI.DiscoConsoleShow true");
-        Assert.Contains("Game Saved locally!", G.Do("call OptionsGUI.GiveGold"));
+        G.Options.GiveGold();
+        Assert.DoesNotContain("Game Saved locally!", G.Do("show"));
+        G.Options.DiscoConsoleShow(true);
+        G.Options.GiveGold();
         Assert.Contains("DiscoConsole/textBox: Enabled | Game Saved locally!", G.Do("show"));
+    }
+
+    [Fact]
+    public void CallPressesOnlyWhatTheScreenShows()
+    {
+        G.Boot();
+        G.ToBoard();
+        G.Hop();
+        G.FallBehind();
+        G.Do("call GuiManager.ShowOptionsPanel");
+        Assert.True(G.Gui.optionsPanel.activeSelf);
+        foreach (string call in new[] { "call UnityEngine.Purchasing.UnityPurchasing.set_TestPurchasesPaid true",
+            "call GuiManager.UnlockCharacter 0", "call GameMemory.UnlockAndSaveCharacter 24", "call OptionsGUI.UnlockAllCharacters" })
+            Assert.Matches("^error: [^\n]*\n$", G.Do(call));
+        Assert.False(UnityPurchasing.TestPurchasesPaid);
+        Assert.Equal(1, G.Save.characterUnlockState.Sum());
+    }
+
+    [Fact]
+    public void StartSwitchesTurnOnTheStatsButNotTheDeveloperMenu()
+    {
+        G.Boot();
+        Assert.Contains("error: no start switch 'showDevMenuInOptions'", GameHost.Boot(G.Dir, "showStats", "showDevMenuInOptions"));
+        Assert.Contains("DiscoConsole/fpsCounter: PoolSize:", G.Do("wait 0.5", "show"));
+        Assert.False(GameManager.Instance.showDevMenuInOptions);
     }
 
     static int SuspendedSessionLength()

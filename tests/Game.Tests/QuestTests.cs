@@ -20,11 +20,14 @@ public class QuestTests
         Assert.Contains("RANK UP!", G.Do("show"));
     }
 
-    static string FinishRank()
+    static bool FinishRank()
     {
-        G.Do("call QuestManager.Setup", "call QuestManager.ReportProgress BEAT_LAST_RUN 1",
-            "call QuestManager.ReportProgress ARROWS_HIT 3", "call QuestManager.ReportProgress REACH_LANE 25");
-        return G.Do("call QuestManager.DoShowQuestRewardCharacter");
+        QuestManager quests = QuestManager.Instance;
+        quests.Setup();
+        quests.ReportProgress(QuestType.BEAT_LAST_RUN, 1);
+        quests.ReportProgress(QuestType.ARROWS_HIT, 3);
+        quests.ReportProgress(QuestType.REACH_LANE, 25);
+        return quests.DoShowQuestRewardCharacter();
     }
 
     [Fact]
@@ -35,11 +38,11 @@ public class QuestTests
         GameMemory.Instance.QuestLevel = 9;
         G.ToBoard();
 
-        Assert.Contains("=> False", FinishRank());
+        Assert.False(FinishRank());
         Assert.Equal(10, GameMemory.Instance.QuestLevel);
         Assert.False(GameMemory.Instance.CharacterIsOwned(reward));
 
-        Assert.Contains("=> True", FinishRank());
+        Assert.True(FinishRank());
         Assert.Equal(11, GameMemory.Instance.QuestLevel);
         Assert.True(GameMemory.Instance.CharacterIsOwned(reward));
 

@@ -80,7 +80,7 @@ public class RunTests
     {
         G.Boot();
         G.ToBoard();
-        G.Do("call OptionsGUI.GodMode true");
+        G.Options.GodMode(true);
         int[] sizes = new int[4];
         for (int i = 0; i < 4; i++)
         {
@@ -104,7 +104,8 @@ public class RunTests
         Assert.Equal(4, GameMemory.Instance.CurrentHighScore);
         Assert.Equal(1, GameManager.Instance.scoreManager.ScoreLastRun);
 
-        G.Do("call GuiManager.GameOverRestartGame", "wait 1", "call OptionsGUI.GodMode true");
+        G.Do("call GuiManager.GameOverRestartGame", "wait 1");
+        G.Options.GodMode(true);
         ScoreManager scores = GameManager.Instance.scoreManager;
         HighScoreLine last = scores.ActiveLastRunLine, best = scores.ActiveHighScoreLine;
         Assert.Equal(-4 + 3, best.transform.position.z);

@@ -79,10 +79,13 @@ public class SaveTests
     public void OptionsAreKeptAcrossARestart()
     {
         G.Boot();
+        G.ToBoard();
+        G.Hop();
+        G.FallBehind();
         G.Do("call GuiManager.ShowOptionsPanel", "call GameMemory.OptionsToggleAudioMusic false",
             "call GameMemory.OptionsToggleMiscPushNotifications false", "call GameMemory.OptionsToggleVisualsShadows true");
         G.Restart();
-        G.Do("call GuiManager.ShowOptionsPanel");
+        G.Gui.ShowOptionsPanel();
         string screen = G.Do("show");
         Assert.Contains("music: off", screen);
         Assert.Contains("pushNotifications: off", screen);

@@ -90,8 +90,9 @@ public class ShopTests
     public void PrizeBallCostsItsPriceAndGivesACharacter()
     {
         G.Boot();
+        G.Options.GiveGold();
         GameOver(first: true);
-        G.Do("call OptionsGUI.GiveGold", "call GuiManager.ShowCharacterUnlockPanel",
+        G.Do("call GuiManager.ShowCharacterUnlockPanel",
             "call RewardDiscoBall.OnPress true", "wait 1", "call RewardDiscoBall.OnPress true", "wait 1");
         Assert.Equal(0, G.Save.currentGold);
         CharacterSheet found = GameManager.Instance.characterCollection.characters.Single(c => c.characterName == G.Gui.rewardSpawner.labelName.text);
@@ -103,7 +104,7 @@ public class ShopTests
     public void LikeAndRatePanelsWaitForTheirCooldowns()
     {
         G.Boot();
-        G.Do("call FreeGiftController.SetTimerToMax");
+        FreeGiftController.instance.SetTimerToMax();
         GameOver(first: true);
         Assert.False(G.Gui.gameOverLikePanel.activeSelf);
         GameOver();
@@ -113,7 +114,8 @@ public class ShopTests
         GameOver();
         Assert.False(G.Gui.gameOverLikePanel.activeSelf);
 
-        G.Do("call GuiManager.LikeFacebookPage", "wait 1.5", "call GuiManager.CoinPileCollect", "wait 2");
+        G.Gui.LikeFacebookPage();
+        G.Do("wait 2.5", "call GuiManager.CoinPileCollect", "wait 2");
         GameMemory.Instance.UnlockCharacter(2);
         GameMemory.Instance.UnlockCharacter(24);
         GameOver();
