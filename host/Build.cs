@@ -116,10 +116,4 @@ public static class B
     {
         return Assets.One<T>();
     }
-
-    /// <summary>Sets a [SerializeField] private field, as the inspector does.</summary>
-    public static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-    }
 }

@@ -50,14 +50,10 @@ public static class Prefabs
         for (int x = -2; x <= 2; x++) B.Go("FloorTile", speedUp.gameObject).At(x, 0, -1);
 
         // The closet grid's slots.
-        CharacterSelectItem item = Assets.Add(B.Go("CharacterSelectItem")).AddComponent<CharacterSelectItem>();
-        B.Fill(item);
+        Assets.Add(B.Go("CharacterSelectItem")).AddComponent<CharacterSelectItem>();
         CharacterSelectItem random = Assets.Add(B.Go("CharacterSelectRandom")).AddComponent<CharacterSelectItem>();
         random.pickRandomCharacter = true;
         random.selectedSheet = Assets.Get<CharacterSheet>("Random");
-        B.Fill(random);
-        random.nameLabel.text = "Random";
-        B.Off(random.lockedObject);
 
         // Scenery: a large decoration brings a volume that keeps other decorations off its ground.
         GameObject large = Assets.Add(B.Go("DecoLarge"));

@@ -132,14 +132,10 @@ public static class Scenes
         DecoType[] kinds = { DecoType.treeA, DecoType.treeB, DecoType.largeObject, DecoType.mediumObject };
         manager.scrollableDecorationObjects = new Transform[8];
         for (int i = 0; i < 8; i++) manager.scrollableDecorationObjects[i] = Deco(env, kinds[i % 4], i % 2 == 0 ? -4 : 4, -2 * i).transform;
-        // The spawn lists the editor's sort wrote into the scene.
-        B.Set(manager, "treePositionsA", new System.Collections.Generic.List<Transform> { manager.scrollableDecorationObjects[0], manager.scrollableDecorationObjects[4] });
-        B.Set(manager, "treePositionsB", new System.Collections.Generic.List<Transform> { manager.scrollableDecorationObjects[1], manager.scrollableDecorationObjects[5] });
-        B.Set(manager, "largeObjects", new System.Collections.Generic.List<Transform> { manager.scrollableDecorationObjects[2], manager.scrollableDecorationObjects[6] });
-        B.Set(manager, "mediumObjects", new System.Collections.Generic.List<Transform> { manager.scrollableDecorationObjects[3], manager.scrollableDecorationObjects[7] });
-
         manager.houseChunkParent = B.Go("HouseChunk", env).transform;
         manager.houseChunkStatics = new[] { Deco(env, DecoType.treeA, -3, 3), Deco(env, DecoType.longObject, 3, 3) };
+        // The spawn lists the editor's sort writes into the scene.
+        manager.EditorSortObjects();
     }
 
     static GameObject Player(float z)

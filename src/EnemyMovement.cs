@@ -29,7 +29,6 @@ public class EnemyMovement : MonoBehaviour
     private Vector3[] steps;
     private int moveIndex;
     private Vector3 targetPosition;
-    private bool isSetUp;
 
     private void OnEnable()
     {
@@ -40,7 +39,6 @@ public class EnemyMovement : MonoBehaviour
     {
         GameManager.OnBeat -= Move;
         LeanTween.cancel(gameObject);
-        isSetUp = false;
     }
 
     /// <summary>
@@ -69,7 +67,6 @@ public class EnemyMovement : MonoBehaviour
 
         LeanTween.cancel(gameObject);
         transform.position = targetPosition;
-        isSetUp = true;
     }
 
     /// <summary>
@@ -78,9 +75,6 @@ public class EnemyMovement : MonoBehaviour
     /// </summary>
     private void Move()
     {
-        if (!isSetUp)
-            return;
-
         targetPosition += steps[moveIndex];
         moveIndex = (moveIndex + 1) % steps.Length;
 

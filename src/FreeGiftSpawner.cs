@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The gift panel: a box pops in, opens by itself after a moment and spills its coins through
+/// The gift panel opens by itself after a moment and spills its coins through
 /// GuiManager.CoinPileSpawn. The collect button calls GuiManager.CoinPileCollect, which credits the
 /// gold and calls HideFreeGiftPanel once the coins are gone.
 /// </summary>
@@ -13,11 +13,10 @@ public class FreeGiftSpawner : MonoBehaviour
     private const float OPEN_DELAY = 1f;
 
     public GameObject freeGiftPanel;
-    public GameObject giftBox;
     public GameObject collectButton;
 
     /// <summary>
-    /// GuiManager sets this just after Setup, so it is read only when the box opens.
+    /// GuiManager sets this just after Setup, so it is read only when the gift opens.
     /// </summary>
     public int LevelUpRewardSize { get; set; }
 
@@ -29,9 +28,6 @@ public class FreeGiftSpawner : MonoBehaviour
 
         freeGiftPanel.SetActive(true);
         collectButton.SetActive(false);
-        giftBox.SetActive(true);
-        giftBox.transform.localScale = Vector3.zero;
-        LeanTween.scale(giftBox, Vector3.one, 0.5f).setEase(LeanTweenType.easeOutElastic);
 
         LeanTween.delayedCall(OPEN_DELAY, OpenGift);
     }
@@ -55,7 +51,6 @@ public class FreeGiftSpawner : MonoBehaviour
     /// </summary>
     private void OpenGift()
     {
-        giftBox.SetActive(false);
         GuiManager.Instance.CoinPileSpawn(GetCoinAmount());
         collectButton.SetActive(true);
 

@@ -54,14 +54,6 @@ public class FyberManager : MonoBehaviour
         FetchAdIfInventoryEmpty();
     }
 
-    void OnDestroy()
-    {
-        FyberCallback.AdAvailable -= OnAdAvailable;
-        FyberCallback.AdStarted -= OnAdStarted;
-        FyberCallback.AdFinished -= OnAdFinished;
-        SceneManager.sceneLoaded -= OnSceneLoaded;
-    }
-
     public bool VideoIsAvailable()
     {
         return rewardedVideoAd != null;

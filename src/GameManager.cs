@@ -198,10 +198,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     private void ReleaseBoard()
     {
-        if (boardManager != null)
-        {
-            boardManager.ReleaseAllChunks();
-        }
+        boardManager.ReleaseAllChunks();
     }
 
     void OnSceneLoaded(Scene scene, LoadSceneMode mode)
@@ -268,10 +265,6 @@ public class GameManager : MonoBehaviour
     private IEnumerator SetupRun()
     {
         yield return null;
-
-        if (boardManager == null) { boardManager = FindObjectOfType<BoardManager>(); }
-        if (scoreManager == null) { scoreManager = FindObjectOfType<ScoreManager>(); }
-        if (gameSpeedHandler == null) { gameSpeedHandler = FindObjectOfType<GameSpeedHandler>(); }
 
         GuiManager.Instance.GameOverPanelToggle(false);
         GuiManager.Instance.gameOverXpBar.ResetBar();

@@ -10,9 +10,6 @@ public class HighScoreLine : MonoBehaviour
 
     public GameObject highScoreVisual;
     public GameObject lastRunVisual;
-    public ParticleSystem fireParticles;
-
-    private GameObject shownVisual;
 
     public bool HasAlreadyFired { get; private set; }
 
@@ -20,14 +17,11 @@ public class HighScoreLine : MonoBehaviour
     {
         highScoreVisual.SetActive(type == LineType.HIGH_SCORE);
         lastRunVisual.SetActive(type == LineType.LAST_RUN);
-        shownVisual = type == LineType.HIGH_SCORE ? highScoreVisual : lastRunVisual;
         HasAlreadyFired = false;
     }
 
     public void Fire()
     {
         HasAlreadyFired = true;
-        fireParticles.Play();
-        LeanTween.scale(shownVisual, new Vector3(1.5f, 1.5f, 1.5f), 0.5f).setEase(LeanTweenType.punch);
     }
 }

@@ -51,21 +51,13 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
     public void InitiatePurchase(string productId, Action<int> onPurchased)
     {
-        Product product = GetProduct(productId);
-
-        if (product == null)
-        {
-            DiscoConsole.Instance.Log("Product not available: " + productId, DiscoConsole.DiscoLogType.Purchasing);
-            return;
-        }
-
         this.onPurchased = onPurchased;
-        storeController.InitiatePurchase(product);
+        storeController.InitiatePurchase(GetProduct(productId));
     }
 
     /// <summary>
-    /// The store's price text in the player's currency, or an empty string before the store is
-    /// ready.
+    /// The store's price text in the player's currency, or an empty string for a product the store
+    /// does not have.
     /// </summary>
     public string GetProductPrice(string productId)
     {
@@ -76,8 +68,6 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
     private Product GetProduct(string productId)
     {
-        if (storeController == null) { return null; }
-
         return storeController.products.WithID(Config.GOOGLE_IAP_PRODUCT_ID_PREFIX + productId);
     }
 
@@ -98,12 +88,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
         DiscoConsole.Instance.Log("Purchase paid: " + productId, DiscoConsole.DiscoLogType.Purchasing);
 
-        if (onPurchased != null)
-        {
-            Action<int> callback = onPurchased;
-            onPurchased = null;
-            callback(GameManager.Instance.characterCollection.GetCharacterIDFromProductID(productId));
-        }
+        onPurchased(GameManager.Instance.characterCollection.GetCharacterIDFromProductID(productId));
 
         DiscoLytics.PurchaseEvent(productId, product.metadata.isoCurrencyCode, product.metadata.localizedPrice.ToString());
 

@@ -34,6 +34,7 @@ namespace FyberPlugin
         internal static void Available(Ad ad) { if (AdAvailable != null) { AdAvailable(ad); } }
         internal static void Started(Ad ad) { if (AdStarted != null) { AdStarted(ad); } }
         internal static void Finished(AdResult result) { if (AdFinished != null) { AdFinished(result); } }
+        internal static void Reset() { AdAvailable = null; AdStarted = null; AdFinished = null; }
     }
 
     public class Ad

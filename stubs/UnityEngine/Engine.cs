@@ -57,6 +57,7 @@ namespace UnityEngine
             building = quiet = 0;
             CreatingAssets = false;
             Time.Reset(); Input.Reset(); SceneManager.Reset(); PlayerPrefs.ClearCache(); Physics.Reset();
+            FyberPlugin.FyberCallback.Reset();
         }
 
         /// <summary>Calls OnApplicationQuit on every live MonoBehaviour (the host decides when the application quits).</summary>
