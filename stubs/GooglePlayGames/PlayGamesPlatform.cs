@@ -1,6 +1,5 @@
 // Stand-in for Google Play Games (GooglePlayGames.PlayGamesPlatform): sign-in answers signed in; saved games, achievements and the leaderboard UI are printed.
 using System;
-using System.Collections.Generic;
 using GooglePlayGames.BasicApi.SavedGame;
 
 namespace GooglePlayGames
@@ -23,9 +22,6 @@ namespace GooglePlayGames
         /// <summary>Saved games as files under persistentDataPath/cloud.</summary>
         public ISavedGameClient SavedGame { get { return savedGame; } }
 
-        /// <summary>Stand-in only: every achievement id reported as unlocked, in order.</summary>
-        public readonly List<string> UnlockedAchievements = new List<string>();
-
         public void Authenticate(Action<bool> callback)
         {
             Console.WriteLine("[GooglePlayGames] signed in");
@@ -34,7 +30,6 @@ namespace GooglePlayGames
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            if (progress >= 100.0 && !UnlockedAchievements.Contains(achievementID)) { UnlockedAchievements.Add(achievementID); }
             Console.WriteLine("[GooglePlayGames] achievement " + achievementID + " progress " + progress);
             callback(true);
         }

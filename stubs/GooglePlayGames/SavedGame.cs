@@ -7,8 +7,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 {
     public enum SavedGameRequestStatus
     {
-        Success = 1,
-        InternalError = -2
+        Success = 1
     }
 
     public enum ConflictResolutionStrategy

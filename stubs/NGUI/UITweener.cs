@@ -6,30 +6,14 @@ public abstract class UITweener : MonoBehaviour
     public enum Style { Once, Loop, PingPong }
 
     public Style style = Style.Once;
-    public float delay = 0f;
     public float duration = 1f;
 
     float factor;
     int direction = 1;
-    bool started;
-    float delayLeft;
 
     protected void Update()
     {
         float dt = Time.deltaTime;
-        if (!started)
-        {
-            started = true;
-            delayLeft = delay;
-        }
-        if (delayLeft > 0f)
-        {
-            delayLeft -= dt;
-            if (delayLeft > 0f) return;
-            dt = -delayLeft;
-            delayLeft = 0f;
-        }
-
         factor += direction * (duration > 0f ? dt / duration : 1f);
         bool done = false;
         if (style == Style.Once)
@@ -50,23 +34,12 @@ public abstract class UITweener : MonoBehaviour
         if (done) enabled = false;
     }
 
-    /// <summary>Rewinds to the start of the current direction and applies that value; the delay runs again.</summary>
+    /// <summary>Rewinds to the start of the current direction and applies that value.</summary>
     public void ResetToBeginning()
     {
-        started = false;
         factor = direction < 0 ? 1f : 0f;
         OnUpdate(factor);
     }
-
-    public void Play(bool forward)
-    {
-        direction = forward ? 1 : -1;
-        enabled = true;
-    }
-
-    public void PlayForward() { Play(true); }
-
-    public void PlayReverse() { Play(false); }
 
     /// <summary>Applies the value at factor (0 = from, 1 = to).</summary>
     protected abstract void OnUpdate(float factor);

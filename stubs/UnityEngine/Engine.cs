@@ -63,13 +63,10 @@ namespace UnityEngine
         /// <summary>Calls OnApplicationQuit on every live MonoBehaviour (the host decides when the application quits).</summary>
         public static void Quit() { foreach (var mb in Awoken()) Send(mb, Msg.OnApplicationQuit); }
 
-        /// <summary>Calls OnApplicationPause(paused) on every live MonoBehaviour.</summary>
-        public static void Pause(bool paused) { foreach (var mb in Awoken()) Send(mb, Msg.OnApplicationPause, paused); }
-
         static MonoBehaviour[] Awoken() => behaviours.Where(b => !b.engDestroyed && b.engAwake).ToArray();
 
         // ---- messages (found by reflection, private ones included) ----
-        internal enum Msg { Awake, Start, Update, LateUpdate, OnEnable, OnDisable, OnDestroy, OnTriggerEnter, OnTriggerExit, OnApplicationPause, OnApplicationQuit }
+        internal enum Msg { Awake, Start, Update, LateUpdate, OnEnable, OnDisable, OnDestroy, OnTriggerEnter, OnTriggerExit, OnApplicationQuit }
         static readonly Dictionary<Type, MethodInfo[]> msgCache = new Dictionary<Type, MethodInfo[]>();
         static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
 
@@ -285,13 +282,6 @@ namespace UnityEngine
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            if (original is ScriptableObject so)
-            {
-                var copy = (ScriptableObject)New(so.GetType());
-                CopyFields(so, copy, map);
-                copy.name = so.name + "(Clone)";
-                return (T)(Object)copy;
-            }
             var src = original as GameObject ?? ((Component)(Object)original).gameObject;
             quiet++;
             GameObject root;
@@ -421,11 +411,10 @@ namespace UnityEngine
 
     public static class Time
     {
-        static double t, unscaled; // summed in double so that 60 frames make one second without drift
+        static double t; // summed in double so that 60 frames make one second without drift
         public static float time => (float)t;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup => (float)unscaled;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
 
@@ -435,17 +424,13 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             t += (double)dt * timeScale;
-            unscaled += dt;
         }
-        internal static void Reset() { t = unscaled = deltaTime = unscaledDeltaTime = 0; timeScale = 1; frameCount = 0; }
+        internal static void Reset() { t = deltaTime = unscaledDeltaTime = 0; timeScale = 1; frameCount = 0; }
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
+        Escape = 27, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
     }
 
     public static class Input
@@ -464,13 +449,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Application.Log(Str(message), "", LogType.Log);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Application.Log(Str(message), "", LogType.Warning);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Application.Log(Str(message), "", LogType.Error);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => Application.Log($"{exception.GetType().Name}: {exception.Message}", exception.StackTrace ?? "", LogType.Exception);
-        public static void LogException(Exception exception, Object context) => LogException(exception);
         static string Str(object m) => m == null ? "Null" : m.ToString();
     }
 
@@ -486,7 +467,6 @@ namespace UnityEngine
             get { dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "unity-standin"); Directory.CreateDirectory(dataPath); return dataPath; }
             set => dataPath = value;
         }
-        public static bool isEditor => false;
         public static void OpenURL(string url) => Console.Out.WriteLine("[Application.OpenURL] " + url);
 
         internal static void Log(string condition, string stackTrace, LogType type)

@@ -19,24 +19,17 @@ namespace UnityEngine
         public bool mute, loop;
         public bool isPlaying { get; private set; }
         public float time { get; set; }
-        bool paused;
-        /// <summary>Stand-in only: every clip played (Play and PlayOneShot), in order.</summary>
-        [NonSerialized] public readonly List<AudioClip> played = new List<AudioClip>();
 
         public void Play()
         {
-            if (!paused) time = 0;
-            paused = false;
+            time = 0;
             isPlaying = clip != null;
-            if (clip != null) played.Add(clip);
         }
-        public void Stop() { isPlaying = paused = false; time = 0; }
-        public void Pause() { if (isPlaying) { isPlaying = false; paused = true; } }
+        public void Stop() { isPlaying = false; time = 0; }
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null) Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
-            else played.Add(clip);
         }
 
         // The clock runs in real (unscaled) time, faster or slower with pitch, as audio does.
@@ -91,11 +84,8 @@ namespace UnityEngine
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-        public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
         public void SetFloat(string name, float value) => props["f" + name] = value;
         public void SetFloat(int nameID, float value) => SetFloat(Shader.NameOf(nameID), value);
-        public float GetFloat(string name) => Get("f" + name, 0f);
-        public float GetFloat(int nameID) => GetFloat(Shader.NameOf(nameID));
         public void SetColor(string name, Color value) => props["c" + name] = value;
         public Color GetColor(string name) => Get("c" + name, Color.white);
         public void SetTexture(string name, Texture value) => props["t" + name] = value;
@@ -103,7 +93,6 @@ namespace UnityEngine
         public void SetTextureOffset(string name, Vector2 value) => props["o" + name] = value;
         public Vector2 GetTextureOffset(string name) => Get("o" + name, Vector2.zero);
         public void SetTextureScale(string name, Vector2 value) => props["s" + name] = value;
-        public Vector2 GetTextureScale(string name) => Get("s" + name, Vector2.one);
     }
 
     public class Texture : Object
@@ -112,22 +101,11 @@ namespace UnityEngine
         public int height { get; set; }
     }
 
-    /// <summary>Keeps its pixels (row by row from the bottom, as Unity).</summary>
+    /// <summary>Nothing reads pixels back: SetPixels and Apply keep nothing.</summary>
     public class Texture2D : Texture
     {
-        Color[] px;
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        Color[] Px => px != null && px.Length == width * height ? px : px = new Color[width * height];
-        public Color GetPixel(int x, int y) => Px[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-        public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) Px[y * width + x] = color; }
-        public void SetPixels(Color[] colors) => SetPixels(0, 0, width, height, colors);
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            if (colors.Length < blockWidth * blockHeight) throw new ArgumentException("Array size must be at least width*height");
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-        }
-        public void Apply() { }
+        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors) { }
         public void Apply(bool updateMipmaps) { }
     }
 
@@ -139,10 +117,8 @@ namespace UnityEngine
         public AnimationClip clip;
         /// <summary>Stand-in only: the name of the last clip asked to play.</summary>
         [NonSerialized] public string lastPlayed;
-        public bool isPlaying => false;
         public bool Play() { if (clip == null) return false; lastPlayed = clip.name; return true; }
         public bool Play(string animation) { lastPlayed = animation; return true; }
-        public void Stop() { }
     }
 
     public class Animator : Behaviour
@@ -154,9 +130,8 @@ namespace UnityEngine
     {
         bool emissionEnabled = true;
         float duration = 5;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
         public EmissionModule emission => new EmissionModule(this);
         public MainModule main => new MainModule(this);
 
@@ -212,10 +187,7 @@ namespace UnityEngine
     {
         public static int GetInt(string key) => 0;
         public static int GetInt(string key, int defaultValue) => defaultValue;
-        public static float GetFloat(string key) => 0;
         public static float GetFloat(string key, float defaultValue) => defaultValue;
-        public static bool GetBool(string key, bool defaultValue) => defaultValue;
-        public static string GetString(string key, string defaultValue) => defaultValue;
     }
 
     /// <summary>Not signed in to any platform: reports are printed and fail.</summary>
@@ -231,7 +203,7 @@ namespace UnityEngine
     public static class Gizmos
     {
         public static Color color { get; set; } = Color.white;
-        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+        public static Matrix4x4 matrix { get; set; }
         public static void DrawCube(Vector3 center, Vector3 size) { }
     }
 

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { DontSave = 52 }
 
     public class Object
     {
@@ -36,15 +36,12 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => Engine.Clone(original, parent, worldPositionStays, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Clone(original, null, false, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Engine.Clone(original, parent, false, position, rotation);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Find(typeof(T), includeInactive).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => Find(type, false).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type) => Find(type, false).ToArray();
         static IEnumerable<Object> Find(Type type, bool includeInactive)
         {
             foreach (var go in Engine.objects.ToArray())
@@ -73,14 +70,9 @@ namespace UnityEngine
             transform = new Transform();
             Engine.Attach(this, transform, false);
         }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         public GameObject gameObject => this;
         public string tag { get => _tag; set => _tag = value; }
-        public bool CompareTag(string t) => _tag == t;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value)
@@ -94,8 +86,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t)
         {
-            foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-                if (GetComponent(r.m_Type) == null) AddComponent(r.m_Type);
             var c = (Component)Activator.CreateInstance(t, true);
             Engine.Attach(this, c, true);
             return c;
@@ -104,21 +94,6 @@ namespace UnityEngine
         public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c));
         public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            Collect(this, includeInactive, list);
-            return list.ToArray();
-        }
-        static void Collect<T>(GameObject go, bool inactive, List<T> list)
-        {
-            if (!inactive && !go.activeInHierarchy) return;
-            list.AddRange(go.components.OfType<T>());
-            foreach (var ch in go.transform.children.ToArray()) Collect(ch.gameObject, inactive, list);
-        }
         public T GetComponentInParent<T>()
         {
             for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
@@ -139,10 +114,6 @@ namespace UnityEngine
         public Component GetComponent(Type t) => engGo.GetComponent(t);
         public T GetComponent<T>() => engGo.GetComponent<T>();
         public T[] GetComponents<T>() => engGo.GetComponents<T>();
-        public T GetComponentInChildren<T>() => engGo.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => engGo.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => engGo.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => engGo.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => engGo.GetComponentInParent<T>();
     }
 
@@ -162,20 +133,14 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => c.owner == this && c.root == routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => c == routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.target == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
-        public bool IsInvoking() => Engine.invokes.Any(i => i.target == this);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.target == this && i.method == methodName);
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
         public static ScriptableObject CreateInstance(Type t) => (ScriptableObject)Activator.CreateInstance(t, true);
     }
 
@@ -203,7 +168,7 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => _parent == null ? ls : Vector3.Scale(_parent.lossyScale, ls);
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
@@ -266,6 +231,4 @@ namespace UnityEngine
     public class PropertyAttribute : Attribute { }
     public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
     [AttributeUsage(AttributeTargets.Class)] public class SelectionBaseAttribute : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute { public Type m_Type; public RequireComponent(Type requiredComponent) { m_Type = requiredComponent; } }
 }

@@ -46,7 +46,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Acceleration = 5 }
 
     /// <summary>A store only: no physics simulation; forces are accepted and ignored.</summary>
     public class Rigidbody : Component
@@ -55,17 +55,13 @@ namespace UnityEngine
         public bool isKinematic;
         public float maxAngularVelocity = 7;
         public void AddForce(Vector3 force) { }
-        public void AddForce(Vector3 force, ForceMode mode) { }
         public void AddTorque(Vector3 torque) { }
-        public void AddTorque(Vector3 torque, ForceMode mode) { }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode) { }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
     }
 
@@ -140,13 +136,8 @@ namespace UnityEngine
             if (rb != null) foreach (var mb in rb.gameObject.GetComponents<MonoBehaviour>()) if (!mb.engDestroyed) Engine.Send(mb, msg, other);
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, out _);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, out _, maxDistance);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(origin, direction, out hitInfo, Mathf.Infinity);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) => Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-
-        /// <summary>Nearest hit along the ray; colliders that contain the origin are not hit (as in Unity).</summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        /// <summary>Nearest hit along the ray, on every layer but Ignore Raycast; colliders that contain the origin are not hit (as in Unity).</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
             Vector3 d = direction.normalized;
@@ -154,11 +145,11 @@ namespace UnityEngine
             bool found = false;
             foreach (var s in Active())
             {
-                if ((layerMask & (1 << s.col.gameObject.layer)) == 0) continue;
+                if ((DefaultRaycastLayers & (1 << s.col.gameObject.layer)) == 0) continue;
                 float t = s.r >= 0 ? HitSphere(origin, d, s.c, s.r) : HitBox(origin, d, s.c - s.ext, s.c + s.ext);
                 if (t < 0 || t > best) continue;
                 best = t; found = true;
-                hitInfo = new RaycastHit { collider = s.col, distance = t, point = origin + d * t };
+                hitInfo = new RaycastHit { collider = s.col };
             }
             return found;
         }

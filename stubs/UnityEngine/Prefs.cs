@@ -12,27 +12,18 @@ namespace UnityEngine
     /// <summary>Kept in PlayerPrefs.json under Application.persistentDataPath; loaded on first use, written on each change.</summary>
     public static class PlayerPrefs
     {
-        static Dictionary<string, object> data;
+        static Dictionary<string, int> data;
         static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 
-        static Dictionary<string, object> Data
+        static Dictionary<string, int> Data
         {
             get
             {
                 if (data != null) return data;
-                data = new Dictionary<string, object>();
+                data = new Dictionary<string, int>();
                 if (!File.Exists(FilePath)) return data;
                 using var doc = JsonDocument.Parse(File.ReadAllText(FilePath));
-                foreach (var p in doc.RootElement.EnumerateObject())
-                {
-                    var v = p.Value.GetProperty("v");
-                    data[p.Name] = p.Value.GetProperty("t").GetString() switch
-                    {
-                        "int" => v.GetInt32(),
-                        "float" => v.GetSingle(),
-                        _ => (object)v.GetString()
-                    };
-                }
+                foreach (var p in doc.RootElement.EnumerateObject()) data[p.Name] = p.Value.GetProperty("v").GetInt32();
                 return data;
             }
         }
@@ -40,19 +31,11 @@ namespace UnityEngine
         internal static void ClearCache() => data = null;
 
         public static int GetInt(string key) => GetInt(key, 0);
-        public static int GetInt(string key, int defaultValue) => Data.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0);
-        public static float GetFloat(string key, float defaultValue) => Data.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static string GetString(string key) => GetString(key, "");
-        public static string GetString(string key, string defaultValue) => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+        public static int GetInt(string key, int defaultValue) => Data.TryGetValue(key, out var i) ? i : defaultValue;
         public static bool HasKey(string key) => Data.ContainsKey(key);
         public static void SetInt(string key, int value) { Data[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { Data[key] = value; Save(); }
-        public static void SetString(string key, string value) { Data[key] = value ?? ""; Save(); }
-        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
 
-        public static void Save()
+        static void Save()
         {
             using var ms = new MemoryStream();
             using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = true }))
@@ -61,10 +44,8 @@ namespace UnityEngine
                 foreach (var kv in Data)
                 {
                     w.WriteStartObject(kv.Key);
-                    w.WriteString("t", kv.Value is int ? "int" : kv.Value is float ? "float" : "string");
-                    if (kv.Value is int i) w.WriteNumber("v", i);
-                    else if (kv.Value is float f) w.WriteNumber("v", f);
-                    else w.WriteString("v", (string)kv.Value);
+                    w.WriteString("t", "int");
+                    w.WriteNumber("v", kv.Value);
                     w.WriteEndObject();
                 }
                 w.WriteEndObject();

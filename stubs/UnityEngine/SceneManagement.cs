@@ -11,7 +11,7 @@ namespace UnityEngine.SceneManagement
 {
     using UnityEngine.Events;
 
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene
     {
@@ -22,7 +22,6 @@ namespace UnityEngine.SceneManagement
     {
         static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
         static int? pending;
-        static LoadSceneMode pendingMode;
         static int active = -1;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
@@ -37,7 +36,6 @@ namespace UnityEngine.SceneManagement
         {
             if (!builders.ContainsKey(sceneBuildIndex)) { Debug.LogError($"Scene with build index: {sceneBuildIndex} couldn't be loaded because it has not been added to the build settings."); return; }
             pending = sceneBuildIndex;
-            pendingMode = mode;
         }
 
         internal static void LoadPending()
@@ -45,16 +43,15 @@ namespace UnityEngine.SceneManagement
             if (pending == null) return;
             int index = pending.Value;
             pending = null;
-            if (pendingMode == LoadSceneMode.Single)
-                foreach (var go in Engine.objects.ToArray())
-                    if (!go.engDestroyed && go.transform.parent == null && !go.dontDestroy) Object.DestroyImmediate(go);
+            foreach (var go in Engine.objects.ToArray())
+                if (!go.engDestroyed && go.transform.parent == null && !go.dontDestroy) Object.DestroyImmediate(go);
             Engine.building++;
             try { builders[index](); }
             catch (Exception e) { Debug.LogException(e); }
             finally { Engine.building--; }
-            if (pendingMode == LoadSceneMode.Single) active = index;
+            active = index;
             Engine.ActivateScene();
-            try { sceneLoaded?.Invoke(new Scene { buildIndex = index }, pendingMode); }
+            try { sceneLoaded?.Invoke(new Scene { buildIndex = index }, LoadSceneMode.Single); }
             catch (Exception e) { Debug.LogException(e); }
         }
 

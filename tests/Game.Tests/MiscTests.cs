@@ -1,7 +1,6 @@
-using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class MiscTests
@@ -16,24 +15,28 @@ public class MiscTests
         Assert.Contains("DiscoConsole/textBox: Enabled | Game Saved locally!", G.Do("show"));
     }
 
-    static int SuspendedSessionLength()
+    [Fact]
+    public void TheLoadingSplashCoversTheStartUntilTheHouseIsUpWithItsLogoMoving()
     {
-        TextWriter previous = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try { Engine.Pause(true); Engine.Pause(false); }
-        finally { Console.SetOut(previous); }
-        return int.Parse(Regex.Match(log.ToString(), @"SessionData .*SessionLengthInSeconds=(\d+)").Groups[1].Value);
+        G.Boot(played: false);
+        Assert.Contains("Sound recommended", G.Do("show"));
+        G.Do("wait 2");
+        Assert.DoesNotContain("Sound recommended", G.Do("show"));
+        Assert.Equal((int)SceneIndex.Home, SceneManager.GetActiveScene().buildIndex);
+        Assert.True(Object.FindObjectOfType<LogoAnimation>().logoHolder.transform.localPosition.y > 0);
     }
+
+    static int SessionLengthAtQuit() =>
+        int.Parse(Regex.Match(G.Do("quit"), @"SessionData .*SessionLengthInSeconds=(\d+)").Groups[1].Value);
 
     [Fact]
     public void EachSessionEventMeasuresItsLengthFromItsOwnStart()
     {
         G.Boot();
         G.Do("wait 20");
-        Assert.Equal(20, SuspendedSessionLength());
+        Assert.Equal(20, SessionLengthAtQuit());
         G.Do("wait 30");
-        Assert.Equal(30, SuspendedSessionLength());
+        Assert.Equal(30, SessionLengthAtQuit());
     }
 
     [Fact]

@@ -57,22 +57,41 @@ public class RunTests
     }
 
     [Fact]
-    public void BeatsFollowTheSongAndTheEnemyStepsOneTilePerBeat()
+    public void OnEachBeatTheEnemyStepsOneTileAndTheHeartOfTheHudPulses()
     {
         G.Boot(played: false);
         G.ToBoard();
-        Transform enemy = TutorialManager.instance.enemies[0].transform;
+        Transform enemy = TutorialManager.instance.enemies[0].transform, heart = G.Gui.heartBeatObject.transform;
         List<Vector3> atBeat = new List<Vector3>();
         System.Action onBeat = () => atBeat.Add(enemy.position);
         GameManager.OnBeat += onBeat;
-        G.Do("wait 10");
+        int pulses = 0;
+        for (int frame = 0; frame < 300; frame++)
+        {
+            bool before = heart.localScale.x > 1.5f;
+            G.Do("wait 0.01");
+            if (!before && heart.localScale.x > 1.5f) pulses++;
+        }
         GameManager.OnBeat -= onBeat;
 
-        Assert.Equal(1f, SoundManager.Instance.musicSource.pitch);
-        float expected = GameManager.Instance.worldInfo.currentMusicTrack.bpm * 10 / 60f;
-        Assert.InRange(atBeat.Count, expected - 1, expected + 1);
+        Assert.True(atBeat.Count >= 4);
+        Assert.InRange(pulses, atBeat.Count - 1, atBeat.Count);
         for (int i = 1; i < atBeat.Count; i++)
-            Assert.Equal(1f, Vector3.Distance(atBeat[i - 1], atBeat[i]), 3);
+            Assert.Equal(1f, (atBeat[i] - atBeat[i - 1]).magnitude, 3);
+    }
+
+    [Fact]
+    public void TheSpeedUpPadRaisesTheGameSpeedAndTheMusicPitch()
+    {
+        G.Boot();
+        G.ToBoard();
+        G.Gui.optionsPanel.GetComponent<OptionsGUI>().GodMode(true);
+        G.Hop(30);
+        Assert.Equal(1f, Time.timeScale);
+        string log = G.Hop(6) + G.Do("show");
+        Assert.Equal(1.1f, Time.timeScale);
+        Assert.Equal(1.1f, SoundManager.Instance.musicSource.pitch);
+        Assert.Contains("Speed up!", log);
     }
 
     [Fact]

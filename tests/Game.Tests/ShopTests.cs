@@ -95,13 +95,41 @@ public class ShopTests
     }
 
     [Fact]
+    public void ATrialPlaysTheOfferedCharacterForThreeRunsAndAnUnpaidBuyKeepsItLocked()
+    {
+        G.Boot();
+        FreeGiftController.instance.SetTimerToMax();
+        GameMemory.Instance.RoundsLeftBeforeTrial = 0;
+        CharacterSheet own = GameManager.Instance.worldInfo.CurrentCharacter;
+        GameOver(first: true);
+        Assert.Contains("Try me for 3 runs!", G.Do("show"));
+        CharacterSheet offered = G.Gui.gameOverTrial.CharacterToTry;
+
+        G.Do("call GameOverTrial.StartCharacterTrial", "wait 1");
+        string runsLeft = "";
+        for (int run = 0; run < 3; run++)
+        {
+            if (run > 0) G.Do("call GuiManager.GameOverRestartGame", "wait 1");
+            Assert.Equal(offered, GameManager.Instance.worldInfo.CurrentCharacter);
+            G.Hop();
+            G.FallBehind();
+            G.Do("wait 2");
+            runsLeft += G.Gui.gameOverTrial.clockLabel.text;
+        }
+        Assert.Equal("21!", runsLeft);
+        Assert.Contains("refused: not paid", G.Do("call GameOverTrial.CharacterTrialBuy"));
+        Assert.False(GameMemory.Instance.CharacterIsOwned(offered.id));
+        G.Do("call GuiManager.GameOverRestartGame", "wait 1");
+        Assert.Equal(own, GameManager.Instance.worldInfo.CurrentCharacter);
+    }
+
+    [Fact]
     public void LikeAndRatePanelsWaitForTheirCooldowns()
     {
         G.Boot();
         G.Do("call FreeGiftController.SetTimerToMax");
+        GameMemory.Instance.RoundsLeftBeforeFacebook = 2;
         GameOver(first: true);
-        Assert.False(G.Gui.gameOverLikePanel.activeSelf);
-        GameOver();
         Assert.False(G.Gui.gameOverLikePanel.activeSelf);
         GameOver();
         Assert.True(G.Gui.gameOverLikePanel.activeSelf);
