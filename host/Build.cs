@@ -131,11 +131,6 @@ public static class B
         return go;
     }
 
-    /// <summary>Sets a [SerializeField] private field, as the inspector does.</summary>
-    public static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-    }
 }
 
 /// <summary>

@@ -68,7 +68,7 @@ public static class Gui
         B.Off(gui.youFoundLabel, gui.coinDoublerLabel, gui.rareLabel, gui.questBall, gui.confettiParticles);
 
         gui.optionsPanel = B.Panel("optionsPanel", root, false);
-        Options(gui, parent.GetComponentInChildren<GameMemory>());
+        Options(gui, parent.transform.Find("GameMemory").GetComponent<GameMemory>());
 
         gui.unlockCharacterPanel = B.Panel("unlockCharacterPanel", root, false);
         gui.rewardSpawner = Prize(gui.unlockCharacterPanel);
