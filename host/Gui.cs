@@ -200,6 +200,7 @@ public static class Gui
         bar.buttonShare = Caption(B.Go("buttonShare", bar.gameObject), "Share");
         bar.buttonLeaderboard = Caption(B.Go("buttonLeaderboard", bar.gameObject), "Leaderboard");
         bar.buttonOptions = Caption(B.Go("buttonOptions", bar.gameObject), "Options");
+        bar.buttonCloset = Caption(B.Go("buttonCloset", bar.gameObject), "Closet");
         bar.tutorialDarknessPlay = B.Go("tutorialDarknessPlay", bar.gameObject, false);
         bar.tutorialDarknessHome = B.Go("tutorialDarknessHome", bar.gameObject, false);
         gui.bottomBarController = bar;

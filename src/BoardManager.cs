@@ -274,6 +274,8 @@ public class BoardManager : MonoBehaviour
 
                 totalRowsSpawned += 2;
                 chunkSpawnerRowCount -= 2;
+                ModuleNames.Add("Speed Up Module");
+                ModuleNames.Add("Speed Up Module");
             }
 
             // The reward chance is a percentage of the row past the tutorial. The cooldown must

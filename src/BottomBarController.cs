@@ -4,7 +4,7 @@ using UnityEngine;
 /// The row of buttons under the game-over panels. It only shows and hides them; each button is
 /// bound to a public method elsewhere: play to GuiManager.GameOverRestartGame, home to
 /// GuiManager.GameOverLoadHouse, share to GuiManager.Share, leaderboard to
-/// ScoreManager.ShowLeaderboard and options to GuiManager.ShowOptionsPanel.
+/// ScoreManager.ShowLeaderboard, options to GuiManager.ShowOptionsPanel and closet to OpenCloset.
 /// </summary>
 public class BottomBarController : MonoBehaviour
 {
@@ -18,6 +18,7 @@ public class BottomBarController : MonoBehaviour
     public GameObject buttonShare;
     public GameObject buttonLeaderboard;
     public GameObject buttonOptions;
+    public GameObject buttonCloset;
 
     [Header("Tutorial")]
     public GameObject tutorialDarknessPlay;
@@ -36,6 +37,9 @@ public class BottomBarController : MonoBehaviour
         buttonShare.SetActive(showShare);
         buttonLeaderboard.SetActive(showLeaderboard);
         buttonOptions.SetActive(showOptions);
+        // The closet comes with the full bar only, and not between a trial's runs, which keep the
+        // tried character.
+        buttonCloset.SetActive(showPlay && showHome && !GameManager.Instance.CharacterTrialMode);
         tutorialDarknessPlay.SetActive(false);
         tutorialDarknessHome.SetActive(false);
 
@@ -52,6 +56,21 @@ public class BottomBarController : MonoBehaviour
         {
             highlightTweenID = LeanTween.scale(highlightedButton, new Vector3(1.15f, 1.15f, 1.15f), 0.4f).setEase(LeanTweenType.easeInOutQuad).setLoopPingPong().id;
         }
+    }
+
+    /// <summary>
+    /// Opens the closet over the board, centred on the selected character, as the house's closet
+    /// does; with enteredFromGameScene set, closing it loads the board again with the new world.
+    /// </summary>
+    public void OpenCloset()
+    {
+        // The player leaves the game-over panel here, before a pick replaces the run's character.
+        DiscoLytics.SendGameOverEvent();
+        GuiManager.Instance.enteredFromGameScene = true;
+        GuiManager.Instance.gameOverPanel.SetActive(false);
+        GuiManager.Instance.ShowCharacerSelectPanel(true);
+        GuiManager.Instance.CenterOnCurrentCharacter(GameMemory.Instance.SelectedCharacterIndex);
+        GuiManager.Instance.UpdateCharactersOwnedLabel();
     }
 
     public void Hide()

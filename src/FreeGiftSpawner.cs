@@ -56,8 +56,20 @@ public class FreeGiftSpawner : MonoBehaviour
     private void OpenGift()
     {
         giftBox.SetActive(false);
-        GuiManager.Instance.CoinPileSpawn(GetCoinAmount());
+        int coins = GetCoinAmount();
+        GuiManager.Instance.CoinPileSpawn(coins);
         collectButton.SetActive(true);
+
+        // The session counts the coins of each kind of gift apart.
+        switch (giftType)
+        {
+            case GiftType.FacebookLike: DiscoLytics.SessionData.CoinsFacebookLike += coins; break;
+            case GiftType.VideoAd: DiscoLytics.SessionData.CoinsWatchAd += coins; break;
+            case GiftType.TrialCharBuy: DiscoLytics.SessionData.CoinsTrialBonus += coins; break;
+            case GiftType.LevelUpReward: DiscoLytics.SessionData.CoinsLevelUpBonus += coins; break;
+            case GiftType.DublicateCharacter: DiscoLytics.SessionData.CoinsSell += coins; break;
+            default: DiscoLytics.SessionData.CoinsFreeGift += coins; break;
+        }
 
         if (giftType == GiftType.FreeGift || giftType == GiftType.FreeGiftTutorial)
         {

@@ -161,6 +161,7 @@ public class GameManager : MonoBehaviour
         if (runEnded)
         {
             runEnded = false;
+            DiscoLytics.SendGameOverEvent();
 
             if (CharacterTrialMode)
             {
@@ -182,6 +183,7 @@ public class GameManager : MonoBehaviour
 
     public void LoadHomeScene()
     {
+        if (runEnded) { DiscoLytics.SendGameOverEvent(); }
         runEnded = false;
 
         if (CharacterTrialMode)
@@ -302,7 +304,8 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// The end of a run, called once by the player at its death: score, experience and counters
-    /// are stored and saved, then the game over panel opens.
+    /// are stored, then the game over panel opens and the game is saved. The GameOver event waits
+    /// until the player leaves the panel, so it carries the offers the panel made.
     /// </summary>
     public void GameOver()
     {
@@ -316,12 +319,9 @@ public class GameManager : MonoBehaviour
         // The experience bar on the game over panel expects this run's score to be stored already.
         GameMemory.Instance.UpdateCharacterExperience(worldInfo.CurrentCharacter.id, scoreManager.CurrentScore);
 
-        if (GameMemory.Instance.RoundsLeftBeforeTrial > 0) { GameMemory.Instance.RoundsLeftBeforeTrial--; }
+        if (!CharacterTrialMode && GameMemory.Instance.RoundsLeftBeforeTrial > 0) { GameMemory.Instance.RoundsLeftBeforeTrial--; }
         if (GameMemory.Instance.RoundsLeftBeforeFacebook > 0) { GameMemory.Instance.RoundsLeftBeforeFacebook--; }
         if (GameMemory.Instance.RoundsLeftBeforeRateApp > 0) { GameMemory.Instance.RoundsLeftBeforeRateApp--; }
-
-        DiscoLytics.SendGameOverEvent();
-        GameMemory.Instance.SaveGame();
 
         GuiManager.Instance.StopHeartRateBars();
 
@@ -334,6 +334,8 @@ public class GameManager : MonoBehaviour
 
         ActiveCamera.ToggleGaussianBlurGameOver(true);
         GuiManager.Instance.GameOverPanelToggle(true);
+        // Saved once the panel is built: the last coins have landed and its cooldowns are set.
+        GameMemory.Instance.SaveGame();
     }
 
     /// <summary>
@@ -376,6 +378,8 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void EnableCharacterTrial()
     {
+        // Sent before the tried character replaces the one of the run that ended.
+        DiscoLytics.SendGameOverEvent();
         characterBeforeTrial = worldInfo.CurrentCharacter;
         CharacterTrialMode = true;
         CharacterTrialTries = CHARACTER_TRIAL_TRIES;

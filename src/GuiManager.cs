@@ -1042,7 +1042,7 @@ public class GuiManager : MonoBehaviour
                                 panelsToShow.Add(gameOverFreeGiftNotReadyPanel);
                             }
                         }
-                        else if (GameMemory.Instance.RoundsLeftBeforeTrial <= 0 && GameManager.Instance.characterCollection.NumberOfUnownedCharacters() > 0) //Activate Trial of Character
+                        else if (GameMemory.Instance.RoundsLeftBeforeTrial <= 0 && GameManager.Instance.characterCollection.NumberOfUnownedCharacters() > 0 && GameManager.Instance.characterCollection.trialCharacters.Count > 0) //Activate Trial of Character
                         {
                             int freeGiftTier = GameMemory.Instance.CurrentFreeGiftTier;
 

@@ -51,9 +51,10 @@ public class RunTests
         G.Boot();
         G.ToBoard();
         G.Hop();
-        Assert.Contains("DeathSource=UFO", G.FallBehind());
+        G.FallBehind();
         Assert.False(GameManager.Instance.GameIsRunning);
         Assert.True(G.Gui.gameOverPanel.activeSelf);
+        Assert.Contains("DeathSource=UFO", G.Do("call GuiManager.GameOverRestartGame"));
     }
 
     [Fact]

@@ -74,7 +74,8 @@ public class ShopTests
         G.Boot();
         GameOver(first: true);
         Assert.True(G.Gui.gameOverFreeGiftPanel.activeSelf);
-        Assert.InRange(Collect("call GuiManager.ShowFreeGiftPanel"), GameSettings.CoinsFromFreeGiftMin, GameSettings.CoinsFromFreeGiftMax);
+        int gift = Collect("call GuiManager.ShowFreeGiftPanel");
+        Assert.InRange(gift, GameSettings.CoinsFromFreeGiftMin, GameSettings.CoinsFromFreeGiftMax);
         Assert.Equal(GameSettings.CoinsFromVideoAd, Collect("call GuiManager.ShowRewardedVideo"));
         Assert.Equal(GameMemory.Instance.CurrentGold, G.Save.currentGold);
 
@@ -84,6 +85,7 @@ public class ShopTests
         GameMemory.Instance.FreeGiftReadyTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         GameOver();
         Assert.True(G.Gui.gameOverFreeGiftPanel.activeSelf);
+        Assert.Contains("CoinsFreeGift=" + gift + " CoinsWatchAd=" + GameSettings.CoinsFromVideoAd, G.Do("quit"));
     }
 
     [Fact]
@@ -114,6 +116,7 @@ public class ShopTests
         Assert.False(G.Gui.gameOverLikePanel.activeSelf);
 
         G.Do("call GuiManager.LikeFacebookPage", "wait 1.5", "call GuiManager.CoinPileCollect", "wait 2");
+        Assert.Equal(GameSettings.CoinsFromFacebookLike, DiscoLytics.SessionData.CoinsFacebookLike);
         GameMemory.Instance.UnlockCharacter(2);
         GameMemory.Instance.UnlockCharacter(24);
         GameOver();
