@@ -218,6 +218,7 @@ public static class Gui
         bar.buttonShare = Button(B.Go("buttonShare", bar.gameObject), "Share", gui, nameof(GuiManager.Share));
         bar.buttonLeaderboard = Button(B.Go("buttonLeaderboard", bar.gameObject), "Leaderboard", scores, nameof(ScoreManager.ShowLeaderboard));
         bar.buttonOptions = Button(B.Go("buttonOptions", bar.gameObject), "Options", gui, nameof(GuiManager.ShowOptionsPanel));
+        bar.buttonCloset = Button(B.Go("buttonCloset", bar.gameObject), "Closet", bar, nameof(BottomBarController.OpenCloset));
         bar.tutorialDarknessPlay = B.Go("tutorialDarknessPlay", bar.gameObject, false);
         bar.tutorialDarknessHome = B.Go("tutorialDarknessHome", bar.gameObject, false);
         gui.bottomBarController = bar;
