@@ -350,7 +350,7 @@ namespace UnityEngine
                     return na;
             }
             var t = v.GetType();
-            if (t.IsValueType || v is Delegate) return v;
+            if (t.IsPrimitive || t.IsEnum || v is Delegate) return v;
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var l = (IList)Activator.CreateInstance(t);
