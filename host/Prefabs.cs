@@ -129,7 +129,11 @@ public static class Prefabs
     }
 
     /// <summary>
-    /// The pole's collider is a wall, and a killer for a moment in the middle of each swing.
+    /// The pole's collider is a wall, and a killer for a moment in the middle of each swing: a thin
+    /// post with an arm along its local x that reaches 0.75 into the neighbouring tile. Each beat
+    /// turns it 90° onto the next tile, and the arm reaches a player standing there mid-swing,
+    /// while it is a killer. The probe stands at the pole's foot and turns with the collider, so
+    /// it looks 0.75 onto the tile the arm swings into and onto the one behind the pole.
     /// </summary>
     public static DangerPole PoleTile(string name, Transform parent)
     {
@@ -137,7 +141,8 @@ public static class Prefabs
         DangerPole pole = go.AddComponent<DangerPole>();
         pole.modelHolder = B.Go("model", go);
         pole.poleCollider = B.Go("Pole", go).Tag("Wall");
-        B.Box(pole.poleCollider, 0.4f, 2f, 0.4f, true);
+        B.Box(pole.poleCollider, 0.82f, 2f, 0.14f, true).center = new Vector3(0.34f, 0, 0);
+        pole.rayCaster = B.Go("rayCaster", pole.poleCollider);
         pole.bombHolder = B.Go("bombHolder", go);
         pole.swingBomb = B.Go("swingBomb", pole.bombHolder, false);
         pole.turnTableRenderer = B.Add<MeshRenderer>("turnTable", go);

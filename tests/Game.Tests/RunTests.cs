@@ -76,6 +76,34 @@ public class RunTests
     }
 
     [Fact]
+    public void APolesArmSwingsOntoTheNextTileAndKillsThePlayerThereButSparesOneBehindIt()
+    {
+        G.Boot(played: false);
+        G.ToBoard();
+        while (G.Player.transform.position.z > -30) G.Hop();
+        DangerPole pole = TutorialManager.instance.dangerPole;
+        Assert.Equal(new Vector3(2, 0, -30), pole.transform.position);
+        int beats = 0;
+        bool[] bombShown = new bool[5];
+        System.Action onBeat = () => beats++;
+        GameManager.OnBeat += onBeat;
+        while (beats == 0) G.Do("wait 0.0167");
+        // Once the last swing has settled: the arm rests ahead (+z) and swings clockwise, to the
+        // right, down (-z), then left onto the player, who stands behind the pole for the first swing.
+        G.Do("wait 0.65");
+        pole.StartSetup(DangerDirection.right, 1);
+        G.Hop(1, "RightArrow");
+        Assert.Equal(new Vector3(1, 0, -30), G.Player.transform.position);
+        for (beats = 0; beats < 4 && G.Player.DeathSource == null; bombShown[beats] |= pole.swingBomb.activeSelf) G.Do("wait 0.0167");
+        GameManager.OnBeat -= onBeat;
+
+        Assert.Equal("Pole", G.Player.DeathSource);
+        Assert.Equal(3, beats);
+        Assert.False(bombShown[1]);
+        Assert.True(bombShown[2]);
+    }
+
+    [Fact]
     public void ALongRunKeepsThePoolBoundedAsChunksAreReleased()
     {
         G.Boot();
