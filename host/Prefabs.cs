@@ -69,8 +69,48 @@ public static class Prefabs
         sparkle.sphereCollider.isTrigger = true;
         B.Fill(sparkle);
         sparkle.pSystem.gameObject.SetActive(false);
+        // It bounces on the beat, squashed and stretched by turns, while a camera sees its model,
+        // and puffs smoke for a while each time it comes into play.
+        BeatReact bounce = medium.AddComponent<BeatReact>();
+        bounce.renderModel = B.Go("model", medium);
+        bounce.renderModel.AddComponent<MeshRenderer>();
+        bounce.renderModel.AddComponent<RenderCheck>();
+        bounce.reactAmount = BeatReact.ReactAmount.toggleBetweenTwoReacts;
+        bounce.playTweenScale = true;
+        bounce.tweenScale1 = Bounce(bounce.renderModel, new Vector3(1.2f, 0.8f, 1.2f));
+        bounce.tweenScale2 = Bounce(bounce.renderModel, new Vector3(0.9f, 1.2f, 0.9f));
+        ParticleSpawner smoke = medium.AddComponent<ParticleSpawner>();
+        smoke.pSystem = B.Add<ParticleSystem>("smoke", medium);
+        ParticleSystem.EmissionModule emission = smoke.pSystem.emission;
+        emission.enabled = false;
+        smoke.chanceForParticleToSpawn = 100;
+        smoke.minTimeToSpawn = 0.5f;
+        smoke.maxTimeToSpawn = 2f;
+        smoke.destroyAfterXSeconds = 3f;
+
+        // The lake in the middle of each world splashes once as the player passes.
+        foreach (string name in new[] { "MeadowLake", "TundraLake" })
+        {
+            GameObject lake = Assets.Add(B.Go(name));
+            lake.AddComponent<MeshRenderer>();
+            AnimationStarter splash = lake.AddComponent<AnimationStarter>();
+            splash.animationComponent = lake.AddComponent<Animation>();
+            splash.animationComponent.clip = Assets.Art<AnimationClip>("LakeSplash");
+            splash.sphereCollider = lake.AddComponent<SphereCollider>();
+            splash.sphereCollider.isTrigger = true;
+            splash.sphereCollider.radius = 2.5f;
+        }
 
         Tutorial.BuildChunk();
+    }
+
+    static TweenScale Bounce(GameObject model, Vector3 from)
+    {
+        TweenScale tween = model.AddComponent<TweenScale>();
+        tween.from = from;
+        tween.duration = 0.3f;
+        tween.enabled = false;
+        return tween;
     }
 
     static GameObject Root(string name, Transform parent)

@@ -68,7 +68,7 @@ namespace UnityEngine
         static MonoBehaviour[] Awoken() => behaviours.Where(b => !b.engDestroyed && b.engAwake).ToArray();
 
         // ---- messages (found by reflection, private ones included) ----
-        internal enum Msg { Awake, Start, Update, LateUpdate, OnEnable, OnDisable, OnDestroy, OnTriggerEnter, OnTriggerExit, OnApplicationPause, OnApplicationQuit }
+        internal enum Msg { Awake, Start, Update, LateUpdate, OnEnable, OnDisable, OnDestroy, OnTriggerEnter, OnTriggerExit, OnApplicationPause, OnApplicationQuit, OnBecameVisible, OnBecameInvisible }
         static readonly Dictionary<Type, MethodInfo[]> msgCache = new Dictionary<Type, MethodInfo[]>();
         static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
 
@@ -121,7 +121,18 @@ namespace UnityEngine
                 if (!mb.engAwake) { mb.engAwake = true; Send(mb, Msg.Awake); }
                 if (mb.enabled && !mb.engEnabled && !mb.engDestroyed && go.activeInHierarchy) { mb.engEnabled = true; Send(mb, Msg.OnEnable); }
             }
+            Seen(go, true);
             foreach (var ch in go.transform.children.ToArray()) if (ch.gameObject.activeSelf) Activate(ch.gameObject);
+        }
+
+        // A renderer counts as seen while its object is active and a camera renders: OnBecameVisible
+        // when that starts, OnBecameInvisible when the object stops being active.
+        static void Seen(GameObject go, bool seen)
+        {
+            var r = go.GetComponent<Renderer>();
+            if (r == null || r.engSeen == seen || seen && (Camera.main == null || !go.activeInHierarchy)) return;
+            r.engSeen = seen;
+            foreach (var c in go.components.ToArray()) if (c is MonoBehaviour mb && !mb.engDestroyed) Send(mb, seen ? Msg.OnBecameVisible : Msg.OnBecameInvisible);
         }
 
         static void Deactivate(GameObject go)
@@ -132,6 +143,7 @@ namespace UnityEngine
                 StopCoroutines(r => r.owner == mb);
                 if (mb.engEnabled) { mb.engEnabled = false; Send(mb, Msg.OnDisable); }
             }
+            Seen(go, false);
             foreach (var ch in go.transform.children.ToArray()) if (ch.gameObject.activeSelf) Deactivate(ch.gameObject);
         }
 

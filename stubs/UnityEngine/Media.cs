@@ -57,6 +57,7 @@ namespace UnityEngine
         public bool enabled = true;
         public Material sharedMaterial;
         [NonSerialized] bool ownMaterial;
+        [NonSerialized] internal bool engSeen;
         /// <summary>As in Unity: the first read gives this renderer its own copy of the shared material.</summary>
         public Material material
         {

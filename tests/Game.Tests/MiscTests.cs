@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -34,6 +35,35 @@ public class MiscTests
         Assert.Equal(20, SuspendedSessionLength());
         G.Do("wait 30");
         Assert.Equal(30, SuspendedSessionLength());
+    }
+
+    [Fact]
+    public void SceneryBouncesOnTheBeatWhileSeenPuffsSmokeAndSplashesAsThePlayerPasses()
+    {
+        G.Boot();
+        G.ToBoard();
+        BeatReact bounce = UnityEngine.Object.FindObjectOfType<BeatReact>();
+        ParticleSpawner smoke = bounce.GetComponent<ParticleSpawner>();
+        AnimationStarter splash = UnityEngine.Object.FindObjectOfType<AnimationStarter>();
+        List<string> tweens = new List<string>(), emission = new List<string> { "off" };
+        Action onBeat = () => tweens.Add(bounce.tweenScale1.enabled + "/" + bounce.tweenScale2.enabled);
+        GameManager.OnBeat += onBeat;
+        for (int i = 0; i < 50; i++)
+        {
+            G.Do("wait 0.1");
+            string now = smoke.pSystem.emission.enabled ? "on" : "off";
+            if (emission[emission.Count - 1] != now) emission.Add(now);
+        }
+        bounce.renderModel.SetActive(false);
+        G.Do("wait 2");
+        GameManager.OnBeat -= onBeat;
+
+        Assert.Equal(new[] { "off", "on", "off" }, emission);
+        Assert.Equal(new[] { "True/False", "False/True", "True/False", "False/True", "True/False", "False/False", "False/False" }, tweens);
+        Assert.True(splash.sphereCollider.enabled);
+        GameManager.Instance.godMode = true;
+        while (G.Player.transform.position.z > -40) G.Hop();
+        Assert.False(splash.sphereCollider.enabled);
     }
 
     [Fact]
