@@ -88,8 +88,8 @@ public class RunTests
         System.Action onBeat = () => beats++;
         GameManager.OnBeat += onBeat;
         while (beats == 0) G.Do("wait 0.0167");
-        // Once the last swing has settled: the arm rests ahead (+z) and swings clockwise, to the
-        // right, down (-z), then left onto the player, who stands behind the pole for the first swing.
+        // Once the last swing has settled: set to rest on (2, -29) and turn clockwise, the arm swings
+        // onto (3, -30), (2, -31), then (1, -30), where the player stands behind the pole for the first swing.
         G.Do("wait 0.65");
         pole.StartSetup(DangerDirection.right, 1);
         G.Hop(1, "RightArrow");
