@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -50,7 +52,7 @@ public class MiscTests
         G.Do("wait 2");
         Assert.DoesNotContain("Sound recommended", G.Do("show"));
         Assert.Equal((int)SceneIndex.Home, SceneManager.GetActiveScene().buildIndex);
-        Assert.True(Object.FindObjectOfType<LogoAnimation>().logoHolder.transform.localPosition.y > 0);
+        Assert.True(UnityEngine.Object.FindObjectOfType<LogoAnimation>().logoHolder.transform.localPosition.y > 0);
     }
 
     static int SessionLengthAtQuit() =>
@@ -64,6 +66,35 @@ public class MiscTests
         Assert.Equal(20, SessionLengthAtQuit());
         G.Do("wait 30");
         Assert.Equal(30, SessionLengthAtQuit());
+    }
+
+    [Fact]
+    public void SceneryBouncesOnTheBeatWhileSeenPuffsSmokeAndSplashesAsThePlayerPasses()
+    {
+        G.Boot();
+        G.ToBoard();
+        BeatReact bounce = UnityEngine.Object.FindObjectOfType<BeatReact>();
+        ParticleSpawner smoke = bounce.GetComponent<ParticleSpawner>();
+        AnimationStarter splash = UnityEngine.Object.FindObjectOfType<AnimationStarter>();
+        List<string> tweens = new List<string>(), emission = new List<string> { "off" };
+        Action onBeat = () => tweens.Add(bounce.tweenScale1.enabled + "/" + bounce.tweenScale2.enabled);
+        GameManager.OnBeat += onBeat;
+        for (int i = 0; i < 50; i++)
+        {
+            G.Do("wait 0.1");
+            string now = smoke.pSystem.emission.enabled ? "on" : "off";
+            if (emission[emission.Count - 1] != now) emission.Add(now);
+        }
+        bounce.renderModel.SetActive(false);
+        G.Do("wait 2");
+        GameManager.OnBeat -= onBeat;
+
+        Assert.Equal(new[] { "off", "on", "off" }, emission);
+        Assert.Equal(new[] { "True/False", "False/True", "True/False", "False/True", "True/False", "False/False", "False/False" }, tweens);
+        Assert.True(splash.sphereCollider.enabled);
+        GameManager.Instance.godMode = true;
+        while (G.Player.transform.position.z > -40) G.Hop();
+        Assert.False(splash.sphereCollider.enabled);
     }
 
     [Fact]
