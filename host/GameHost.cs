@@ -59,16 +59,13 @@ public static class GameHost
         return Capture(() => Run(commandLine));
     }
 
-    /// <summary>data/ beside Game.slnx, searched upward from the executable, then from the current folder.</summary>
-    public static string FindDataDir()
+    /// <summary>data/ beside Game.slnx, searched upward from the executable.</summary>
+    static string FindDataDir()
     {
-        foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+        for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
         {
-            for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
-            {
-                if (Directory.Exists(Path.Combine(d.FullName, "data")) && File.Exists(Path.Combine(d.FullName, "Game.slnx")))
-                    return Path.Combine(d.FullName, "data");
-            }
+            if (Directory.Exists(Path.Combine(d.FullName, "data")) && File.Exists(Path.Combine(d.FullName, "Game.slnx")))
+                return Path.Combine(d.FullName, "data");
         }
         throw new DirectoryNotFoundException("data/ (next to Game.slnx) not found above " + AppContext.BaseDirectory);
     }
@@ -169,11 +166,10 @@ public static class GameHost
         string name = target.GetType().Name + "." + method.Name;
         ParameterInfo[] ps = method.GetParameters();
         object[] values = new object[ps.Length];
-        bool ok = args.Length <= ps.Length && args.Length >= ps.Count(p => !p.IsOptional);
+        bool ok = args.Length == ps.Length;
         for (int i = 0; i < ps.Length && ok; i++)
         {
-            if (i >= args.Length) values[i] = ps[i].DefaultValue;
-            else ok = TryConvert(args[i], ps[i].ParameterType, out values[i]);
+            ok = TryConvert(args[i], ps[i].ParameterType, out values[i]);
         }
         if (!ok)
         {
@@ -183,7 +179,7 @@ public static class GameHost
         try
         {
             if (toggle != null) toggle.value = (bool)values[0];
-            else if (method.Invoke(target, values) is object result) Console.WriteLine("=> " + Describe(result));
+            else method.Invoke(target, values);
         }
         catch (TargetInvocationException e)
         {
@@ -196,15 +192,7 @@ public static class GameHost
         value = null;
         try
         {
-            if (t == typeof(string)) value = s;
-            else if (t.IsEnum) value = Enum.Parse(t, s, true);
-            else if (t == typeof(bool)) value = s == "1" || bool.Parse(s == "0" ? "false" : s);
-            else if (t == typeof(GameObject)) value = GameObject.Find(s);
-            else if (typeof(Component).IsAssignableFrom(t))
-            {
-                GameObject go = GameObject.Find(s);
-                value = go != null ? go.GetComponent(t) : null;
-            }
+            if (t == typeof(bool)) value = s == "1" || bool.Parse(s == "0" ? "false" : s);
             else value = Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
             return value != null;
         }
@@ -212,13 +200,6 @@ public static class GameHost
         {
             return false;
         }
-    }
-
-    static string Describe(object o)
-    {
-        if (o == null) return "null";
-        Object uo = o as Object;
-        return uo != null ? uo.name : Convert.ToString(o, CultureInfo.InvariantCulture);
     }
 
     /// <summary>

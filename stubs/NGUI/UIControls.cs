@@ -1,11 +1,9 @@
-// Stand-in for NGUI's controls (UIToggle, UIButtonColor, UIButton, UIGrid, UICenterOnChild): plain stores and layout.
+// Stand-in for NGUI's controls (UIToggle, UIButton, UIGrid, UICenterOnChild): plain stores and layout.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIWidgetContainer : MonoBehaviour { }
-
-public class UIToggle : UIWidgetContainer
+public class UIToggle : MonoBehaviour
 {
     [SerializeField] bool mValue;
 
@@ -24,7 +22,7 @@ public class UIToggle : UIWidgetContainer
     }
 }
 
-public class UIButtonColor : UIWidgetContainer
+public class UIButton : MonoBehaviour
 {
     [SerializeField] Color mDefaultColor = Color.white;
     public Color pressed = Color.white;
@@ -32,15 +30,9 @@ public class UIButtonColor : UIWidgetContainer
     public Color defaultColor { get { return mDefaultColor; } set { mDefaultColor = value; } }
 }
 
-public class UIButton : UIButtonColor { }
-
-public class UIGrid : UIWidgetContainer
+public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
 
     /// <summary>The child at this sibling index, or null when out of range.</summary>
     public Transform GetChild(int index)
@@ -55,14 +47,12 @@ public class UIGrid : UIWidgetContainer
         return -1;
     }
 
-    /// <summary>Lays the children out in sibling order, one cell apart.</summary>
+    /// <summary>Lays the children out in a row in sibling order, one cell apart.</summary>
     public void Reposition()
     {
         for (int i = 0; i < transform.childCount; i++)
         {
-            transform.GetChild(i).localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(i * cellWidth, 0f, 0f)
-                : new Vector3(0f, -i * cellHeight, 0f);
+            transform.GetChild(i).localPosition = new Vector3(i * cellWidth, 0f, 0f);
         }
     }
 }

@@ -32,9 +32,7 @@ public class UILabel : UIWidget
     public bool supportEncoding { get { return mEncoding; } set { mEncoding = value; } }
 }
 
-public class UIBasicSprite : UIWidget { }
-
-public class UISprite : UIBasicSprite { }
+public class UISprite : UIWidget { }
 
 public class UIPanel : UIRect
 {

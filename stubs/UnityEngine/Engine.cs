@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -60,7 +59,7 @@ namespace UnityEngine
             FyberPlugin.FyberCallback.Reset();
         }
 
-        /// <summary>Calls OnApplicationQuit on every live MonoBehaviour (the host decides when the application quits).</summary>
+        /// <summary>Called by the host when the application quits.</summary>
         public static void Quit() { foreach (var mb in Awoken()) Send(mb, Msg.OnApplicationQuit); }
 
         static MonoBehaviour[] Awoken() => behaviours.Where(b => !b.engDestroyed && b.engAwake).ToArray();
@@ -169,7 +168,6 @@ namespace UnityEngine
         internal static void Destroy(Object obj, bool immediate)
         {
             if (obj == null) return;
-            if (obj is Transform) { Debug.LogError("Destroying the transform component is not permitted. Destroy the game object instead."); return; }
             if (!immediate) { if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj); return; }
             if (obj is GameObject go)
             {
@@ -472,13 +470,8 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
 
-        static string dataPath;
-        /// <summary>Set by the host; defaults to a folder under the system's temp folder.</summary>
-        public static string persistentDataPath
-        {
-            get { dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "unity-standin"); Directory.CreateDirectory(dataPath); return dataPath; }
-            set => dataPath = value;
-        }
+        /// <summary>Set by the host.</summary>
+        public static string persistentDataPath { get; set; }
         public static void OpenURL(string url) => Console.Out.WriteLine("[Application.OpenURL] " + url);
 
         internal static void Log(string condition, string stackTrace, LogType type)

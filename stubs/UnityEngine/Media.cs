@@ -26,7 +26,6 @@ namespace UnityEngine
             isPlaying = clip != null;
         }
         public void Stop() { isPlaying = false; time = 0; }
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null) Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
@@ -110,16 +109,13 @@ namespace UnityEngine
         public void Apply(bool updateMipmaps) { }
     }
 
-    public class Motion : Object { }
-    public class AnimationClip : Motion { public float length { get; set; } }
+    public class AnimationClip : Object { }
 
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        /// <summary>Stand-in only: the name of the last clip asked to play.</summary>
-        [NonSerialized] public string lastPlayed;
-        public bool Play() { if (clip == null) return false; lastPlayed = clip.name; return true; }
-        public bool Play(string animation) { lastPlayed = animation; return true; }
+        public bool Play() => clip != null;
+        public bool Play(string animation) => true;
     }
 
     public class Animator : Behaviour
@@ -211,6 +207,5 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = Color.white;
     }
 }

@@ -26,13 +26,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, false);
         public static void DestroyImmediate(Object obj) => Engine.Destroy(obj, true);
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go == null) return;
-            if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects."); return; }
-            go.dontDestroy = true;
-        }
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).dontDestroy = true;
 
         public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, false, null, null);
@@ -61,7 +55,6 @@ namespace UnityEngine
         [NonSerialized] public int layer;
         [NonSerialized] public readonly Transform transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -71,7 +64,6 @@ namespace UnityEngine
             Engine.Attach(this, transform, false);
         }
 
-        public GameObject gameObject => this;
         public string tag { get => _tag; set => _tag = value; }
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -111,7 +103,6 @@ namespace UnityEngine
         public override string name { get => engGo.name; set => engGo.name = value; }
         public string tag { get => engGo.tag; set => engGo.tag = value; }
         public bool CompareTag(string t) => engGo.tag == t;
-        public Component GetComponent(Type t) => engGo.GetComponent(t);
         public T GetComponent<T>() => engGo.GetComponent<T>();
         public T[] GetComponents<T>() => engGo.GetComponents<T>();
         public T GetComponentInParent<T>() => engGo.GetComponentInParent<T>();
@@ -169,8 +160,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => _parent == null ? ls : Vector3.Scale(_parent.lossyScale, ls);
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p)
         {

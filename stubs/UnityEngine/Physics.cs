@@ -51,7 +51,7 @@ namespace UnityEngine
     /// <summary>A store only: no physics simulation; forces are accepted and ignored.</summary>
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
+        public Vector3 angularVelocity;
         public bool isKinematic;
         public float maxAngularVelocity = 7;
         public void AddForce(Vector3 force) { }

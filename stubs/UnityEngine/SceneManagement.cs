@@ -32,11 +32,7 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => new Scene { buildIndex = active };
         public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
         /// <summary>Takes effect at the start of the next Engine.Frame.</summary>
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            if (!builders.ContainsKey(sceneBuildIndex)) { Debug.LogError($"Scene with build index: {sceneBuildIndex} couldn't be loaded because it has not been added to the build settings."); return; }
-            pending = sceneBuildIndex;
-        }
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => pending = sceneBuildIndex;
 
         internal static void LoadPending()
         {
