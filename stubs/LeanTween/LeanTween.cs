@@ -275,19 +275,16 @@ public class LeanTween : MonoBehaviour
         });
     }
 
-    /// <summary>Tweens the colour of the object's Renderer material, or else of its UIWidget.</summary>
+    /// <summary>Tweens the colour of the object's Renderer material.</summary>
     public static LTDescr color(GameObject gameObject, Color to, float time)
     {
         Renderer renderer = gameObject.GetComponent<Renderer>();
-        UIWidget widget = gameObject.GetComponent<UIWidget>();
         return Add(gameObject, time, d =>
         {
-            Color start = renderer != null ? renderer.material.color : widget != null ? widget.color : to;
+            Color start = renderer.material.color;
             return e =>
             {
-                Color c = new Color(Lerp(start.r, to.r, e), Lerp(start.g, to.g, e), Lerp(start.b, to.b, e), Lerp(start.a, to.a, e));
-                if (renderer != null) renderer.material.color = c;
-                else if (widget != null) widget.color = c;
+                renderer.material.color = new Color(Lerp(start.r, to.r, e), Lerp(start.g, to.g, e), Lerp(start.b, to.b, e), Lerp(start.a, to.a, e));
                 return e;
             };
         });
@@ -296,11 +293,7 @@ public class LeanTween : MonoBehaviour
     /// <summary>onUpdate gets the value between from and to.</summary>
     public static LTDescr value(float from, float to, float time)
     {
-        return Add(null, time, d =>
-        {
-            float start = d.from.HasValue ? d.from.Value.x : from;
-            return e => Lerp(start, to, e);
-        });
+        return Add(null, time, d => e => Lerp(from, to, e));
     }
 
     /// <summary>callback runs as the onComplete of a tween that lasts delayTime.</summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, PingPong }
 
     public Style style = Style.Once;
     public float duration = 1f;
@@ -19,10 +19,6 @@ public abstract class UITweener : MonoBehaviour
         if (style == Style.Once)
         {
             done = factor >= 1f || factor <= 0f;
-        }
-        else if (style == Style.Loop)
-        {
-            factor -= Mathf.Floor(factor);
         }
         else if (factor > 1f || factor < 0f)
         {

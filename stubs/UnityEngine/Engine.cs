@@ -230,9 +230,7 @@ namespace UnityEngine
             {
                 if (!invokes.Contains(e) || e.frame >= Time.frameCount || Time.time < e.at) continue;
                 if (e.repeat > 0) { e.at += e.repeat; e.frame = Time.frameCount; } else invokes.Remove(e);
-                var m = FindMethod(e.target.GetType(), e.method);
-                if (m == null) Debug.LogError($"Trying to Invoke method: {e.target.GetType().Name}.{e.method} couldn't be called.");
-                else Call(e.target, m);
+                Call(e.target, FindMethod(e.target.GetType(), e.method));
             }
         }
 
@@ -290,7 +288,6 @@ namespace UnityEngine
         // ---- Instantiate: a copy of the object with its children and components ----
         internal static T Clone<T>(T original, Transform parent, bool stays, Vector3? pos, Quaternion? rot) where T : Object
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var src = original as GameObject ?? ((Component)(Object)original).gameObject;
             quiet++;

@@ -26,10 +26,7 @@ namespace UnityEngine
             isPlaying = clip != null;
         }
         public void Stop() { isPlaying = false; time = 0; }
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if (clip == null) Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
-        }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
         // The clock runs in real (unscaled) time, faster or slower with pitch, as audio does.
         internal void Tick(float dt)

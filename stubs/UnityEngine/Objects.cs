@@ -41,7 +41,6 @@ namespace UnityEngine
             foreach (var go in Engine.objects.ToArray())
             {
                 if (go.engDestroyed || !includeInactive && !go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) yield return go;
                 foreach (var c in go.components) if (type.IsInstanceOfType(c) && !c.engDestroyed) yield return c;
             }
         }
@@ -86,11 +85,6 @@ namespace UnityEngine
         public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c));
         public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => !g.engDestroyed && g.name == name && g.activeInHierarchy);
     }
@@ -105,7 +99,6 @@ namespace UnityEngine
         public bool CompareTag(string t) => engGo.tag == t;
         public T GetComponent<T>() => engGo.GetComponent<T>();
         public T[] GetComponents<T>() => engGo.GetComponents<T>();
-        public T GetComponentInParent<T>() => engGo.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component

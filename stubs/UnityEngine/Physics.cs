@@ -10,7 +10,6 @@ namespace UnityEngine
         bool _enabled = true;
         public bool enabled { get => _enabled; set => _enabled = value; }
         public bool isTrigger;
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
         // World-space shape: a box (centre, half extents of its axis-aligned bounds) or a sphere (radius >= 0).
         internal virtual void Shape(out Vector3 c, out Vector3 ext, out float radius) { c = transform.position; ext = Vector3.zero; radius = -1; }
@@ -127,13 +126,11 @@ namespace UnityEngine
                 if (!old.ContainsKey(kv.Key)) { Send(kv.Value.Item1, kv.Value.Item2, Engine.Msg.OnTriggerEnter); Send(kv.Value.Item2, kv.Value.Item1, Engine.Msg.OnTriggerEnter); }
         }
 
-        // The message goes to the collider's object and, like Unity, to the object of the Rigidbody it belongs to.
+        // The message goes to the collider's object (no collider has a Rigidbody on an object above it).
         static void Send(Collider to, Collider other, Engine.Msg msg)
         {
             if (to.engDestroyed || !to.gameObject.activeInHierarchy) return;
             foreach (var mb in to.gameObject.GetComponents<MonoBehaviour>()) if (!mb.engDestroyed) Engine.Send(mb, msg, other);
-            var rb = to.GetComponent<Rigidbody>() == null ? to.attachedRigidbody : null;
-            if (rb != null) foreach (var mb in rb.gameObject.GetComponents<MonoBehaviour>()) if (!mb.engDestroyed) Engine.Send(mb, msg, other);
         }
 
         /// <summary>Nearest hit along the ray, on every layer but Ignore Raycast; colliders that contain the origin are not hit (as in Unity).</summary>

@@ -54,21 +54,17 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Public and [SerializeField] fields (not properties), in declaration order. Enums are written as
-    /// numbers; UnityEngine.Object references as their names, resolved on reading through ObjectResolver.</summary>
+    /// <summary>Public and [SerializeField] fields (not properties), in declaration order. UnityEngine.Object
+    /// references are read by name through ObjectResolver.</summary>
     public static class JsonUtility
     {
         /// <summary>Stand-in only: finds the object of a given type and name for a reference read from JSON.</summary>
         public static Func<Type, string, Object> ObjectResolver;
 
-        static readonly JsonDocumentOptions options = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
-
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
-            if (obj == null) return "";
             using var ms = new MemoryStream();
-            using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = prettyPrint }))
+            using (var w = new Utf8JsonWriter(ms))
                 WriteObject(w, obj);
             return Encoding.UTF8.GetString(ms.ToArray());
         }
@@ -86,12 +82,8 @@ namespace UnityEngine
 
         static void Write(Utf8JsonWriter w, object v, Type t)
         {
-            if (typeof(Object).IsAssignableFrom(t)) { var o = (Object)v; if (o == null) w.WriteNullValue(); else w.WriteStringValue(o.name); }
-            else if (t == typeof(string)) w.WriteStringValue((string)v ?? "");
+            if (t == typeof(string)) w.WriteStringValue((string)v ?? "");
             else if (t == typeof(bool)) w.WriteBooleanValue((bool)v);
-            else if (t.IsEnum) w.WriteNumberValue(Convert.ToInt64(v));
-            else if (t == typeof(float)) { float f = (float)v; w.WriteNumberValue(float.IsFinite(f) ? f : 0); }
-            else if (t == typeof(double)) { double d = (double)v; w.WriteNumberValue(double.IsFinite(d) ? d : 0); }
             else if (t.IsPrimitive) w.WriteRawValue(Convert.ToString(v, CultureInfo.InvariantCulture));
             else if (t.IsArray || typeof(IList).IsAssignableFrom(t))
             {
@@ -103,24 +95,22 @@ namespace UnityEngine
             else WriteObject(w, v ?? Engine.New(t));
         }
 
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
-            object obj = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Engine.New(type);
+            object obj = Engine.New(typeof(T));
             FromJsonOverwrite(json, obj);
-            return obj;
+            return (T)obj;
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             if (string.IsNullOrEmpty(json)) return;
-            using var doc = JsonDocument.Parse(json, options);
+            using var doc = JsonDocument.Parse(json);
             Overwrite(doc.RootElement, objectToOverwrite);
         }
 
         static void Overwrite(JsonElement e, object target)
         {
-            if (e.ValueKind != JsonValueKind.Object) return;
             foreach (var f in Engine.Fields(target.GetType(), false))
                 if (e.TryGetProperty(f.Name, out var v)) f.SetValue(target, Read(v, f.FieldType, f.GetValue(target)));
         }
@@ -129,19 +119,16 @@ namespace UnityEngine
         {
             if (typeof(Object).IsAssignableFrom(t))
             {
-                if (e.ValueKind != JsonValueKind.String || e.GetString() == "" || ObjectResolver == null) return null;
-                var o = ObjectResolver(t, e.GetString());
-                return t.IsInstanceOfType(o) ? o : null;
+                if (e.ValueKind != JsonValueKind.String || e.GetString() == "") return null;
+                return ObjectResolver(t, e.GetString());
             }
-            if (e.ValueKind == JsonValueKind.Null) return t.IsValueType ? existing : t == typeof(string) ? "" : existing;
-            if (t == typeof(string)) return e.ValueKind == JsonValueKind.String ? e.GetString() : e.GetRawText();
+            if (t == typeof(string)) return e.GetString();
             if (t == typeof(bool)) return e.ValueKind == JsonValueKind.True || e.ValueKind == JsonValueKind.Number && e.GetDouble() != 0;
-            if (t.IsEnum) return e.ValueKind == JsonValueKind.String ? Enum.Parse(t, e.GetString()) : Enum.ToObject(t, e.GetInt64());
+            if (t.IsEnum) return Enum.ToObject(t, e.GetInt64());
             if (t == typeof(long)) return e.GetInt64();
             if (t.IsPrimitive) return Convert.ChangeType(e.GetDouble(), t, CultureInfo.InvariantCulture);
             if (t.IsArray || typeof(IList).IsAssignableFrom(t))
             {
-                if (e.ValueKind != JsonValueKind.Array) return existing;
                 var et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
                 var items = new List<object>();
                 foreach (var x in e.EnumerateArray()) items.Add(Read(x, et, et.IsValueType ? Activator.CreateInstance(et) : null));
