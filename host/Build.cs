@@ -100,7 +100,7 @@ public static class B
         if (t == typeof(GameObject)) return Go(name, parent);
         if (t == typeof(Transform)) return Go(name, parent).transform;
         if (t == typeof(AnimationCurve)) return new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
-        if (typeof(ScriptableObject).IsAssignableFrom(t)) return typeof(B).GetMethod("OneOf").MakeGenericMethod(t).Invoke(null, null);
+        if (typeof(ScriptableObject).IsAssignableFrom(t)) return typeof(Assets).GetMethod("One").MakeGenericMethod(t).Invoke(null, null);
         if (typeof(Component).IsAssignableFrom(t))
         {
             Type make = t == typeof(Collider) ? typeof(BoxCollider) : t == typeof(Renderer) ? typeof(MeshRenderer) : t;
@@ -110,11 +110,6 @@ public static class B
         }
         if (typeof(Object).IsAssignableFrom(t)) return Assets.Art(t, name);
         return null;
-    }
-
-    public static T OneOf<T>() where T : Object
-    {
-        return Assets.One<T>();
     }
 
     /// <summary>

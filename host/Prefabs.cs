@@ -17,12 +17,12 @@ public static class Prefabs
         Enemy("EnemyPatrolVertical", null, EnemyType.patrolVertical);
 
         Assets.Add(Bomb("Bomb", null));
-        Assets.Add(Pole("Pole", null));
+        Assets.Add(PoleTile("Pole", null).gameObject);
         Assets.Add(Puncher("Puncher", null));
-        Assets.Add(Arrow("ArrowA", null));
-        Assets.Add(Arrow("ArrowB", null));
-        Assets.Add(Spikes("SpikesA", null));
-        Assets.Add(Spikes("SpikesB", null));
+        Assets.Add(ArrowTile("ArrowA", null).gameObject);
+        Assets.Add(ArrowTile("ArrowB", null).gameObject);
+        Assets.Add(SpikeTile("SpikesA", null).gameObject);
+        Assets.Add(SpikeTile("SpikesB", null).gameObject);
         Assets.Add(B.Go("DeathParticle")).AddComponent<ParticleSystem>();
 
         HighScoreLine line = Assets.Add(B.Go("HighScoreLine")).AddComponent<HighScoreLine>();
@@ -109,14 +109,9 @@ public static class Prefabs
         return tween;
     }
 
-    static GameObject Root(string name, Transform parent)
-    {
-        return B.Go(name, parent);
-    }
-
     public static EnemyMovement Enemy(string name, Transform parent, EnemyType pattern)
     {
-        GameObject go = Root(name, parent).Tag("Enemy");
+        GameObject go = B.Go(name, parent).Tag("Enemy");
         B.Box(go, 0.8f, 0.8f, 0.8f, true);
         EnemyMovement enemy = go.AddComponent<EnemyMovement>();
         enemy.pattern = pattern;
@@ -126,7 +121,7 @@ public static class Prefabs
 
     public static GameObject Bomb(string name, Transform parent)
     {
-        GameObject go = Root(name, parent);
+        GameObject go = B.Go(name, parent);
         go.AddComponent<Animator>();
         go.AddComponent<TweenScale>().enabled = false;
         DangerBomb bomb = go.AddComponent<DangerBomb>();
@@ -141,27 +136,17 @@ public static class Prefabs
 
     public static DangerArrow ArrowTile(string name, Transform parent)
     {
-        GameObject go = Root(name, parent);
+        GameObject go = B.Go(name, parent);
         B.Box(go, 0.8f, 0.4f, 0.8f, true);
         return B.Fill(go.AddComponent<DangerArrow>());
     }
 
-    static GameObject Arrow(string name, Transform parent)
-    {
-        return ArrowTile(name, parent).gameObject;
-    }
-
     public static DangerSpikes SpikeTile(string name, Transform parent)
     {
-        GameObject go = Root(name, parent);
+        GameObject go = B.Go(name, parent);
         DangerSpikes spikes = go.AddComponent<DangerSpikes>();
         spikes.deathCollider = B.Box(B.Go("Spikes", go).Tag("Enemy"), 0.8f, 0.8f, 0.8f, true, false);
         return B.Fill(spikes);
-    }
-
-    static GameObject Spikes(string name, Transform parent)
-    {
-        return SpikeTile(name, parent).gameObject;
     }
 
     /// <summary>
@@ -173,7 +158,7 @@ public static class Prefabs
     /// </summary>
     public static DangerPole PoleTile(string name, Transform parent)
     {
-        GameObject go = Root(name, parent);
+        GameObject go = B.Go(name, parent);
         DangerPole pole = go.AddComponent<DangerPole>();
         pole.modelHolder = B.Go("model", go);
         pole.poleCollider = B.Go("Pole", go).Tag("Wall");
@@ -187,17 +172,12 @@ public static class Prefabs
         return B.Fill(pole);
     }
 
-    static GameObject Pole(string name, Transform parent)
-    {
-        return PoleTile(name, parent).gameObject;
-    }
-
     /// <summary>
     /// The arm is turned so the glove's local y runs along the board: the punch reaches two tiles.
     /// </summary>
     static GameObject Puncher(string name, Transform parent)
     {
-        GameObject go = Root(name, parent);
+        GameObject go = B.Go(name, parent);
         DangerPuncher puncher = go.AddComponent<DangerPuncher>();
         puncher.modelHolder = B.Go("model", go);
         GameObject arm = B.Go("arm", puncher.modelHolder);

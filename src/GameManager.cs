@@ -110,14 +110,6 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    void OnApplicationPause(bool paused)
-    {
-        if (paused)
-        {
-            DiscoLytics.SendAppSuspendEvent();
-        }
-    }
-
     void OnApplicationQuit()
     {
         DiscoLytics.SendAppSuspendEvent();
