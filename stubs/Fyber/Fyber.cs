@@ -5,7 +5,7 @@ namespace FyberPlugin
 {
     public enum AdFormat { REWARDED_VIDEO, INTERSTITIAL }
 
-    public enum AdStatus { OK, Error }
+    public enum AdStatus { OK }
 
     public class Fyber
     {

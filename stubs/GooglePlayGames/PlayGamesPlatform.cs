@@ -6,21 +6,10 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform
     {
-        private static PlayGamesPlatform instance;
-
-        public static PlayGamesPlatform Instance
-        {
-            get
-            {
-                if (instance == null) { instance = new PlayGamesPlatform(); }
-                return instance;
-            }
-        }
-
-        private readonly ISavedGameClient savedGame = new FileSavedGameClient();
+        public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
         /// <summary>Saved games as files under persistentDataPath/cloud.</summary>
-        public ISavedGameClient SavedGame { get { return savedGame; } }
+        public ISavedGameClient SavedGame { get; } = new FileSavedGameClient();
 
         public void Authenticate(Action<bool> callback)
         {

@@ -6,7 +6,7 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType { NonConsumable }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
     public enum PurchaseFailureReason { PaymentDeclined }
 
@@ -106,14 +106,13 @@ namespace UnityEngine.Purchasing
     internal class StandInStoreController : IStoreController
     {
         private readonly IStoreListener listener;
-        private readonly ProductCollection productCollection = new ProductCollection();
 
         public StandInStoreController(IStoreListener listener)
         {
             this.listener = listener;
         }
 
-        public ProductCollection products { get { return productCollection; } }
+        public ProductCollection products { get; } = new ProductCollection();
 
         public void InitiatePurchase(Product product)
         {

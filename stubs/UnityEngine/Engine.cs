@@ -60,9 +60,7 @@ namespace UnityEngine
         }
 
         /// <summary>Called by the host when the application quits.</summary>
-        public static void Quit() { foreach (var mb in Awoken()) Send(mb, Msg.OnApplicationQuit); }
-
-        static MonoBehaviour[] Awoken() => behaviours.Where(b => !b.engDestroyed && b.engAwake).ToArray();
+        public static void Quit() { foreach (var mb in behaviours.Where(b => !b.engDestroyed && b.engAwake).ToArray()) Send(mb, Msg.OnApplicationQuit); }
 
         // ---- messages (found by reflection, private ones included) ----
         internal enum Msg { Awake, Start, Update, LateUpdate, OnEnable, OnDisable, OnDestroy, OnTriggerEnter, OnTriggerExit, OnApplicationQuit, OnBecameVisible, OnBecameInvisible }
@@ -237,7 +235,6 @@ namespace UnityEngine
         // ---- coroutines ----
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
-            if (routine == null) return null;
             if (!mb.gameObject.activeInHierarchy)
             {
                 Debug.LogError($"Coroutine couldn't be started because the game object '{mb.name}' is inactive!");
@@ -451,7 +448,7 @@ namespace UnityEngine
         internal static void Reset() { now.Clear(); next.Clear(); }
     }
 
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
     public static class Debug
     {

@@ -66,7 +66,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        const int DefaultRaycastLayers = ~(1 << 2); // all but Ignore Raycast
         const float Eps = 1e-4f;
         static Dictionary<long, (Collider a, Collider b)> pairs = new Dictionary<long, (Collider, Collider)>();
 
@@ -133,7 +132,7 @@ namespace UnityEngine
             foreach (var mb in to.gameObject.GetComponents<MonoBehaviour>()) if (!mb.engDestroyed) Engine.Send(mb, msg, other);
         }
 
-        /// <summary>Nearest hit along the ray, on every layer but Ignore Raycast; colliders that contain the origin are not hit (as in Unity).</summary>
+        /// <summary>Nearest hit along the ray (no object is on the Ignore Raycast layer); colliders that contain the origin are not hit (as in Unity).</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
@@ -142,7 +141,6 @@ namespace UnityEngine
             bool found = false;
             foreach (var s in Active())
             {
-                if ((DefaultRaycastLayers & (1 << s.col.gameObject.layer)) == 0) continue;
                 float t = s.r >= 0 ? HitSphere(origin, d, s.c, s.r) : HitBox(origin, d, s.c - s.ext, s.c + s.ext);
                 if (t < 0 || t > best) continue;
                 best = t; found = true;

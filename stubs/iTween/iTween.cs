@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeOutQuad }
+    public enum EaseType { easeOutQuad }
 
     Hashtable args;
     bool shake;
