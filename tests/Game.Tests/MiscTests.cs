@@ -45,6 +45,7 @@ public class MiscTests
         Assert.False(GameManager.Instance.showDevMenuInOptions);
     }
 
+    [Fact]
     public void TheLoadingSplashCoversTheStartUntilTheHouseIsUpWithItsLogoMoving()
     {
         G.Boot(played: false);
