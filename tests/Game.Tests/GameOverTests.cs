@@ -32,28 +32,6 @@ public class GameOverTests
     }
 
     [Fact]
-    public void ATrialsOwnRunsLeaveTheCountdownToTheNextTrial()
-    {
-        G.Boot();
-        FreeGiftController.instance.SetTimerToMax();
-        GameMemory.Instance.RoundsLeftBeforeTrial = 0;
-        GameOver(first: true);
-        int rounds = GameMemory.Instance.RoundsLeftBeforeTrial;
-        Assert.InRange(rounds, GameSettings.RoundsBetweenTrialMin, GameSettings.RoundsBetweenTrialMax);
-
-        G.Do("call GameOverTrial.StartCharacterTrial", "wait 1");
-        G.Hop();
-        G.FallBehind();
-        GameOver();
-        GameOver();
-        Assert.True(GameManager.Instance.CharacterTrialMode);
-        Assert.Equal(rounds, GameMemory.Instance.RoundsLeftBeforeTrial);
-        GameOver();
-        Assert.False(GameManager.Instance.CharacterTrialMode);
-        Assert.False(G.Gui.gameOverTrial.trialPanel.activeSelf);
-    }
-
-    [Fact]
     public void TheClosetOpensFromTheGameOverAndItsPickPlaysTheNextRunInItsWorld()
     {
         G.Boot();

@@ -106,6 +106,8 @@ public class ShopTests
         CharacterSheet own = GameManager.Instance.worldInfo.CurrentCharacter;
         GameOver(first: true);
         Assert.Contains("Try me for 3 runs!", G.Do("show"));
+        int rounds = GameMemory.Instance.RoundsLeftBeforeTrial;
+        Assert.InRange(rounds, GameSettings.RoundsBetweenTrialMin, GameSettings.RoundsBetweenTrialMax);
         CharacterSheet offered = G.Gui.gameOverTrial.CharacterToTry;
 
         G.Do("call GameOverTrial.StartCharacterTrial", "wait 1");
@@ -120,6 +122,7 @@ public class ShopTests
             runsLeft += G.Gui.gameOverTrial.clockLabel.text;
         }
         Assert.Equal("21!", runsLeft);
+        Assert.Equal(rounds, GameMemory.Instance.RoundsLeftBeforeTrial);
         Assert.Contains("refused: not paid", G.Do("call GameOverTrial.CharacterTrialBuy"));
         Assert.False(GameMemory.Instance.CharacterIsOwned(offered.id));
         G.Do("call GuiManager.GameOverRestartGame", "wait 1");
