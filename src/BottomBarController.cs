@@ -64,8 +64,7 @@ public class BottomBarController : MonoBehaviour
     /// </summary>
     public void OpenCloset()
     {
-        // The player leaves the game-over panel here, before a pick replaces the run's character.
-        DiscoLytics.SendGameOverEvent();
+        GameManager.Instance.LeaveGameOver();
         GuiManager.Instance.enteredFromGameScene = true;
         GuiManager.Instance.gameOverPanel.SetActive(false);
         GuiManager.Instance.ShowCharacerSelectPanel(true);

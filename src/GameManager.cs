@@ -71,7 +71,8 @@ public class GameManager : MonoBehaviour
     private List<Action> backButtonHistory = new List<Action>();
     private CharacterSheet characterBeforeTrial;
     /// <summary>
-    /// Set at a death and cleared when the next run is loaded.
+    /// Set at a death and cleared when the next run is loaded or the player leaves the game over
+    /// panel for a trial, the closet or a prize character.
     /// </summary>
     private bool runEnded;
 
@@ -261,7 +262,6 @@ public class GameManager : MonoBehaviour
         yield return null;
 
         GuiManager.Instance.GameOverPanelToggle(false);
-        GuiManager.Instance.gameOverXpBar.ResetBar();
 
         // Speed first: laying out the board asks the speed handler where the speed-up strips go.
         gameSpeedHandler.ResetGameSpeed();
@@ -303,6 +303,7 @@ public class GameManager : MonoBehaviour
         scoreManager.SetAndSubmitScore();
         // The experience bar on the game over panel expects this run's score to be stored already.
         GameMemory.Instance.UpdateCharacterExperience(worldInfo.CurrentCharacter.id, scoreManager.CurrentScore);
+        GuiManager.Instance.gameOverXpBar.ResetBar();
 
         if (!CharacterTrialMode && GameMemory.Instance.RoundsLeftBeforeTrial > 0) { GameMemory.Instance.RoundsLeftBeforeTrial--; }
         if (GameMemory.Instance.RoundsLeftBeforeFacebook > 0) { GameMemory.Instance.RoundsLeftBeforeFacebook--; }
@@ -363,18 +364,25 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void EnableCharacterTrial()
     {
-        // Sent before the tried character replaces the one of the run that ended.
-        DiscoLytics.SendGameOverEvent();
+        LeaveGameOver();
         characterBeforeTrial = worldInfo.CurrentCharacter;
         CharacterTrialMode = true;
         CharacterTrialTries = CHARACTER_TRIAL_TRIES;
 
         worldInfo.CurrentCharacter = GuiManager.Instance.gameOverTrial.CharacterToTry;
         UpdateWorldInfoOnLoad = true;
-
-        // The run that ended before the trial does not count as a trial run.
-        runEnded = false;
         LoadGameScene();
+    }
+
+    /// <summary>
+    /// Sent before a trial, the closet or a prize character replaces the run's character: the run
+    /// that ended is then done with, so the next load neither counts it as a trial run nor draws
+    /// a random character over the pick.
+    /// </summary>
+    public void LeaveGameOver()
+    {
+        DiscoLytics.SendGameOverEvent();
+        runEnded = false;
     }
 
     public void DisableCharacterTrial(bool resetCharacter)

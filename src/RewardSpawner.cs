@@ -245,8 +245,7 @@ public class RewardSpawner : MonoBehaviour
 	/// </summary>
 	public void ButtonSelectAndPlay()
 	{
-		// The run's GameOver event goes out before the found character replaces the run's one.
-		DiscoLytics.SendGameOverEvent();
+		GameManager.Instance.LeaveGameOver();
 		GameManager.Instance.worldInfo.CurrentCharacter = rewardSheet;
 		GameMemory.Instance.SelectedCharacterIndex = DiscoHelper.GetCharacterIndex(rewardSheet);
 		

@@ -54,6 +54,44 @@ public class GameOverTests
     }
 
     [Fact]
+    public void InRandomModeTheClosetsAndThePrizesPicksPlayTheNextRunAndEachRunSendsOneGameOverEvent()
+    {
+        G.Boot();
+        CharacterSheet buddy = GameManager.Instance.worldInfo.CurrentCharacter;
+        GameMemory.Instance.UnlockCharacter(1);
+        string log = GameOver(first: true) + G.Do("call BottomBarController.OpenCloset", "wait 1",
+            "call GuiManager.CenterOnCurrentCharacter " + GameManager.Instance.characterCollection.characterSelectIndexList.FindIndex(c => c.characterName == "Random"),
+            "call GuiManager.SelectCharacter", "wait 1");
+        Assert.True(GameManager.Instance.RandomCharacterMode);
+        Assert.NotSame(buddy, GameManager.Instance.worldInfo.CurrentCharacter);
+
+        G.Options.GiveGold();
+        log += G.Hop() + G.FallBehind() + G.Do("wait 1", "call GuiManager.ShowCharacterUnlockPanel", "call RewardDiscoBall.OnPress true",
+            "wait 1", "call RewardDiscoBall.OnPress true", "wait 1", "call RewardSpawner.ButtonSelectAndPlay", "wait 1");
+        Assert.Equal(G.Gui.rewardSpawner.labelName.text, GameManager.Instance.worldInfo.CurrentCharacter.characterName);
+        log += G.Hop() + G.FallBehind() + G.Do("call GuiManager.GameOverLoadHouse");
+        Assert.Equal(3, log.Split("[Firebase] GameOver ").Length - 1);
+    }
+
+    [Fact]
+    public void PlayPressedBeforeTheExperiencePopCountsTheNextRunsExperienceOnce()
+    {
+        G.Boot();
+        GameManager.Instance.godMode = true;
+        G.ToBoard();
+        for (int run = 0; run < 2; run++)
+        {
+            if (run > 0) G.Do("call GuiManager.GameOverRestartGame", "wait 1");
+            G.Hop(12);
+            G.Player.PlayerDistanceDeath();
+            for (int i = 0; i < 100 && !G.Gui.bottomBarController.buttonPlay.activeInHierarchy; i++) G.Do("wait 0.05");
+        }
+        G.Do("wait 5");
+        Assert.Equal("24/25", G.Gui.gameOverXpBar.progressLabel.text);
+        Assert.True(G.Gui.bottomBarController.buttonPlay.activeInHierarchy);
+    }
+
+    [Fact]
     public void WithOnlyQuestRewardCharactersUnownedTheGameOverOffersNoTrial()
     {
         G.Boot();
