@@ -176,8 +176,7 @@ public class GameManager : MonoBehaviour
 
     public void LoadHomeScene()
     {
-        if (runEnded) { DiscoLytics.SendGameOverEvent(); }
-        runEnded = false;
+        LeaveGameOver();
 
         if (CharacterTrialMode)
         {
@@ -375,13 +374,13 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sent before a trial, the closet or a prize character replaces the run's character: the run
-    /// that ended is then done with, so the next load neither counts it as a trial run nor draws
-    /// a random character over the pick.
+    /// The player leaves the game over panel for the house, a trial, the closet or a prize
+    /// character: the run that ended sends its GameOver event and is then done with, so the next
+    /// load neither counts it as a trial run nor draws a random character over the pick.
     /// </summary>
     public void LeaveGameOver()
     {
-        DiscoLytics.SendGameOverEvent();
+        if (runEnded) { DiscoLytics.SendGameOverEvent(); }
         runEnded = false;
     }
 
