@@ -322,8 +322,11 @@ public class BoardManager : MonoBehaviour
             PlaceNormalTile(floorTile + new Vector3(0, 0, -totalRowsSpawned));
         }
 
+        // The debug module shows all its enemies and hazards.
         if (!CustomModuleDebugMode)
             objectsToSpawn = Mathf.Round((module.enemies.Count + 0.1f) * (GameSettings.DangerSpawnAmount(totalRowsSpawned - TutorialChunkModifier) / 100f));
+        else
+            objectsToSpawn = module.enemies.Count;
         objectsSpawned = 0;
         foreach (BuildingBlockEnemy enemy in module.enemies)
         {
@@ -363,6 +366,8 @@ public class BoardManager : MonoBehaviour
 
         if (!CustomModuleDebugMode)
             objectsToSpawn = Mathf.Round((module.dangers.Count + 0.1f) * (GameSettings.DangerSpawnAmount(totalRowsSpawned - TutorialChunkModifier) / 100f));
+        else
+            objectsToSpawn = module.dangers.Count;
         objectsSpawned = 0;
         foreach (BuildingBlockDanger danger in module.dangers)
         {
@@ -479,12 +484,12 @@ public class BoardManager : MonoBehaviour
         {
             GameObject chunkObject = null;
 
-            // A short raycast downward from 2 units above the slot. Reaching a blocking volume
-            // stops the whole decoration loop, and the decorations that follow are lost too.
+            // A short raycast downward from 2 units above the slot. A slot inside a blocking
+            // volume is skipped, and the decorations that follow are still placed.
             if (Physics.Raycast(new Vector3(decoration.position.x, decoration.position.y + 2f, decoration.position.z) + new Vector3(0, 0, -totalRowsSpawned), new Vector3(0, -2f, 0), out renderCheckHit, 2f))
             {
                 if (renderCheckHit.transform.tag == "DecorationBlockVolume")
-                    break;
+                    continue;
             }
 
             switch (decoration.decorationType)
@@ -648,8 +653,9 @@ public class BoardManager : MonoBehaviour
         // this has to be reached later.
         if (chunkSpawnerRowCount == rowsToSpawn && !CustomModuleDebugMode)
         {
-            SpawnModule();
+            // Reset before the spawn, so a speed-up strip's -2 is kept.
             chunkSpawnerRowCount = 0;
+            SpawnModule();
         }
     }
 

@@ -20,6 +20,7 @@ public class BreadCrumpTrail : MonoBehaviour
 	private void OnDisable()
 	{
 		updateTrail = false;
+		StopAllCoroutines();
 	}
 
 	/// <summary>

@@ -1,9 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// The button field names do not match their default colours: buttonGreen defaults to orange and
-/// buttonOrange to green. Check the values, not the names, before swapping them.
-/// </summary>
 public class ColorConfig : ScriptableObject {
 
     [HeaderAttribute("House - TV Screen")]
@@ -18,10 +14,10 @@ public class ColorConfig : ScriptableObject {
 
     [HeaderAttribute("GUI - Buttons")]
 
-        public Color32 buttonGreen = new Color32(255, 138, 0, 255);
+        public Color32 buttonGreen = new Color32(7, 237, 0, 255);
         public Color32 buttonGreenDown = new Color32(3, 180, 0, 255);
 
-        public Color32 buttonOrange = new Color32(7, 237, 0, 255);
+        public Color32 buttonOrange = new Color32(255, 138, 0, 255);
         public Color32 buttonOrangeDown = new Color32(208, 113, 0, 255);
 
     [HeaderAttribute("GUI - Character Select")]

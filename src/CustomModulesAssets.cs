@@ -56,9 +56,9 @@ public class CustomModulesAssets : ScriptableObject
 
     /// <summary>
     /// Returns a random module from the list for the given exit code, never the same name as the
-    /// last normal pick. The list chosen must be non-empty, because Random.Range(0, 0) gives 0 and
-    /// indexing an empty list throws. A code with no case, such as 0 or 2, returns the freshly
-    /// constructed pack.
+    /// last normal pick while the list holds another name. The list chosen must be non-empty,
+    /// because Random.Range(0, 0) gives 0 and indexing an empty list throws. A code with no case,
+    /// such as 0 or 2, returns the freshly constructed pack.
     /// </summary>
     public CustomModulePacked FetchNormalModule(int exitLocations)
     {
@@ -103,11 +103,14 @@ public class CustomModulesAssets : ScriptableObject
             case 10000: tempPack = IOOOO[UnityEngine.Random.Range(0, IOOOO.Count)]; break;
         }
 
+        // The list for this code, named after it as above; null for a code with no case.
+        List<CustomModulePacked> modules = (List<CustomModulePacked>)GetType().GetField(exitLocations.ToString("D5").Replace('0', 'O').Replace('1', 'I'))?.GetValue(this);
+
         //check so it don't repeat last piece
-        if (tempPack.moduleName == previousModule)
+        if (tempPack.moduleName == previousModule && modules != null && modules.Exists(m => m.moduleName != previousModule))
         {
-            // Draws again until the name differs. The list therefore needs at least one module
-            // whose name differs from the previous pick, or the recursion never ends.
+            // Draws again until the name differs. A list whose modules all share the previous
+            // name keeps the repeat, as there is nothing else to draw.
             tempPack = FetchNormalModule(exitLocations);
         }
         else

@@ -63,8 +63,8 @@ public class DangerArrow : MonoBehaviour
 					GameManager.Instance.ActivePlayer.MovePlayer((int)dirCoords.x, (int)dirCoords.y, true);
 					GameManager.Instance.ActivePlayer.minTimeBetweenJump = savedMinTimeBetweenJump;
 				}
-				// Up pushes reverse the camera row even when the game has stopped.
-				if (arrowDirection == DangerDirection.up)
+				// Up pushes reverse the camera row, only when the player was pushed.
+				if (GameManager.Instance.GameIsRunning && arrowDirection == DangerDirection.up)
 				{
 					GameManager.Instance.ActiveCamera.ReverseRow();
 				}

@@ -98,7 +98,7 @@ public class DangerPuncher : MonoBehaviour
 				// The extender stretches to 12 in 0.05 s and retracts after 0.35 s; its collider
 				// turns off when the retract starts.
 				LeanTween.scaleY(extenderObject, 12, 0.05f);
-				LeanTween.moveLocalY(boxingGloveObject, boxingGloveObject.transform.position.y - 2, 0.15f).setEase(LeanTweenType.easeOutElastic);
+				LeanTween.moveLocalY(boxingGloveObject, boxingGloveObject.transform.localPosition.y - 2, 0.15f).setEase(LeanTweenType.easeOutElastic);
 				LeanTween.delayedCall(0.35f, () => 
 				{
 					// These checks cover the puncher being destroyed during the 0.35 s delay.

@@ -308,13 +308,13 @@ public class EnvironmentManager : MonoBehaviour
     void CheckObjects()
     {
         // Tree A
-        MoveObjects(moveableObjectsTreesA, worldInfo.spawnChanceTreesA, -largeObjectRotationInterval, largeObjectRotationInterval);
+        MoveObjects(moveableObjectsTreesA, worldInfo.spawnChanceTreesA, -largeObjectRotationInterval + 45, largeObjectRotationInterval + 45);
 
         // Tree B
-        MoveObjects(moveableObjectsTreesB, worldInfo.spawnChanceTreesB, -largeObjectRotationInterval, largeObjectRotationInterval);
+        MoveObjects(moveableObjectsTreesB, worldInfo.spawnChanceTreesB, -largeObjectRotationInterval + 45, largeObjectRotationInterval + 45);
 
         // Large Object
-        MoveObjects(moveableObjectsLarge, worldInfo.spawnChanceLargeObjects, -largeObjectRotationInterval, largeObjectRotationInterval);
+        MoveObjects(moveableObjectsLarge, worldInfo.spawnChanceLargeObjects, -largeObjectRotationInterval + 45, largeObjectRotationInterval + 45);
 
         // Medium Object
         MoveObjects(moveableObjectsMedium, worldInfo.spawnChanceMediumObjects, mediumObjectMinRotation, mediumObjectMaxRotation);
@@ -328,9 +328,8 @@ public class EnvironmentManager : MonoBehaviour
             // player runs toward -z, given the -80 and -16 shifts.
             if (go.transform.position.z > player.transform.position.z + distanceFromPlayer)
             {
-                // Translate works in local space by default, so the -16 shift follows the object's
-                // rotation. It is applied before the rotation is reset.
-                go.transform.Translate(new Vector3(0, 0, objectMoveDistance));
+                // The shift is along world z, whatever the object's rotation.
+                go.transform.position += new Vector3(0, 0, objectMoveDistance);
 
                 // Setting the angles to zero first and then to the new Y angle gives the same
                 // final rotation as setting them once.

@@ -258,6 +258,8 @@ public class GameMemory : MonoBehaviour
         OptionsAudioMusic = PlayerPrefsBool.GetBool("optionsAudioMusic", true);
         OptionsAudioSoundEffects = PlayerPrefsBool.GetBool("optionsAudioSoundEffects", true);
 
+        NotificationPromptShown = PlayerPrefsBool.GetBool("notificationPromptShown", false);
+
         // If the key has never been stored, this falls back to the remote cooldown.
         RoundsLeftBeforeFacebook = PlayerPrefs.GetInt("facebookPanelCooldown", GameSettings.FacebookLikeCooldown);
         RoundsLeftBeforeRateApp = PlayerPrefs.GetInt("ratePanelCooldown", 0);

@@ -552,7 +552,7 @@ public class GuiManager : MonoBehaviour
             GameManager.Instance.DisableCharacterTrial(true);
 
             GameMemory.Instance.UnlockAndSaveCharacter(gameOverTrial.CharacterToTry.id);
-            GameMemory.Instance.SelectedCharacterIndex = DiscoHelper.GetCharacterIndex(GameManager.Instance.worldInfo.CurrentCharacter);
+            GameMemory.Instance.SelectedCharacterIndex = DiscoHelper.GetCharacterIndex(gameOverTrial.CharacterToTry);
             GameManager.Instance.worldInfo.CurrentCharacter = gameOverTrial.CharacterToTry;
             ShowFreeGiftTrialChar();
         }
@@ -1124,9 +1124,9 @@ public class GuiManager : MonoBehaviour
                 {
                     gameOverTrial.Setup();
                 }
-                // The second argument is passed as highlightPlay. When hideInteractions is true,
-                // this therefore shows the bar with no highlighted button.
-                ToggleBottomBar(toggleBottomBar, hideInteractions);
+                // The second argument is highlightPlay, so when hideInteractions is true the bar
+                // shows with no highlighted button.
+                ToggleBottomBar(toggleBottomBar, !hideInteractions);
             }
         }
     }

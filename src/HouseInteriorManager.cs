@@ -134,10 +134,13 @@ public class HouseInteriorManager : MonoBehaviour {
         else if (TutorialProgress.IsEventCompleted(TutorialState.CLOSET_VISITED)) {
             breadCrumpTrailB.SetActive(false);
 
-            LeanTween.cancel(buttonClosetScaleTweenID);
-            LeanTween.cancel(buttonClosetColorTweenID);
-            LeanTween.cancel(buttonClosetHintTweenID);
-            buttonCloset.button.transform.localScale = buttonStartScale;
+            // Only when the closet stage ran in this scene and stored its scale and tweens.
+            if (buttonStartScale != Vector3.zero) {
+                LeanTween.cancel(buttonClosetScaleTweenID);
+                LeanTween.cancel(buttonClosetColorTweenID);
+                LeanTween.cancel(buttonClosetHintTweenID);
+                buttonCloset.button.transform.localScale = buttonStartScale;
+            }
             buttonCloset.button.GetComponent<MeshRenderer>().material.color = GameManager.Instance.colorConfig.floorButtonDefault;
             hintCloset.GetComponent<TweenPosition>().enabled = true;
 

@@ -28,8 +28,9 @@ public class LogoAnimation : MonoBehaviour {
         StartCoroutine(coroutine);
     }
     private void OnDisable() {
-        // This stops only the bounce loop. The LeanTween tweens are not cancelled here.
+        // Stops the bounce loop and the holder's looping tween; OnEnable starts both again.
         StopCoroutine(coroutine);
+        LeanTween.cancel(logoHolder);
     }
     IEnumerator Bounce() {
         // The first bounce comes 4 s after enable, then one every 4 s. Each logo gets its own

@@ -37,11 +37,11 @@ public class QuestManager : MonoBehaviour {
     }
 
     void Start () {
-        questConfig = GameManager.Instance.questConfig;
         Setup();
     }
 
     public void Setup() {
+        questConfig = GameManager.Instance.questConfig;
         hasRankedUp = false;
         questProgress = new int[3];
         SetQuestSet();

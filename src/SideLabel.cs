@@ -20,7 +20,9 @@ public class SideLabel : MonoBehaviour
 
     void Animate()
     {
-        // Reset off-screen on every call, so each message slides in from the left.
+        // Reset off-screen on every call, so each message slides in from the left; the tweens of
+        // an earlier message are cancelled.
+        LeanTween.cancel(textObj);
         textObj.transform.localPosition = new Vector3(-500, 0, 0);
         LeanTween.moveLocalX(textObj, 0, 0.3f).setEase(LeanTweenType.easeInQuad);
         // The exit waits 1 s and starts 0.7 s after the entry ends, then hides the object.

@@ -30,7 +30,7 @@ public class TriggerBox : MonoBehaviour
             GuiManager.exitClosetCharacterAnimation += CharacterSelectFinish;
         }
         else if (type == TriggerType.FreeGift && FreeGiftController.instance.CheckIfReady() &&
-            !TutorialProgress.TutorialInProgress)
+            !TutorialProgress.TutorialInProgress && spawnedObjectHolder == null)
         {
             spawnedObjectHolder = Instantiate(GameManager.Instance.prefabConfig.houseFreeGift, transform);
         }
@@ -96,12 +96,15 @@ public class TriggerBox : MonoBehaviour
                     // A null holder means no gift was spawned on enable, so entering does nothing.
                     if (spawnedObjectHolder != null)
                     {
-                        LeanTween.scale(spawnedObjectHolder, Vector3.zero, 0.2f);
+                        // Taken at once, so a second entry during the shrink does nothing.
+                        GameObject gift = spawnedObjectHolder;
+                        spawnedObjectHolder = null;
+                        LeanTween.scale(gift, Vector3.zero, 0.2f);
                         // The delay matches the 0.2 s shrink so the gift is destroyed only once it
                         // has scaled to zero.
                         LeanTween.delayedCall(0.2f, () =>
                         {
-                            Destroy(spawnedObjectHolder);
+                            Destroy(gift);
                             GuiManager.Instance.ShowFreeGiftHouse();
                         });
                     }

@@ -128,6 +128,7 @@ public class TutorialManager : MonoBehaviour
         {
             Destroy(bomb);
         }
+        bombsPlaced.Clear();
 
         foreach (Transform bombPos in bombPositions)
         {

@@ -74,8 +74,8 @@ public class UfoDeath : MonoBehaviour
     void TravelAway()
     {
         characterHolder.SetActive(false);
-        // The target X is travelDistances itself, not relative to the current position.
-        LeanTween.moveLocal(gameObject, new Vector3(travelDistances, 0, player.position.z), travelSpeed).setEase(LeanTweenType.easeInQuad).setOnComplete(() => 
+        // Flies on travelDistances past its current position, as it came in.
+        LeanTween.moveLocal(gameObject, new Vector3(transform.position.x + travelDistances, 0, player.position.z), travelSpeed).setEase(LeanTweenType.easeInQuad).setOnComplete(() => 
         {
             gameObject.SetActive(false);
         });
