@@ -26,6 +26,10 @@ public class GameOverTests
 
         Assert.DoesNotContain("[Firebase] GameOver", GameOver(first: true));
         Assert.True(G.Gui.gameOverFreeGiftPanel.activeSelf);
+        Transform play = G.Gui.bottomBarController.buttonPlay.transform;
+        float largest = 0;
+        for (int i = 0; i < 30; i++, G.Do("wait 0.02")) largest = Mathf.Max(largest, play.localScale.x);
+        Assert.True(largest > 1.1f);
         string left = G.Do("call GuiManager.GameOverLoadHouse");
         Assert.Contains("[Firebase] GameOver", left);
         Assert.Contains("[Firebase] ButtonGiftShown GiftTaken=0", left);

@@ -20,6 +20,15 @@ public class QuestTests
         Assert.Contains("RANK UP!", G.Do("show"));
     }
 
+    [Fact]
+    public void ProgressReportedBeforeTheQuestManagerStartsCounts()
+    {
+        G.Boot();
+        QuestManager.Instance = null;
+        new UnityEngine.GameObject("QuestManager").AddComponent<QuestManager>().ReportProgress(QuestType.REACH_LANE, 3);
+        Assert.True(GameMemory.Instance.QuestStateA);
+    }
+
     static bool FinishRank()
     {
         QuestManager quests = QuestManager.Instance;

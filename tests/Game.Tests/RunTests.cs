@@ -167,4 +167,45 @@ public class RunTests
         G.Hop(1);
         Assert.True(best.HasAlreadyFired);
     }
+
+    [Fact]
+    public void ANormalModuleRepeatsTheLastOneOnlyWhenItsListHoldsNoOtherName()
+    {
+        CustomModulesAssets modules = new CustomModulesAssets();
+        modules.OOIOO.Add(new CustomModulePacked { moduleName = "Stroll" });
+        Assert.Equal("Stroll", modules.FetchNormalModule(100).moduleName);
+        Assert.Equal("Stroll", modules.FetchNormalModule(100).moduleName);
+        modules.OOIOO.Add(new CustomModulePacked { moduleName = "Bomb Alley" });
+        Assert.Equal("Bomb Alley", modules.FetchNormalModule(100).moduleName);
+    }
+
+    [Fact]
+    public void TheDebugModuleLaysOutAllItsEnemiesAndHazards()
+    {
+        G.Boot();
+        CustomModule module = new GameObject("Debug").AddComponent<CustomModule>();
+        Object.DontDestroyOnLoad(module.gameObject);
+        module.length = 2;
+        module.enemies.Add(new BuildingBlockEnemy(new Vector3(-2, 0, 0), EnemyType.patrolHorizontal, 0));
+        module.dangers.Add(new BuildingBlockDanger(new Vector3(2, 0, -1), DangerType.spikes, DangerDirection.up, 0));
+        GameManager.Instance.boardManager.CustomModuleDebugMode = true;
+        GameManager.Instance.boardManager.DebugModule = module;
+        G.ToBoard();
+        ModuleChunkInfo chunk = Object.FindObjectsOfType<ModuleChunkInfo>().Single();
+        Assert.Single(chunk.enemyHorizontal);
+        Assert.Single(chunk.spikesA.Concat(chunk.spikesB));
+    }
+
+    [Fact]
+    public void SceneryThePlayerPassesMovesAheadInItsOwnLane()
+    {
+        G.Boot();
+        G.ToBoard();
+        G.Options.GodMode(true);
+        Transform[] scenery = Object.FindObjectOfType<EnvironmentManager>().transform.Cast<Transform>().Where(t => t.name.EndsWith("(Clone)")).ToArray();
+        Vector3[] start = scenery.Select(t => t.position).ToArray();
+        G.Hop(30);
+        Assert.Contains(scenery, t => t.position.z < -20);
+        for (int i = 0; i < scenery.Length; i++) Assert.Equal(start[i].x, scenery[i].position.x, 3);
+    }
 }

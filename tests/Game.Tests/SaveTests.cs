@@ -81,7 +81,9 @@ public class SaveTests
         G.FallBehind();
         G.Do("call GuiManager.ShowOptionsPanel", "call GameMemory.OptionsToggleAudioMusic false",
             "call GameMemory.OptionsToggleMiscPushNotifications false", "call GameMemory.OptionsToggleVisualsShadows true");
+        GameMemory.Instance.NotificationPromptMarkShown();
         G.Restart();
+        Assert.True(GameMemory.Instance.NotificationPromptShown);
         G.Gui.ShowOptionsPanel();
         string screen = G.Do("show");
         Assert.Contains("music: off", screen);

@@ -130,6 +130,30 @@ public class ShopTests
     }
 
     [Fact]
+    public void BuyingTheTriedCharacterSelectsIt()
+    {
+        G.Boot();
+        FreeGiftController.instance.SetTimerToMax();
+        GameMemory.Instance.RoundsLeftBeforeTrial = 0;
+        GameOver(first: true);
+        CharacterSheet offered = G.Gui.gameOverTrial.CharacterToTry;
+        G.Do("call GameOverTrial.StartCharacterTrial", "wait 1");
+        G.Hop();
+        G.FallBehind();
+        try
+        {
+            UnityPurchasing.TestPurchasesPaid = true;
+            G.Do("call GameOverTrial.CharacterTrialBuy");
+        }
+        finally
+        {
+            UnityPurchasing.TestPurchasesPaid = false;
+        }
+        Assert.True(GameMemory.Instance.CharacterIsOwned(offered.id));
+        Assert.Equal(DiscoHelper.GetCharacterIndex(offered), GameMemory.Instance.SelectedCharacterIndex);
+    }
+
+    [Fact]
     public void LikeAndRatePanelsWaitForTheirCooldowns()
     {
         G.Boot();

@@ -30,4 +30,18 @@ public class TutorialTests
         Assert.True(G.Save.tutorialCompleted);
         Assert.True(GameMemory.Instance.TutorialCompleted);
     }
+
+    [Fact]
+    public void TheHouseEnteredPastTheClosetStageKeepsItsClosetButton()
+    {
+        G.Boot();
+        G.Options.ForceStartTrialModules();
+        G.Do("wait 1");
+        G.Hop();
+        G.FallBehind();
+        G.Do("call GuiManager.GameOverLoadHouse", "wait 1");
+        Assert.True(TutorialProgress.TutorialInProgress);
+        HouseInteriorManager house = UnityEngine.Object.FindObjectOfType<HouseInteriorManager>();
+        Assert.Equal(UnityEngine.Vector3.one, house.buttonCloset.button.transform.localScale);
+    }
 }
