@@ -93,7 +93,8 @@ public class TriggerBox : MonoBehaviour
                     });
                     break;
                 case TriggerType.FreeGift:
-                    // A null holder means no gift was spawned on enable, so entering does nothing.
+                    // A null holder means no gift was spawned on enable or it was taken already, so
+                    // entering does nothing.
                     if (spawnedObjectHolder != null)
                     {
                         // Taken at once, so a second entry during the shrink does nothing.

@@ -25,6 +25,20 @@ public class ShopTests
         foreach (CharacterSheet sheet in characters) Assert.Single(items, i => i.selectedSheet == sheet);
     }
 
+    /// <summary>Runs the commands with the store set paid, which only a test's own code may do.</summary>
+    static void Paid(params string[] commands)
+    {
+        try
+        {
+            UnityPurchasing.TestPurchasesPaid = true;
+            G.Do(commands);
+        }
+        finally
+        {
+            UnityPurchasing.TestPurchasesPaid = false;
+        }
+    }
+
     [Fact]
     public void AnUnpaidPurchaseUnlocksNothingAndAPaidOneUnlocks()
     {
@@ -34,15 +48,7 @@ public class ShopTests
 
         Assert.Contains("refused: not paid", G.Do(select, "call GuiManager.SelectCharacter"));
         Assert.False(GameMemory.Instance.CharacterIsOwned(cactus.selectedSheet.id));
-        try
-        {
-            UnityPurchasing.TestPurchasesPaid = true;
-            G.Do(select, "call GuiManager.SelectCharacter");
-        }
-        finally
-        {
-            UnityPurchasing.TestPurchasesPaid = false;
-        }
+        Paid(select, "call GuiManager.SelectCharacter");
         Assert.True(GameMemory.Instance.CharacterIsOwned(cactus.selectedSheet.id));
         Assert.Equal(1, G.Save.characterUnlockState[G.Save.characterIds.IndexOf(cactus.selectedSheet.id)]);
     }
@@ -140,15 +146,7 @@ public class ShopTests
         G.Do("call GameOverTrial.StartCharacterTrial", "wait 1");
         G.Hop();
         G.FallBehind();
-        try
-        {
-            UnityPurchasing.TestPurchasesPaid = true;
-            G.Do("call GameOverTrial.CharacterTrialBuy");
-        }
-        finally
-        {
-            UnityPurchasing.TestPurchasesPaid = false;
-        }
+        Paid("call GameOverTrial.CharacterTrialBuy");
         Assert.True(GameMemory.Instance.CharacterIsOwned(offered.id));
         Assert.Equal(DiscoHelper.GetCharacterIndex(offered), GameMemory.Instance.SelectedCharacterIndex);
     }
