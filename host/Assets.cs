@@ -77,7 +77,7 @@ public static class Assets
     {
         foreach (Object o in named.Values)
         {
-            if (o is T) return (T)o;
+            if (o is T asset) return asset;
         }
         throw new InvalidDataException("no " + typeof(T).Name + " asset in data/");
     }

@@ -81,7 +81,7 @@ public static class B
         {
             if (only.Length > 0 && !only.Contains(f.Name)) continue;
             object current = f.GetValue(c);
-            if (current is Object ? (Object)current != null : current != null) continue;
+            if (current is Object unityObject ? unityObject != null : current != null) continue;
             object v = Placeholder(f.FieldType, f.Name, under);
             if (v != null) f.SetValue(c, v);
         }

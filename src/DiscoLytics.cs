@@ -232,7 +232,7 @@ public class DiscoLytics {
             FirebaseAnalytics.LogEvent(
                 "SessionData",
                 new Parameter("TotalPlaysInSession", SessionData.TotalPlaysInSession),
-                new Parameter("SessionLengthInSeconds", (double)SessionData.SessionLengthInSeconds),
+                new Parameter("SessionLengthInSeconds", SessionData.SessionLengthInSeconds),
                 new Parameter("CoinsTotal", SessionData.CoinsPickedUp + SessionData.CoinsFreeGift + SessionData.CoinsWatchAd + SessionData.CoinsSell + SessionData.CoinsLevelUpBonus + SessionData.CoinsTrialBonus + SessionData.CoinsFacebookLike),
                 new Parameter("CoinsPickedUp", SessionData.CoinsPickedUp),
                 new Parameter("CoinsFreeGift", SessionData.CoinsFreeGift),

@@ -337,7 +337,7 @@ public class GameOverXpBar : MonoBehaviour
 		// The span between start and end widths is scaled by the ratio, then the start width is
 		// added back.
 		float barFillAmount = experienceBarEndWidth - experienceBarStartWidth;
-		barFillAmount *= (float)currentXp / (float)targetXp;
+		barFillAmount *= (float)currentXp / targetXp;
 
 		int amount = (int)barFillAmount;
 

@@ -320,7 +320,7 @@ public class GameSettings
         //Reward module chance curve
         rewardModuleSpawnChance = new AnimationCurve(
             new Keyframe(0, 0),
-            new Keyframe((float)(RewardModuleSpawningStartAtRow) / (float)RewardModuleSpawnMaxOutRow, RewardModuleMinSpawnChance),
+            new Keyframe((float)RewardModuleSpawningStartAtRow / RewardModuleSpawnMaxOutRow, RewardModuleMinSpawnChance),
             new Keyframe(1, RewardModuleMaxSpawnChance)
             );
 
@@ -334,14 +334,14 @@ public class GameSettings
         //Coin spawn amount curve
         coinSpawnAmount = new AnimationCurve(
             new Keyframe(0, 0),
-            new Keyframe((float)(CoinSpawningStartAtRow) / (float)CoinSpawnAmountMaxOutRow, CoinSpawnMinCoins),
+            new Keyframe((float)CoinSpawningStartAtRow / CoinSpawnAmountMaxOutRow, CoinSpawnMinCoins),
             new Keyframe(1, CoinSpawnMaxCoins)
             );
 
         //Danger spawn amount curve
         dangerSpawnAmount = new AnimationCurve(
             new Keyframe(0, DangerMinSpawnChance),
-            new Keyframe((float)(DangerIncreaseSpawnChanceAtRow) / (float)DangerSpawnMaxOutRow, DangerMinSpawnChance),
+            new Keyframe((float)DangerIncreaseSpawnChanceAtRow / DangerSpawnMaxOutRow, DangerMinSpawnChance),
             new Keyframe(1, DangerMaxSpawnChance)
             );
     }

@@ -83,46 +83,46 @@ public class PoolManager : MonoBehaviour {
 
             switch (objectType) {
                 case PoolManager.Type.FloorTileA:
-                    obj = (GameObject)Instantiate(prefabConfig.floorTileA, this.transform);
+                    obj = Instantiate(prefabConfig.floorTileA, this.transform);
                     break;
                 case PoolManager.Type.FloorTileB:
-                    obj = (GameObject)Instantiate(prefabConfig.floorTileB, this.transform);
+                    obj = Instantiate(prefabConfig.floorTileB, this.transform);
                     break;
                 case PoolManager.Type.ArrowTileA:
-                    obj = (GameObject)Instantiate(prefabConfig.arrowA, this.transform);
+                    obj = Instantiate(prefabConfig.arrowA, this.transform);
                     break;
                 case PoolManager.Type.ArrowTileB:
-                    obj = (GameObject)Instantiate(prefabConfig.arrowB, this.transform);
+                    obj = Instantiate(prefabConfig.arrowB, this.transform);
                     break;
                 case PoolManager.Type.SpikesA:                    
-                    obj = (GameObject)Instantiate(prefabConfig.spikesA, this.transform);
+                    obj = Instantiate(prefabConfig.spikesA, this.transform);
                     break;
                 case PoolManager.Type.SpikesB:
-                    obj = (GameObject)Instantiate(prefabConfig.spikesB, this.transform);
+                    obj = Instantiate(prefabConfig.spikesB, this.transform);
                     break;
                 case PoolManager.Type.Coin:                    
-                    obj = (GameObject)Instantiate(prefabConfig.goodieCoin, this.transform);
+                    obj = Instantiate(prefabConfig.goodieCoin, this.transform);
                     break;
                 case PoolManager.Type.Bomb:
-                    obj = (GameObject)Instantiate(prefabConfig.bomb, this.transform);
+                    obj = Instantiate(prefabConfig.bomb, this.transform);
                     break;
                 case PoolManager.Type.Pole:
-                    obj = (GameObject)Instantiate(prefabConfig.pole, this.transform);
+                    obj = Instantiate(prefabConfig.pole, this.transform);
                     break;
                 case PoolManager.Type.Puncher:
-                    obj = (GameObject)Instantiate(prefabConfig.puncher, this.transform);
+                    obj = Instantiate(prefabConfig.puncher, this.transform);
                     break;
                 case PoolManager.Type.EnemyCircleCamp:
-                    obj = (GameObject)Instantiate(prefabConfig.circleCamp, this.transform);
+                    obj = Instantiate(prefabConfig.circleCamp, this.transform);
                     break;
 				case PoolManager.Type.EnemyCircleCampLarge:
-					obj = (GameObject)Instantiate(prefabConfig.circleCampLarge, this.transform);
+					obj = Instantiate(prefabConfig.circleCampLarge, this.transform);
 					break;
                 case PoolManager.Type.EnemyHorizontal:
-                    obj = (GameObject)Instantiate(prefabConfig.patrolHorizontal, this.transform);
+                    obj = Instantiate(prefabConfig.patrolHorizontal, this.transform);
                     break;
                 case PoolManager.Type.EnemyVertical:
-                    obj = (GameObject)Instantiate(prefabConfig.patrolVertical, this.transform);
+                    obj = Instantiate(prefabConfig.patrolVertical, this.transform);
                     break;
             }
         }

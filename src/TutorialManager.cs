@@ -132,7 +132,7 @@ public class TutorialManager : MonoBehaviour
 
         foreach (Transform bombPos in bombPositions)
         {
-            placedBomb = Instantiate(GameManager.Instance.prefabConfig.bomb, bombPos.position, Quaternion.identity) as GameObject;
+            placedBomb = Instantiate(GameManager.Instance.prefabConfig.bomb, bombPos.position, Quaternion.identity);
             // Tracked so that the next call can destroy it.
             bombsPlaced.Add(placedBomb);
             DangerBomb bomb = placedBomb.GetComponent<DangerBomb>();

@@ -68,7 +68,7 @@ public class iTween : MonoBehaviour
         {
             float from = Convert.ToSingle(args["from"]);
             float to = Convert.ToSingle(args["to"]);
-            float e = args["easetype"] is EaseType && (EaseType)args["easetype"] == EaseType.easeOutQuad ? r * (2f - r) : r;
+            float e = args["easetype"] is EaseType easeType && easeType == EaseType.easeOutQuad ? r * (2f - r) : r;
             Send(args["onupdate"] as string, from + (to - from) * e);
         }
 
