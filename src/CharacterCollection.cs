@@ -106,16 +106,12 @@ public class CharacterCollection : ScriptableObject {
     /// </summary>
     public CharacterSheet FetchRandomUnownedCharacter() {
 
-        CharacterSheet c = trialCharacters[Random.Range(0, trialCharacters.Count)];
-
-        return c;
+        return trialCharacters[Random.Range(0, trialCharacters.Count)];
     }
 
     public CharacterSheet FetchRandomRewardCharacter() {
 
-        CharacterSheet c = rewardCharacters[Random.Range(0, rewardCharacters.Count)];
-
-        return c;
+        return rewardCharacters[Random.Range(0, rewardCharacters.Count)];
     }
 
     /// <summary>

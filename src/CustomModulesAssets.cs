@@ -129,10 +129,7 @@ public class CustomModulesAssets : ScriptableObject
     /// </summary>
     public CustomModulePacked FetchRewardModule()
     {
-        CustomModulePacked tempPack = new CustomModulePacked();
-        tempPack = rewardModules[UnityEngine.Random.Range(0, rewardModules.Count)];
-
-        return tempPack;
+        return rewardModules[UnityEngine.Random.Range(0, rewardModules.Count)];
     }
 
 

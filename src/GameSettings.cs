@@ -352,9 +352,7 @@ public class GameSettings
         if (currentRow < RewardModuleSpawningStartAtRow) { return 0; }
 
         //Calculate the percentage chance based on curve
-        float chanceToAddRewardModule = rewardModuleSpawnChance.Evaluate((float)currentRow / RewardModuleSpawnMaxOutRow) * 100;
-
-        return chanceToAddRewardModule;
+        return rewardModuleSpawnChance.Evaluate((float)currentRow / RewardModuleSpawnMaxOutRow) * 100;
     }  
 
     public static float CameraScrollingSpeed(int playerRow)

@@ -1347,7 +1347,6 @@ public class GuiManager : MonoBehaviour
 
     public void StopHeartRateBars()
     {
-        Color white = new Color(1f, 1f, 1f, 1f);
         // Reset firstWave so the next run starts with the L1/R1 pair.
         firstWave = true;
         heartRateBarL1.transform.localPosition = new Vector3(-330f, heartRateBarL1.transform.localPosition.y, 0f);
@@ -1355,10 +1354,10 @@ public class GuiManager : MonoBehaviour
         heartRateBarL2.transform.localPosition = new Vector3(-330f, heartRateBarL2.transform.localPosition.y, 0f);
         heartRateBarR2.transform.localPosition = new Vector3(330f,  heartRateBarR2.transform.localPosition.y, 0f);
 
-        heartRateBarSpriteL1.color = white;
-        heartRateBarSpriteL2.color = white;
-        heartRateBarSpriteR1.color = white;
-        heartRateBarSpriteR2.color = white;
+        heartRateBarSpriteL1.color = Color.white;
+        heartRateBarSpriteL2.color = Color.white;
+        heartRateBarSpriteR1.color = Color.white;
+        heartRateBarSpriteR2.color = Color.white;
 
         heartRateBarSpriteL1.height = 300;
         heartRateBarSpriteL2.height = 300;

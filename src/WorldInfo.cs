@@ -181,8 +181,7 @@ public class WorldInfo : MonoBehaviour
         if (decorationLargeObjects.Length > 0)
         {
             // The int overload of Random.Range excludes the max, so every index stays in bounds.
-            GameObject decoration = decorationLargeObjects[Random.Range(0, decorationLargeObjects.Length)];
-            return decoration;
+            return decorationLargeObjects[Random.Range(0, decorationLargeObjects.Length)];
         }
         else
         {
@@ -194,8 +193,7 @@ public class WorldInfo : MonoBehaviour
     {
         if (decorationMediumObjects.Length > 0)
         {
-            GameObject decoration = decorationMediumObjects[Random.Range(0, decorationMediumObjects.Length)];
-            return decoration;
+            return decorationMediumObjects[Random.Range(0, decorationMediumObjects.Length)];
         }
         else
         {
@@ -207,8 +205,7 @@ public class WorldInfo : MonoBehaviour
     {
         if (decorationLongObjects.Length > 0)
         {
-            GameObject decoration = decorationLongObjects[Random.Range(0, decorationLongObjects.Length)];
-            return decoration;
+            return decorationLongObjects[Random.Range(0, decorationLongObjects.Length)];
         }
         else
         {
@@ -220,8 +217,7 @@ public class WorldInfo : MonoBehaviour
     {
         if (decorationSmallObjects.Length > 0)
         {
-            GameObject decoration = decorationSmallObjects[Random.Range(0, decorationSmallObjects.Length)];
-            return decoration;
+            return decorationSmallObjects[Random.Range(0, decorationSmallObjects.Length)];
         }
         else
         {
