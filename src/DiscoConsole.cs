@@ -144,7 +144,7 @@ public class DiscoConsole : MonoBehaviour {
                 break;
             case DiscoLogType.Normal:
                 if (showDefaultMessages) {
-                    AddMsg(message, string.Empty, "FFD800FF");
+                    AddMsg(message, string.Empty, DEFAULT_COLOR_TAG);
                 }
                 break;
             case DiscoLogType.DeathInfo:

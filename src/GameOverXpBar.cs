@@ -206,7 +206,7 @@ public class GameOverXpBar : MonoBehaviour
 	{
 		xpHasBeenCalculated = true;
 		GuiManager.Instance.xpResultParent.SetActive(true);
-		GuiManager.Instance.xpResultParent.transform.localScale = new Vector3(1f, 1f, 1f);
+		GuiManager.Instance.xpResultParent.transform.localScale = Vector3.one;
 		GuiManager.Instance.xpResultParent.transform.localPosition = new Vector3(9f, -30f, 0f);
 
 		GuiManager.Instance.xpResultLabel.text = string.Empty + GameManager.Instance.scoreManager.CurrentScore;
@@ -222,7 +222,7 @@ public class GameOverXpBar : MonoBehaviour
 
 		// The panel shrinks briefly just before the pop arrives, timed with the bar fill below.
 		LeanTween.scale(gameObject, new Vector3(0.9f, 0.9f, 0.9f), 0.05f).setDelay(xpPopTime - 0.1f).setOnComplete(() => {
-			LeanTween.scale(gameObject, new Vector3(1f, 1f, 1f), 0.1f);
+			LeanTween.scale(gameObject, Vector3.one, 0.1f);
 		});
 
 		LeanTween.delayedCall(xpPopTime - 0.1f, () => {

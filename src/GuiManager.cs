@@ -1260,7 +1260,7 @@ public class GuiManager : MonoBehaviour
 
     public void SendEmail()
     {
-        Application.OpenURL("mailto:support@studio.example");
+        Application.OpenURL("mailto:" + Config.BETA_SUPPORT_EMAIL);
     }
 
     public void Share()
@@ -1300,8 +1300,8 @@ public class GuiManager : MonoBehaviour
     void StartPreBars()
     {
         // The pre-bars start closer, at ±285, and take 1.5 s. They lead into the first beat.
-        BeatBarTween(heartRateBarL2, heartRateBarSpriteL2, -40f, -285f, 1.5f, 0.475f);
-        BeatBarTween(heartRateBarR2, heartRateBarSpriteR2, 40f, 285f, 1.5f, 0.475f);
+        BeatBarTween(heartRateBarL2, heartRateBarSpriteL2, -BEAT_BARS_TARGET_X, -285f, 1.5f, 0.475f);
+        BeatBarTween(heartRateBarR2, heartRateBarSpriteR2, BEAT_BARS_TARGET_X, 285f, 1.5f, 0.475f);
     }
 
     public void UpdateBeatBars()
@@ -1312,14 +1312,14 @@ public class GuiManager : MonoBehaviour
             // pair is always on screen while the other restarts from the edges.
             if (firstWave)
             {
-                BeatBarTween(heartRateBarL1, heartRateBarSpriteL1, -40f, -380f, 2f, 0.95f);
-                BeatBarTween(heartRateBarR1, heartRateBarSpriteR1, 40f, 380f, 2f, 0.95f);
+                BeatBarTween(heartRateBarL1, heartRateBarSpriteL1, -BEAT_BARS_TARGET_X, -BEAT_BARS_SPAWN_DISTANCE, 2f, 0.95f);
+                BeatBarTween(heartRateBarR1, heartRateBarSpriteR1, BEAT_BARS_TARGET_X, BEAT_BARS_SPAWN_DISTANCE, 2f, 0.95f);
                 firstWave = false;
             }
             else if (!firstWave)
             {
-                BeatBarTween(heartRateBarL2, heartRateBarSpriteL2, -40f, -380f, 2f, 0.95f);
-                BeatBarTween(heartRateBarR2, heartRateBarSpriteR2, 40f, 380f, 2f, 0.95f);
+                BeatBarTween(heartRateBarL2, heartRateBarSpriteL2, -BEAT_BARS_TARGET_X, -BEAT_BARS_SPAWN_DISTANCE, 2f, 0.95f);
+                BeatBarTween(heartRateBarR2, heartRateBarSpriteR2, BEAT_BARS_TARGET_X, BEAT_BARS_SPAWN_DISTANCE, 2f, 0.95f);
                 firstWave = true;
             }
         }

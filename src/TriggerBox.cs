@@ -128,7 +128,7 @@ public class TriggerBox : MonoBehaviour
 
     private void LoadGameScene()
     {
-        SceneManager.LoadScene(2, LoadSceneMode.Single);
+        SceneManager.LoadScene((int)SceneIndex.Board, LoadSceneMode.Single);
     }
 
     public void ShowIncentivisedVideo()
@@ -141,7 +141,7 @@ public class TriggerBox : MonoBehaviour
         // Stops running tweens on the holder and resets its scale so the closet animation starts
         // from size 1.
         LeanTween.cancel(characterHolder.gameObject);
-        characterHolder.transform.localScale = new Vector3(1, 1, 1);
+        characterHolder.transform.localScale = Vector3.one;
 
         GuiManager.Instance.ShowCharacerSelectPanel(true);
         // A zero-delay Invoke defers centring until the next frame, after the panel has been

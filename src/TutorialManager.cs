@@ -166,7 +166,7 @@ public class TutorialManager : MonoBehaviour
         GameManager.Instance.ActivePlayer.transform.position = tutorialModules[currentTutorialIndex].startPosition.position;
         characterHolder.transform.localEulerAngles = tutorialModules[currentTutorialIndex].startPosition.eulerAngles;
 
-        LeanTween.scale(GameManager.Instance.ActivePlayer.characterHolder, new Vector3(1.0f, 1.0f, 1.0f), 0.8f).setEase(LeanTweenType.easeOutElastic);
+        LeanTween.scale(GameManager.Instance.ActivePlayer.characterHolder, Vector3.one, 0.8f).setEase(LeanTweenType.easeOutElastic);
 
         // PlayerMovement removes this handler at each death, so each respawn puts back one.
         GameManager.OnBeat += GameManager.Instance.ActivePlayer.StandBobbing;
