@@ -100,20 +100,20 @@ public class CameraScript : MonoBehaviour
     public void ToggleGaussianBlurGameOver(bool toggle)
     {
         var postProcessScript = GetComponent<PostProcessingBehaviour>();
-        var shader = GetComponent<SuperBlurFast>();
+        var blur = GetComponent<SuperBlurFast>();
 
         LeanTween.delayedCall(0.2f, () =>
         {
             // Post processing and the blur are swapped, so exactly one of them is enabled.
             postProcessScript.enabled = !toggle;
-            shader.enabled = toggle;
-            shader.downsample = 1;
+            blur.enabled = toggle;
+            blur.downsample = 1;
 
             if (toggle)
             {
                 LeanTween.value(0f, 1f, 0.4f).setEase(LeanTweenType.easeOutExpo).setOnUpdate((float value) =>
                 {
-                    shader.interpolation = value;
+                    blur.interpolation = value;
                 });
 
                 LeanTween.value(0f, 70f, 0.4f).setEase(LeanTweenType.easeOutExpo).setOnUpdate((float value) =>

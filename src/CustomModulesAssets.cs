@@ -142,7 +142,7 @@ public class CustomModulesAssets : ScriptableObject
     {
         // An empty list returns 0, which matches no case in FetchNormalModule or
         // SortModuleIntoList.
-        int tempInt = 0;
+        int exitCode = 0;
 
         //loop through assigned exits to check direction and add a number representing such
         foreach (Vector3 item in exits)
@@ -150,35 +150,35 @@ public class CustomModulesAssets : ScriptableObject
             //left
             if(item.x == -2)
             {
-                tempInt += 10000;
+                exitCode += 10000;
                 continue;
             }
             if (item.x == -1)
             {
-                tempInt += 1000;
+                exitCode += 1000;
                 continue;
             }
             //middle
             if (item.x == 0)
             {
-                tempInt += 100;
+                exitCode += 100;
                 continue;
             }
             if (item.x == 1)
             {
-                tempInt += 10;
+                exitCode += 10;
                 continue;
             }
             //right
             if (item.x == 2)
             {
-                tempInt += 1;
+                exitCode += 1;
                 continue;
             }
 
         }
 
-        return tempInt;
+        return exitCode;
     }
 
 

@@ -6,11 +6,11 @@ public class DangerArrow : MonoBehaviour
 	[HideInInspector]
 	public Vector2 dirCoords;
 	DangerDirection arrowDirection;
-	private bool hasAlreadyBeenPainted = false;
+	private bool hasAlreadyBeenCounted = false;
 
 	private void OnDisable()
 	{
-		hasAlreadyBeenPainted = false;
+		hasAlreadyBeenCounted = false;
 	}
 
 	/// <summary>
@@ -71,10 +71,10 @@ public class DangerArrow : MonoBehaviour
 
 				// Quest progress is counted once per activation; OnDisable clears the flag for
 				// reuse.
-				if (!hasAlreadyBeenPainted)
+				if (!hasAlreadyBeenCounted)
 				{
 					QuestManager.Instance.ReportProgress(QuestType.ARROWS_HIT, 1);
-					hasAlreadyBeenPainted = true;
+					hasAlreadyBeenCounted = true;
 				}
 			});
 		}

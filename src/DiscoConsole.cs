@@ -180,11 +180,11 @@ public class DiscoConsole : MonoBehaviour {
 
         // The whole label is rebuilt on each message, so the cost grows with the number of kept
         // lines.
-        string l = string.Empty;
+        string logText = string.Empty;
         for (int i = 0; i < msgList.Count; i++) {
-            l += msgList[i] + "\n";
+            logText += msgList[i] + "\n";
         }
-        textBox.text = l;
+        textBox.text = logText;
     }
 
     public void ClearLog() {

@@ -263,14 +263,13 @@ public class DiscoLytics {
         valueInfo.Add("af_currency", currencyISO);
         AppsFlyer.trackRichEvent("PurchaseEvent", valueInfo);
 
-        Dictionary<string, object> l;
-        l = new Dictionary<string, object> {
+        Dictionary<string, object> purchaseParameters = new Dictionary<string, object> {
             { "fb_content_type", string.Empty + productName },
             { "fb_content_id", string.Empty + productName }
         };
-        // Single.Parse follows the current culture and throws on text that is not a number. By
+        // float.Parse follows the current culture and throws on text that is not a number. By
         // then the AppsFlyer event has already gone out.
-        FB.LogPurchase(System.Single.Parse(value), currencyISO, l);
+        FB.LogPurchase(float.Parse(value), currencyISO, purchaseParameters);
     }
 
     public static void RewardedVideoWatched(string location, bool sendCoinsBeforeEngage, int totalCoins) {

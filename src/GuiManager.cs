@@ -11,9 +11,9 @@ public class GuiManager : MonoBehaviour
 
     #region Static Fields
 
-    public static GuiManager.PlayerGUI exitClosetCharacterAnimation;
-    public static GuiManager.PlayerGUI refreshHouseDecoration;
-    public static GuiManager.PlayerGUI houseTutorialClosetVisited;
+    public static PlayerGUI exitClosetCharacterAnimation;
+    public static PlayerGUI refreshHouseDecoration;
+    public static PlayerGUI houseTutorialClosetVisited;
 
     #endregion
 
@@ -780,10 +780,10 @@ public class GuiManager : MonoBehaviour
         panel.SetActive(show);
     }
 
-    public void ShowIngameGuiPanel(bool x)
+    public void ShowIngameGuiPanel(bool show)
     {
         sideLabel.Hide();
-        ShowPanel(ingameGuiPanel, x);
+        ShowPanel(ingameGuiPanel, show);
     }
 
     public void ShowCharacerSelectPanel(bool toggle)

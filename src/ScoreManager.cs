@@ -31,10 +31,10 @@ public class ScoreManager : MonoBehaviour {
 
 		get {
 
-			int x = _scoreToAddAsExperience;
+			int score = _scoreToAddAsExperience;
 			_scoreToAddAsExperience = 0;
 
-			return x;
+			return score;
 		}
 	}
 
