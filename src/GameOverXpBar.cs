@@ -139,7 +139,7 @@ public class GameOverXpBar : MonoBehaviour
 				barFillTo = barFillFrom + experienceAddedThisRun;
 				barFillMax = characterLevels.levels[startLevel - 1].totalExperienceNeeded - characterLevels.levels[startLevel - 2].totalExperienceNeeded;
 
-				progressStringToShow = ((experienceBefore - characterLevels.levels[startLevel - 2].totalExperienceNeeded)) + "/" + (characterLevels.levels[startLevel - 1].totalExperienceNeeded - characterLevels.levels[startLevel - 2].totalExperienceNeeded);
+				progressStringToShow = (experienceBefore - characterLevels.levels[startLevel - 2].totalExperienceNeeded) + "/" + (characterLevels.levels[startLevel - 1].totalExperienceNeeded - characterLevels.levels[startLevel - 2].totalExperienceNeeded);
 			}
 
 			// Ensure the value doesn't exceed what is needed
@@ -171,7 +171,7 @@ public class GameOverXpBar : MonoBehaviour
 			// At max, startLevel is levels.Length + 1, so index startLevel - 2 is the last
 			// threshold, shown as full/full.
 			progressStringToShow = characterLevels.levels[startLevel - 2].totalExperienceNeeded + "/" + characterLevels.levels[startLevel - 2].totalExperienceNeeded;
-			levelStringToShow = I2.Loc.ScriptLocalization.Get("GameOver/Max"); ;
+			levelStringToShow = I2.Loc.ScriptLocalization.Get("GameOver/Max");
 			experienceBar.width = experienceBarEndWidth;
 		}
 
@@ -353,7 +353,7 @@ public class GameOverXpBar : MonoBehaviour
 	{
 		// Level L uses entry L - 1, the same entry whose coin reward is paid on reaching the next
 		// level.
-		int rewardNextLevelUp = characterLevels.levels[(GameMemory.Instance.CharacterLevelGet(GameManager.Instance.worldInfo.CurrentCharacter.id))-1].coinReward;
+		int rewardNextLevelUp = characterLevels.levels[GameMemory.Instance.CharacterLevelGet(GameManager.Instance.worldInfo.CurrentCharacter.id)-1].coinReward;
 
 		int offset;
 

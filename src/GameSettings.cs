@@ -12,7 +12,7 @@ public class PlayerPrefsBool
 
     public static bool GetBool(string name)
     {
-        return (PlayerPrefs.GetInt(name) == 1) ? true : false;
+        return PlayerPrefs.GetInt(name) == 1;
     }
 
     /// <summary>

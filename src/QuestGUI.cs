@@ -111,7 +111,7 @@ public class QuestGUI : MonoBehaviour
 			}
 
 			// The last argument is true once the level has reached the bar's starting level i*10.
-			progressBars[i].Setup((progress * 10f).ToString() + "/" + (10).ToString(), ((1 + i)*10).ToString(), progress, currentLevel >= (i*10));
+			progressBars[i].Setup((progress * 10f).ToString() + "/10", ((1 + i)*10).ToString(), progress, currentLevel >= (i*10));
 		}
 	}
 

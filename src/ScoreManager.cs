@@ -90,7 +90,7 @@ public class ScoreManager : MonoBehaviour {
 
         // Recomputes the score from the player's position with the same formula as CheckScore. For
         // example, z of -20 gives (-20 - 2) * -1 + 1 = 23, plus the modifier.
-        int ScoreFromGamePosition = (int)(GameManager.Instance.ActivePlayer.transform.localPosition.z * 1.0f - 2.0f) * -1 + 1 + ScoreModifier;
+        int ScoreFromGamePosition = (int)(GameManager.Instance.ActivePlayer.transform.localPosition.z - 2.0f) * -1 + 1 + ScoreModifier;
 
         // The high score and leaderboard are updated only when the score is within 10 of the
         // position-based score.
