@@ -3,8 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Data holder for one hand-built course section. It keeps tile positions, the blocks placed on
-/// them, and the entry and exit points used to join sections. The shown code has no behaviour of
-/// its own.
+/// them, and the entry and exit points used to join sections.
 /// </summary>
 public class CustomModule : MonoBehaviour {
     public int tiles;
@@ -34,10 +33,10 @@ public class CustomModule : MonoBehaviour {
     public List<Vector3> listOfDuplicates = new List<Vector3>();
     public List<Vector3> occupiedEnemySpace = new List<Vector3>();
     public List<Vector3> occupiedDangerSpace = new List<Vector3>();
+    public bool isReward;
     /// <summary>
     /// moduleName is a plain string label for the section.
     /// </summary>
-    public bool isReward;
     public string moduleName;
     private readonly List<GameObject> hierarchyList = new List<GameObject>();
     private readonly List<Vector3> lengthTilesList = new List<Vector3>();
