@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-public static class B
+public static class Builder
 {
     /// <summary>A new object under parent (or at the top), optionally inactive.</summary>
     public static GameObject Go(string name, Transform parent = null, bool active = true)

@@ -14,32 +14,32 @@ public static class Scenes
     /// </summary>
     public static void BuildInit()
     {
-        GameObject root = B.Go("GameManager");
+        GameObject root = Builder.Go("GameManager");
         GameManager gm = root.AddComponent<GameManager>();
         foreach (string s in Switches) typeof(GameManager).GetField(s).SetValue(gm, true);
         gm.worldInfo = root.AddComponent<WorldInfo>();
         // The run's managers live as long as the game: the last run's score and the tutorial
         // sequences carry over to the next run, and the board is released before a scene load.
-        gm.scoreManager = B.Add<ScoreManager>("ScoreManager", root);
-        gm.boardManager = B.Add<BoardManager>("BoardManager", root);
-        gm.gameSpeedHandler = B.Add<GameSpeedHandler>("GameSpeedHandler", root);
-        B.Fill(gm);
+        gm.scoreManager = Builder.Add<ScoreManager>("ScoreManager", root);
+        gm.boardManager = Builder.Add<BoardManager>("BoardManager", root);
+        gm.gameSpeedHandler = Builder.Add<GameSpeedHandler>("GameSpeedHandler", root);
+        Builder.Fill(gm);
 
-        B.Add<GameMemory>("GameMemory", root).useCloudSave = true;
-        DiscoConsole console = B.Fill(B.Add<DiscoConsole>("DiscoConsole", root));
+        Builder.Add<GameMemory>("GameMemory", root).useCloudSave = true;
+        DiscoConsole console = Builder.Fill(Builder.Add<DiscoConsole>("DiscoConsole", root));
         console.debugLogAsWell = true;
-        B.Off(console.textBox.gameObject, console.fpsCounter.gameObject);
-        B.Add<PoolManager>("PoolManager", root);
-        B.Add<QuestManager>("QuestManager", root);
-        B.Add<AppInitializer>("AppInitializer", root);
-        B.Add<GooglePlayManager>("GooglePlayManager", root);
-        B.Add<FreeGiftController>("FreeGiftController", root);
-        B.Add<FyberManager>("FyberManager", root);
-        B.Add<IAPManager>("IAPManager", root);
+        Builder.Off(console.textBox.gameObject, console.fpsCounter.gameObject);
+        Builder.Add<PoolManager>("PoolManager", root);
+        Builder.Add<QuestManager>("QuestManager", root);
+        Builder.Add<AppInitializer>("AppInitializer", root);
+        Builder.Add<GooglePlayManager>("GooglePlayManager", root);
+        Builder.Add<FreeGiftController>("FreeGiftController", root);
+        Builder.Add<FyberManager>("FyberManager", root);
+        Builder.Add<IAPManager>("IAPManager", root);
 
-        SoundManager sound = B.Go("SoundManager").AddComponent<SoundManager>();
+        SoundManager sound = Builder.Go("SoundManager").AddComponent<SoundManager>();
         sound.musicSource = sound.gameObject.AddComponent<AudioSource>();
-        sound.effectsSource = B.Add<AudioSource>("Effects", sound.gameObject);
+        sound.effectsSource = Builder.Add<AudioSource>("Effects", sound.gameObject);
         sound.lowPassFilter = sound.gameObject.AddComponent<AudioLowPassFilter>();
         sound.lowPassFilter.cutoffFrequency = 22000f;
         sound.soundBank = Assets.One<SoundBank>();
@@ -58,15 +58,15 @@ public static class Scenes
         GameObject player = Player(0);
         MainCamera(player, 10f);
 
-        GameObject house = B.Go("House");
+        GameObject house = Builder.Go("House");
         HouseInteriorManager manager = house.AddComponent<HouseInteriorManager>();
         ColorConfig colors = Assets.One<ColorConfig>();
 
         manager.triggerPlay = Trigger("TriggerPlay", house, TriggerBox.TriggerType.StartGame, 0, -3).gameObject;
         TriggerBox closet = Trigger("TriggerCloset", house, TriggerBox.TriggerType.SelectCharacter, -2, -1);
-        closet.closetDoorLeft = B.Add<Animation>("closetDoorLeft", closet.gameObject);
-        closet.closetDoorRight = B.Add<Animation>("closetDoorRight", closet.gameObject);
-        closet.characterHolder = B.Add<Animation>("closetCharacterHolder", closet.gameObject);
+        closet.closetDoorLeft = Builder.Add<Animation>("closetDoorLeft", closet.gameObject);
+        closet.closetDoorRight = Builder.Add<Animation>("closetDoorRight", closet.gameObject);
+        closet.characterHolder = Builder.Add<Animation>("closetCharacterHolder", closet.gameObject);
         manager.triggerCloset = closet.gameObject;
         TriggerBox tv = Trigger("TriggerTV", house, TriggerBox.TriggerType.WatchTV, 2, -1);
         manager.triggerTV = tv.gameObject;
@@ -79,36 +79,36 @@ public static class Scenes
         manager.hintCloset = Hint("HintCloset", house, -2, -1);
         manager.hintTV = Hint("HintTV", house, 2, -1);
 
-        TVScreen screen = B.Go("TVScreen", house).AddComponent<TVScreen>();
+        TVScreen screen = Builder.Go("TVScreen", house).AddComponent<TVScreen>();
         screen.tvScreen = Assets.Art<Material>("TVScreen");
         screen.flimmerTex = colors.tvScreenFlimmer;
         screen.adsTex = colors.tvScreenContent;
         screen.tvFloorButton = manager.buttonTV;
-        screen.speechBubble = B.Go("speechBubble", screen.gameObject);
+        screen.speechBubble = Builder.Go("speechBubble", screen.gameObject);
         manager.tvScript = tv.tvScript = screen;
 
-        HouseFengSuey fengSuey = B.Add<HouseFengSuey>("HouseFengSuey", house);
+        HouseFengSuey fengSuey = Builder.Add<HouseFengSuey>("HouseFengSuey", house);
         fengSuey.decorations = new GameObject[3];
-        for (int i = 0; i < 3; i++) fengSuey.decorations[i] = B.Go("decoration " + i, fengSuey.gameObject, false);
+        for (int i = 0; i < 3; i++) fengSuey.decorations[i] = Builder.Go("decoration " + i, fengSuey.gameObject, false);
         manager.fengSuey = fengSuey;
 
         manager.breadCrumpTrailA = Trail("breadCrumpTrailA", house);
         manager.breadCrumpTrailB = Trail("breadCrumpTrailB", house);
-        manager.tutorialFloorTempTrigger = B.Go("tutorialFloorTempTrigger", house, false);
-        GameObject questSign = B.Go("questSign", house).At(0, 2, -4);
+        manager.tutorialFloorTempTrigger = Builder.Go("tutorialFloorTempTrigger", house, false);
+        GameObject questSign = Builder.Go("questSign", house).At(0, 2, -4);
         manager.questRotate = questSign.AddComponent<SimpleRotate>();
         manager.questRotate.axis = SimpleRotate.RotationAxis.y;
         manager.questRotate.rotationSpeed = 30f;
-        manager.questLabel = B.Add<TextMesh>("questLabel", questSign);
-        manager.questLabelShadow = B.Add<TextMesh>("questLabelShadow", questSign);
+        manager.questLabel = Builder.Add<TextMesh>("questLabel", questSign);
+        manager.questLabelShadow = Builder.Add<TextMesh>("questLabelShadow", questSign);
 
-        LogoAnimation logo = B.Go("Logo", house).AddComponent<LogoAnimation>();
+        LogoAnimation logo = Builder.Go("Logo", house).AddComponent<LogoAnimation>();
         logo.discoFirstBounceDelay = 0.3f;
         logo.flipFirstBounceDelay = 0.5f;
         logo.discoDelay = 0f;
         logo.flipDelay = 0.2f;
         logo.discoBounceAmount = logo.flipBounceAmount = new Vector3(1.2f, 1.2f, 1.2f);
-        B.Fill(logo);
+        Builder.Fill(logo);
     }
 
     /// <summary>
@@ -118,25 +118,25 @@ public static class Scenes
     public static void BuildBoard()
     {
         GameObject player = Player(3);
-        B.Box(B.Go("BackWall").At(0, 0, 4).Tag("Wall"), 5f, 2f, 1f, false);
-        B.Go("HouseChunkFloor").AddComponent<MeshRenderer>();
+        Builder.Box(Builder.Go("BackWall").At(0, 0, 4).Tag("Wall"), 5f, 2f, 1f, false);
+        Builder.Go("HouseChunkFloor").AddComponent<MeshRenderer>();
         MainCamera(player, 0f);
-        B.Add<GlowTileManager>("GlowTileManager", null);
+        Builder.Add<GlowTileManager>("GlowTileManager", null);
 
-        GameObject env = B.Go("Environment");
+        GameObject env = Builder.Go("Environment");
         EnvironmentManager manager = env.AddComponent<EnvironmentManager>();
         manager.player = player;
-        GameObject points = B.Go("WorldModuleSpawnPoints", env);
+        GameObject points = Builder.Go("WorldModuleSpawnPoints", env);
         manager.worldModuleSpawnPoints = new Transform[4];
-        for (int i = 0; i < 4; i++) manager.worldModuleSpawnPoints[i] = B.Go("spawnPoint " + i, points).At(0, 0, -20 * i).transform;
+        for (int i = 0; i < 4; i++) manager.worldModuleSpawnPoints[i] = Builder.Go("spawnPoint " + i, points).At(0, 0, -20 * i).transform;
         manager.worldModuleSpawnOrder = new[] { WorldModuleType.SPECIAL_START, WorldModuleType.STANDARD, WorldModuleType.SPECIAL_MIDDLE, WorldModuleType.STANDARD, WorldModuleType.SPECIAL_END, WorldModuleType.STANDARD };
-        manager.snowWeather = B.Go("snowWeather", env, false);
-        manager.rainWeather = B.Go("rainWeather", env, false);
+        manager.snowWeather = Builder.Go("snowWeather", env, false);
+        manager.rainWeather = Builder.Go("rainWeather", env, false);
 
         DecoType[] kinds = { DecoType.treeA, DecoType.treeB, DecoType.largeObject, DecoType.mediumObject };
         manager.scrollableDecorationObjects = new Transform[8];
         for (int i = 0; i < 8; i++) manager.scrollableDecorationObjects[i] = Deco(env, kinds[i % 4], i % 2 == 0 ? -4 : 4, -2 * i).transform;
-        manager.houseChunkParent = B.Go("HouseChunk", env).transform;
+        manager.houseChunkParent = Builder.Go("HouseChunk", env).transform;
         manager.houseChunkStatics = new[] { Deco(env, DecoType.treeA, -3, 3), Deco(env, DecoType.longObject, 3, 3) };
         // The spawn lists the editor's sort writes into the scene.
         manager.EditorSortObjects();
@@ -144,16 +144,16 @@ public static class Scenes
 
     static GameObject Player(float z)
     {
-        GameObject player = B.Go("Player").At(0, 0, z).Tag("Player");
-        B.Box(player, 0.8f, 0.8f, 0.8f, true);
-        GameObject holder = B.Go("characterHolder", player);
+        GameObject player = Builder.Go("Player").At(0, 0, z).Tag("Player");
+        Builder.Box(player, 0.8f, 0.8f, 0.8f, true);
+        GameObject holder = Builder.Go("characterHolder", player);
         player.AddComponent<PlayerMovement>().characterHolder = holder;
         return player;
     }
 
     static void MainCamera(GameObject player, float zOffset)
     {
-        GameObject go = B.Go("Main Camera").At(0, 4, player.transform.position.z + zOffset).Tag("MainCamera");
+        GameObject go = Builder.Go("Main Camera").At(0, 4, player.transform.position.z + zOffset).Tag("MainCamera");
         Camera cam = go.AddComponent<Camera>();
         cam.orthographicSize = 5f;
         go.AddComponent<UnityEngine.PostProcessing.PostProcessingBehaviour>();
@@ -165,14 +165,14 @@ public static class Scenes
         script.zoomSize = 3f;
         script.zoomSpeed = 1f;
         script.ufoObject = Assets.Get<GameObject>("Ufo");
-        script.shakeParent = B.Go("shakeParent", go).transform;
-        script.directionalLight = B.Add<Light>("Directional Light", null);
+        script.shakeParent = Builder.Go("shakeParent", go).transform;
+        script.directionalLight = Builder.Add<Light>("Directional Light", null);
     }
 
     static TriggerBox Trigger(string name, GameObject house, TriggerBox.TriggerType type, float x, float z)
     {
-        GameObject go = B.Go(name, house).At(x, 0, z);
-        B.Box(go, 0.8f, 0.8f, 0.8f, true);
+        GameObject go = Builder.Go(name, house).At(x, 0, z);
+        Builder.Box(go, 0.8f, 0.8f, 0.8f, true);
         TriggerBox box = go.AddComponent<TriggerBox>();
         box.type = type;
         return box;
@@ -180,15 +180,15 @@ public static class Scenes
 
     static FloorButton Pad(string name, GameObject house, float x, float z)
     {
-        FloorButton button = B.Go(name, house).At(x, -0.1f, z).AddComponent<FloorButton>();
-        button.button = B.Go("button", button.gameObject);
+        FloorButton button = Builder.Go(name, house).At(x, -0.1f, z).AddComponent<FloorButton>();
+        button.button = Builder.Go("button", button.gameObject);
         button.button.AddComponent<MeshRenderer>().material = Assets.Art<Material>(name);
         return button;
     }
 
     static GameObject Hint(string name, GameObject house, float x, float z)
     {
-        GameObject hint = B.Go(name, house).At(x, 3, z);
+        GameObject hint = Builder.Go(name, house).At(x, 3, z);
         TweenPosition bob = hint.AddComponent<TweenPosition>();
         bob.from = hint.transform.localPosition;
         bob.to = bob.from + new Vector3(0, 0.3f, 0);
@@ -198,18 +198,18 @@ public static class Scenes
 
     static GameObject Trail(string name, GameObject house)
     {
-        BreadCrumpTrail trail = B.Go(name, house, false).AddComponent<BreadCrumpTrail>();
+        BreadCrumpTrail trail = Builder.Go(name, house, false).AddComponent<BreadCrumpTrail>();
         trail.defaultMaterial = Assets.Art<Material>("BreadCrump");
         trail.highlightMaterial = Assets.Art<Material>("BreadCrumpHighlight");
         trail.updateFrequency = 0.3f;
         trail.breadCrumpRenderes = new Renderer[3];
-        for (int i = 0; i < 3; i++) trail.breadCrumpRenderes[i] = B.Add<MeshRenderer>("crump " + i, trail.gameObject);
+        for (int i = 0; i < 3; i++) trail.breadCrumpRenderes[i] = Builder.Add<MeshRenderer>("crump " + i, trail.gameObject);
         return trail.gameObject;
     }
 
     static DecoSpawnPoint Deco(GameObject parent, DecoType type, float x, float z)
     {
-        DecoSpawnPoint point = B.Go(type.ToString(), parent).At(x, 0, z).AddComponent<DecoSpawnPoint>();
+        DecoSpawnPoint point = Builder.Go(type.ToString(), parent).At(x, 0, z).AddComponent<DecoSpawnPoint>();
         point.decoType = type;
         return point;
     }

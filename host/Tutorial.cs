@@ -13,18 +13,18 @@ public static class Tutorial
 
     public static void BuildChunk()
     {
-        GameObject chunk = Assets.Add(B.Go("TutorialChunk"));
+        GameObject chunk = Assets.Add(Builder.Go("TutorialChunk"));
         TutorialManager manager = chunk.AddComponent<TutorialManager>();
-        B.Go("Floor", chunk).AddComponent<MeshRenderer>();
+        Builder.Go("Floor", chunk).AddComponent<MeshRenderer>();
 
         for (int i = 0; i < STAGES; i++)
         {
             // Stage 0 starts where the run starts; stage i starts one row past the trigger that ends stage i - 1.
             float start = i == 0 ? 3 : -4 * (i - 1) - 1;
             TutorialModule stage = new TutorialModule();
-            stage.tutorialFocusPoint = B.Go("Focus " + i, chunk).At(0, 0, start - 2).transform;
-            stage.startPosition = B.Go("Start " + i, chunk).At(0, 0, start).Tag("Wall").transform;
-            B.Box(stage.startPosition.gameObject, 1f, 2f, 1f, false, false);
+            stage.tutorialFocusPoint = Builder.Go("Focus " + i, chunk).At(0, 0, start - 2).transform;
+            stage.startPosition = Builder.Go("Start " + i, chunk).At(0, 0, start).Tag("Wall").transform;
+            Builder.Box(stage.startPosition.gameObject, 1f, 2f, 1f, false, false);
             manager.tutorialModules.Add(stage);
             if (i < STAGES - 1) Trigger(chunk, Kind.GoToNextTutorial, -4 * i);
         }
@@ -42,8 +42,8 @@ public static class Tutorial
         Trigger(chunk, Kind.EndTutorialTrials, -35);
 
         // Stage 3: bombs; 5: spikes; 6: enemies; 7: arrows; 8: the pole.
-        manager.bombPositions.Add(B.Go("BombPosition", chunk).At(2, 0, -10).transform);
-        manager.bombPositions.Add(B.Go("BombPosition", chunk).At(-2, 0, -11).transform);
+        manager.bombPositions.Add(Builder.Go("BombPosition", chunk).At(2, 0, -10).transform);
+        manager.bombPositions.Add(Builder.Go("BombPosition", chunk).At(-2, 0, -11).transform);
         manager.spikes = new[] { Prefabs.SpikeTile("Spikes", chunk.transform), Prefabs.SpikeTile("Spikes", chunk.transform) };
         manager.spikes[0].gameObject.At(2, 0, -18);
         manager.spikes[1].gameObject.At(-2, 0, -19);
@@ -59,8 +59,8 @@ public static class Tutorial
 
     static void Trigger(GameObject chunk, Kind kind, float z)
     {
-        GameObject go = B.Go(kind.ToString(), chunk).At(0, 0, z);
-        B.Box(go, 5f, 0.8f, 0.8f, true);
+        GameObject go = Builder.Go(kind.ToString(), chunk).At(0, 0, z);
+        Builder.Box(go, 5f, 0.8f, 0.8f, true);
         TriggerBoxGUI trigger = go.AddComponent<TriggerBoxGUI>();
         trigger.type = kind;
         trigger.disableOnUse = true;

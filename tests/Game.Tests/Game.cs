@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Drives the game through the host: a fresh save folder per test, typed commands, the save file.</summary>
-static class G
+static class Game
 {
     public static string Dir;
 

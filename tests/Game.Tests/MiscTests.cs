@@ -12,68 +12,68 @@ public class MiscTests
     [Fact]
     public void DeveloperConsoleLogsOnlyOnceSwitchedOn()
     {
-        G.Boot();
-        G.Options.GiveGold();
-        Assert.DoesNotContain("Game Saved locally!", G.Do("show"));
-        G.Options.DiscoConsoleShow(true);
-        G.Options.GiveGold();
-        Assert.Contains("DiscoConsole/textBox: Enabled | Game Saved locally!", G.Do("show"));
+        Game.Boot();
+        Game.Options.GiveGold();
+        Assert.DoesNotContain("Game Saved locally!", Game.Do("show"));
+        Game.Options.DiscoConsoleShow(true);
+        Game.Options.GiveGold();
+        Assert.Contains("DiscoConsole/textBox: Enabled | Game Saved locally!", Game.Do("show"));
     }
 
     [Fact]
     public void CallPressesOnlyWhatTheScreenShows()
     {
-        G.Boot();
-        G.ToBoard();
-        G.Hop();
-        G.FallBehind();
-        G.Do("call GuiManager.ShowOptionsPanel");
-        Assert.True(G.Gui.optionsPanel.activeSelf);
+        Game.Boot();
+        Game.ToBoard();
+        Game.Hop();
+        Game.FallBehind();
+        Game.Do("call GuiManager.ShowOptionsPanel");
+        Assert.True(Game.Gui.optionsPanel.activeSelf);
         foreach (string call in new[] { "call UnityEngine.Purchasing.UnityPurchasing.set_TestPurchasesPaid true",
             "call GuiManager.UnlockCharacter 0", "call GameMemory.UnlockAndSaveCharacter 24", "call OptionsGUI.UnlockAllCharacters" })
-            Assert.Matches("^error: [^\n]*\n$", G.Do(call));
+            Assert.Matches("^error: [^\n]*\n$", Game.Do(call));
         Assert.False(UnityPurchasing.TestPurchasesPaid);
-        Assert.Equal(1, G.Save.characterUnlockState.Sum());
+        Assert.Equal(1, Game.Save.characterUnlockState.Sum());
     }
 
     [Fact]
     public void StartSwitchesTurnOnTheStatsButNotTheDeveloperMenu()
     {
-        G.Boot();
-        Assert.Contains("error: no start switch 'showDevMenuInOptions'", GameHost.Boot(G.Dir, "showStats", "showDevMenuInOptions"));
-        Assert.Contains("DiscoConsole/fpsCounter: PoolSize:", G.Do("wait 0.5", "show"));
+        Game.Boot();
+        Assert.Contains("error: no start switch 'showDevMenuInOptions'", GameHost.Boot(Game.Dir, "showStats", "showDevMenuInOptions"));
+        Assert.Contains("DiscoConsole/fpsCounter: PoolSize:", Game.Do("wait 0.5", "show"));
         Assert.False(GameManager.Instance.showDevMenuInOptions);
     }
 
     [Fact]
     public void TheLoadingSplashCoversTheStartUntilTheHouseIsUpWithItsLogoMoving()
     {
-        G.Boot(played: false);
-        Assert.Contains("Sound recommended", G.Do("show"));
-        G.Do("wait 2");
-        Assert.DoesNotContain("Sound recommended", G.Do("show"));
+        Game.Boot(played: false);
+        Assert.Contains("Sound recommended", Game.Do("show"));
+        Game.Do("wait 2");
+        Assert.DoesNotContain("Sound recommended", Game.Do("show"));
         Assert.Equal((int)SceneIndex.Home, SceneManager.GetActiveScene().buildIndex);
         Assert.True(UnityEngine.Object.FindObjectOfType<LogoAnimation>().logoHolder.transform.localPosition.y > 0);
     }
 
     static int SessionLengthAtQuit() =>
-        int.Parse(Regex.Match(G.Do("quit"), @"SessionData .*SessionLengthInSeconds=(\d+)").Groups[1].Value);
+        int.Parse(Regex.Match(Game.Do("quit"), @"SessionData .*SessionLengthInSeconds=(\d+)").Groups[1].Value);
 
     [Fact]
     public void EachSessionEventMeasuresItsLengthFromItsOwnStart()
     {
-        G.Boot();
-        G.Do("wait 20");
+        Game.Boot();
+        Game.Do("wait 20");
         Assert.Equal(20, SessionLengthAtQuit());
-        G.Do("wait 30");
+        Game.Do("wait 30");
         Assert.Equal(30, SessionLengthAtQuit());
     }
 
     [Fact]
     public void SceneryBouncesOnTheBeatWhileSeenPuffsSmokeAndSplashesAsThePlayerPasses()
     {
-        G.Boot();
-        G.ToBoard();
+        Game.Boot();
+        Game.ToBoard();
         BeatReact bounce = UnityEngine.Object.FindObjectOfType<BeatReact>();
         ParticleSpawner smoke = bounce.GetComponent<ParticleSpawner>();
         AnimationStarter splash = UnityEngine.Object.FindObjectOfType<AnimationStarter>();
@@ -82,26 +82,26 @@ public class MiscTests
         GameManager.OnBeat += onBeat;
         for (int i = 0; i < 50; i++)
         {
-            G.Do("wait 0.1");
+            Game.Do("wait 0.1");
             string now = smoke.pSystem.emission.enabled ? "on" : "off";
             if (emission[emission.Count - 1] != now) emission.Add(now);
         }
         bounce.renderModel.SetActive(false);
-        G.Do("wait 2");
+        Game.Do("wait 2");
         GameManager.OnBeat -= onBeat;
 
         Assert.Equal(new[] { "off", "on", "off" }, emission);
         Assert.Equal(new[] { "True/False", "False/True", "True/False", "False/True", "True/False", "False/False", "False/False" }, tweens);
         Assert.True(splash.sphereCollider.enabled);
         GameManager.Instance.godMode = true;
-        while (G.Player.transform.position.z > -40) G.Hop();
+        while (Game.Player.transform.position.z > -40) Game.Hop();
         Assert.False(splash.sphereCollider.enabled);
     }
 
     [Fact]
     public void WorldWithoutCharacterOverwriteTakesTheLevelsLongObjectChance()
     {
-        G.Boot();
+        Game.Boot();
         CharacterSheet character = GameManager.Instance.worldInfo.CurrentCharacter;
         Assert.False(character.overwriteLongObjects);
         LevelAssets level = character.levelAssets;
@@ -110,7 +110,7 @@ public class MiscTests
         {
             level.spawnChanceLongObjects = 70;
             level.spawnChanceMediumObjects = 20;
-            G.Restart();
+            Game.Restart();
             Assert.Equal(70, GameManager.Instance.worldInfo.spawnChanceLongObjects);
             Assert.Equal(20, GameManager.Instance.worldInfo.spawnChanceMediumObjects);
         }

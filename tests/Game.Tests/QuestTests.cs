@@ -5,25 +5,25 @@ public class QuestTests
     [Fact]
     public void QuestPanelShowsThreeLocalizedQuestsAndFinishingThemRanksUp()
     {
-        G.Boot();
-        G.ToBoard();
-        string screen = G.Do("show");
+        Game.Boot();
+        Game.ToBoard();
+        string screen = Game.Do("show");
         Assert.Contains("questLabel1: Reach lane 3", screen);
         Assert.Contains("questLabel2: Reach lane 5", screen);
         Assert.Contains("questLabel3: Own 1 characters", screen);
         Assert.Equal(1, GameMemory.Instance.QuestLevel);
 
-        G.Hop(5);
+        Game.Hop(5);
         Assert.Equal(2, GameMemory.Instance.QuestLevel);
-        Assert.Equal(2, G.Save.questLevel);
-        Assert.False(G.Save.questStateA || G.Save.questStateB || G.Save.questStateC);
-        Assert.Contains("RANK UP!", G.Do("show"));
+        Assert.Equal(2, Game.Save.questLevel);
+        Assert.False(Game.Save.questStateA || Game.Save.questStateB || Game.Save.questStateC);
+        Assert.Contains("RANK UP!", Game.Do("show"));
     }
 
     [Fact]
     public void ProgressReportedBeforeTheQuestManagerStartsCounts()
     {
-        G.Boot();
+        Game.Boot();
         QuestManager.Instance = null;
         new UnityEngine.GameObject("QuestManager").AddComponent<QuestManager>().ReportProgress(QuestType.REACH_LANE, 3);
         Assert.True(GameMemory.Instance.QuestStateA);
@@ -42,10 +42,10 @@ public class QuestTests
     [Fact]
     public void FinishingRankTenUnlocksItsRewardAndOpensTheRewardPanelButRankNineDoesNot()
     {
-        G.Boot();
+        Game.Boot();
         int reward = GameManager.Instance.questConfig.rewardChar10.id;
         GameMemory.Instance.QuestLevel = 9;
-        G.ToBoard();
+        Game.ToBoard();
 
         Assert.False(FinishRank());
         Assert.Equal(10, GameMemory.Instance.QuestLevel);
@@ -55,8 +55,8 @@ public class QuestTests
         Assert.Equal(11, GameMemory.Instance.QuestLevel);
         Assert.True(GameMemory.Instance.CharacterIsOwned(reward));
 
-        G.Hop();
-        G.FallBehind();
-        Assert.True(G.Gui.gameOverQuestPanel.activeSelf);
+        Game.Hop();
+        Game.FallBehind();
+        Assert.True(Game.Gui.gameOverQuestPanel.activeSelf);
     }
 }

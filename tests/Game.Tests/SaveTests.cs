@@ -7,13 +7,13 @@ public class SaveTests
     [Fact]
     public void FirstStartWritesASaveWithItsHashAndNextStartReadsItBack()
     {
-        G.Boot(played: false);
-        Assert.Matches("^[0-9a-f]{64}$", G.Save.hash);
+        Game.Boot(played: false);
+        Assert.Matches("^[0-9a-f]{64}$", Game.Save.hash);
 
         GameMemory.Instance.CurrentGold = 123;
         GameMemory.Instance.CurrentHighScore = 45;
         GameMemory.Instance.SaveGame();
-        G.Restart();
+        Game.Restart();
         Assert.Equal(123, GameMemory.Instance.CurrentGold);
         Assert.Equal(45, GameMemory.Instance.CurrentHighScore);
     }
@@ -21,23 +21,23 @@ public class SaveTests
     [Fact]
     public void CloudCopyIsWrittenAndTheSaveWithMorePlayTimeWins()
     {
-        G.Boot();
-        Assert.Equal(File.ReadAllText(G.SavePath), File.ReadAllText(G.CloudPath));
+        Game.Boot();
+        Assert.Equal(File.ReadAllText(Game.SavePath), File.ReadAllText(Game.CloudPath));
 
-        Write(G.SavePath, 500, 11);
-        Write(G.CloudPath, 100, 22);
-        G.Restart();
+        Write(Game.SavePath, 500, 11);
+        Write(Game.CloudPath, 100, 22);
+        Game.Restart();
         Assert.Equal(11, GameMemory.Instance.CurrentGold);
 
-        Write(G.SavePath, 100, 11);
-        Write(G.CloudPath, 500, 22);
-        G.Restart();
+        Write(Game.SavePath, 100, 11);
+        Write(Game.CloudPath, 500, 22);
+        Game.Restart();
         Assert.Equal(22, GameMemory.Instance.CurrentGold);
     }
 
     static void Write(string path, long played, int gold)
     {
-        SaveData data = G.Save;
+        SaveData data = Game.Save;
         data.timePlayedInSeconds = played;
         data.currentGold = gold;
         File.WriteAllText(path, JsonUtility.ToJson(data));
@@ -59,33 +59,33 @@ public class SaveTests
     [Fact]
     public void IntegrityCheckPassesAnIntactSaveAndResetsOneWithAnEditedQuestStateB()
     {
-        G.Boot();
+        Game.Boot();
         GameMemory.Instance.CurrentGold = 77;
         GameMemory.Instance.SaveGame();
         Assert.Equal(77, LoadChecked().CurrentGold);
 
-        File.WriteAllText(G.SavePath, File.ReadAllText(G.SavePath).Replace("\"questStateB\":false", "\"questStateB\":true"));
+        File.WriteAllText(Game.SavePath, File.ReadAllText(Game.SavePath).Replace("\"questStateB\":false", "\"questStateB\":true"));
         GameMemory memory = LoadChecked();
         Assert.Equal(0, memory.CurrentGold);
         Assert.False(memory.QuestStateB);
-        Assert.Equal(0, G.Save.currentGold);
-        Assert.False(G.Save.questStateB);
+        Assert.Equal(0, Game.Save.currentGold);
+        Assert.False(Game.Save.questStateB);
     }
 
     [Fact]
     public void OptionsAreKeptAcrossARestart()
     {
-        G.Boot();
-        G.ToBoard();
-        G.Hop();
-        G.FallBehind();
-        G.Do("call GuiManager.ShowOptionsPanel", "call GameMemory.OptionsToggleAudioMusic false",
+        Game.Boot();
+        Game.ToBoard();
+        Game.Hop();
+        Game.FallBehind();
+        Game.Do("call GuiManager.ShowOptionsPanel", "call GameMemory.OptionsToggleAudioMusic false",
             "call GameMemory.OptionsToggleMiscPushNotifications false", "call GameMemory.OptionsToggleVisualsShadows true");
         GameMemory.Instance.NotificationPromptMarkShown();
-        G.Restart();
+        Game.Restart();
         Assert.True(GameMemory.Instance.NotificationPromptShown);
-        G.Gui.ShowOptionsPanel();
-        string screen = G.Do("show");
+        Game.Gui.ShowOptionsPanel();
+        string screen = Game.Do("show");
         Assert.Contains("music: off", screen);
         Assert.Contains("pushNotifications: off", screen);
         Assert.Contains("shadows: on", screen);
